@@ -1,0 +1,16 @@
+using db2vdbrtk=IBM.Data.Tools.db2vdbtk.db2vrtk;
+
+namespace IBM.Data.Tools.db2vmdlx 
+{
+	/// <summary>
+	/// Base class for model listeners. The default handler ignores every result, so subclasses
+	/// override only what they need.
+	/// </summary>
+	public class ModelListenerBase
+	{
+		public virtual void ModelResultsAvailable(object sender, ModelResultEventArgs eventData)
+		{
+			return;
+		}
+	}
+}
