@@ -18,8 +18,15 @@ namespace IBM.Data.Tools.db2vutlx
 			Wizards,
 			Misc,
 
-			ComponentsCount // Must be last traceComponent
+			ComponentsCount, // Must be last traceComponent
+
+			// Names the callers use; each shares the id of the component it belongs to.
+			CLASS_ConnectToBase = ServerExplorer, Explorer = ServerExplorer, EXPLORER = ServerExplorer,
+			DBTK = DataAccess, taskDb2Access = DataAccess, DBCONN1 = DataAccess, JDTASK = DataAccess,
+			traceDBM = DataModel, TC_UTILITY = Misc
 		}
+
+		public enum Level { All = 1 }
 
 		/// <summary>
 		/// Static, so each new instance re-reads the native flag for all instances.
@@ -54,6 +61,36 @@ namespace IBM.Data.Tools.db2vutlx
 			// A zero id from the native entry call, or tracing off, disables every later call on
 			// this instance.
 			traceCondition = !(traceRoutineId == 0);
+		}
+
+		public void enter(string routineName)
+		{
+			enter(routineName, traceComponents.Misc);
+		}
+
+		public void enter(string routineName, traceComponents component)
+		{
+			enter(routineName, component, (int) Level.All, "", 0);
+		}
+
+		public void text(Level level, string text)
+		{
+			this.text(0, text);
+		}
+
+		public void xml(Level level, string xml)
+		{
+			this.xml(0, xml);
+		}
+
+		public void exit(Level level)
+		{
+			exit(0, 0);
+		}
+
+		public void exit()
+		{
+			exit(0, 0);
 		}
 
 		public void exit(int fileMark, int rc)

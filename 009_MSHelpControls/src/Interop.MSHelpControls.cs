@@ -105,7 +105,7 @@ namespace MSHelpControls
     /// match IHxIndexViewEvents, or the events have no interface to be connected to.
     /// </summary>
     [ComImport, Guid("314111C6-A502-11D2-BBCA-00C04F8EC294"), ComSourceInterfaces("MSHelpControls.IHxIndexViewEvents\x0\x0"), ClassInterface(ClassInterfaceType.None), TypeLibType(0x2)]
-    public class HxIndexCtrlClass : IHxIndexView, HxIndexCtrl, IHxIndexViewEvents_Event
+    public partial class HxIndexCtrlClass : IHxIndexView, HxIndexCtrl, IHxIndexViewEvents_Event
     {
         /// <summary>
         /// The runtime routes these extern members to the COM object. Each DispId must equal the
@@ -156,7 +156,7 @@ namespace MSHelpControls
     }
 
     [ComImport, Guid("314111B8-A502-11D2-BBCA-00C04F8EC294"), ComSourceInterfaces("MSHelpControls.IHxTreeViewEvents\x0\x0"), TypeLibType(0x2), ClassInterface(ClassInterfaceType.None)]
-    public class HxTocCtrlClass : IHxTreeView, HxTocCtrl, IHxTreeViewEvents_Event
+    public partial class HxTocCtrlClass : IHxTreeView, HxTocCtrl, IHxTreeViewEvents_Event
     {
         [MethodImpl(MethodImplOptions.InternalCall), DispId(-550)]
         public virtual extern void Refresh();

@@ -7,7 +7,7 @@ using Microsoft.Win32;
 using System.Globalization;
 using System.Windows.Forms;
 
-namespace ibm.db2.vsnet.gui.HelpUtility
+namespace IBM.Data.DB2
 {
  /// <summary>
  /// The purpose of this class is to support string externalization,
@@ -81,7 +81,7 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 			return retString;
 		}
    
-		internal static string GetTheDB2Path()
+		public static string GetTheDB2Path()
         {
 			string currExecPath = Assembly.GetExecutingAssembly().Location;
 			//Searching directories relative to the current location.
@@ -246,7 +246,7 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 			}
 		}
 
-		public static string loadString(string stringID, string[] subStrings)
+		public static string loadString(string stringID, params string[] subStrings)
         {
 			if (m_resource == null)
 				Initialize();
@@ -260,5 +260,14 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 			}
 		}
 
+		public static void loadStringControlText(string stringID, Control control)
+		{
+			control.Text = loadString(stringID);
+		}
+
+		public static void SetControlsImeModeProperty(Control control)
+		{
+			IBM.Data.Tools.db2vutlx._CNLS.SetControlsImeModeProperty(control);
+		}
 	}
 }
