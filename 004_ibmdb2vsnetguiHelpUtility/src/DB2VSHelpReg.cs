@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Globalization;
 using System.Drawing;
 using System.IO;
+using IBM.Data.DB2;
 
 namespace ibm.db2.vsnet.gui.HelpUtility
 {

@@ -3,7 +3,8 @@ using System.IO;
 using System.Xml;
 using System.Collections;
 using System.Windows.Forms;
-using db2vc_cpp;
+using IBM.Data.DB2;
+using db2vc_cpp = IBM.Data.DB2;
 
 /******************************************************
  *
