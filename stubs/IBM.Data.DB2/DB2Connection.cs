@@ -1,0 +1,114 @@
+// Stand-in for IBM.Data.DB2.DB2Connection (DB2 ADO.NET provider): a DB2 connection string is mapped onto
+// Npgsql's and the connection goes to a local PostgreSQL server that plays the DB2 server.
+using System;
+using System.Data;
+using System.Data.Common;
+using Npgsql;
+
+namespace IBM.Data.DB2
+{
+   public sealed class DB2Connection : DbConnection
+   {
+      private string connectionString;
+      internal NpgsqlConnection Inner;
+
+      public DB2Connection() { }
+
+      public override string ConnectionString {
+         get { return connectionString; }
+         set { connectionString = value; }
+      }
+
+      /// <summary>Seconds to wait for the server; settable, unlike IDbConnection's.</summary>
+      public new int ConnectionTimeout { get; set; } = 15;
+
+      public override string Database => Inner?.Database;
+      public override string DataSource => Inner?.DataSource;
+      public override string ServerVersion => Inner?.ServerVersion;
+      public override ConnectionState State => Inner?.State ?? ConnectionState.Closed;
+
+      /// <summary>
+      /// database, user id (user Id, user, uid), password (pwd) and persist security info come from the DB2
+      /// string; database and user name are folded to lower case, as PostgreSQL keeps them. Host and port
+      /// come from the settings DB2STUB_HOST and DB2STUB_PORT (localhost and 5432 when unset).
+      /// </summary>
+      internal static string ToNpgsql(string db2, int timeout)
+      {
+         var src = new DbConnectionStringBuilder { ConnectionString = db2 ?? "" };
+         var dst = new NpgsqlConnectionStringBuilder {
+            Host = Setting("DB2STUB_HOST", "localhost"),
+            Port = int.Parse(Setting("DB2STUB_PORT", "5432")),
+         };
+         foreach (string key in src.Keys) {
+            string value = Convert.ToString(src[key]);
+            switch (key.Replace(" ", "").ToLowerInvariant()) {
+               case "database": case "db": dst.Database = value.ToLowerInvariant(); break;
+               case "userid": case "user": case "uid": dst.Username = value.ToLowerInvariant(); break;
+               case "password": case "pwd": dst.Password = value; break;
+               case "persistsecurityinfo": dst.PersistSecurityInfo = bool.Parse(value); break;
+            }
+         }
+         if (timeout > 0) dst.Timeout = timeout;
+         return dst.ConnectionString;
+      }
+
+      internal static string Setting(string name, string fallback)
+      {
+         string value = Environment.GetEnvironmentVariable(name);
+         return string.IsNullOrEmpty(value) ? fallback : value;
+      }
+
+      public override void Open()
+      {
+         if (State == ConnectionState.Open) return;
+         try {
+            Inner?.Dispose();
+            Inner = new NpgsqlConnection(ToNpgsql(connectionString, ConnectionTimeout));
+            Inner.Open();
+         } catch (Exception e) when (!(e is DB2Exception)) {
+            throw DB2Exception.From(e);
+         }
+      }
+
+      public override void Close() { Inner?.Close(); }
+
+      public override void ChangeDatabase(string databaseName) { Inner.ChangeDatabase(databaseName.ToLowerInvariant()); }
+
+      public new DB2Transaction BeginTransaction() => (DB2Transaction)BeginDbTransaction(IsolationLevel.Unspecified);
+
+      protected override DbTransaction BeginDbTransaction(IsolationLevel isolationLevel)
+      {
+         try {
+            return new DB2Transaction(this, Inner.BeginTransaction(isolationLevel));
+         } catch (Exception e) when (!(e is DB2Exception)) {
+            throw DB2Exception.From(e);
+         }
+      }
+
+      protected override DbCommand CreateDbCommand() => new DB2Command { Connection = this };
+
+      protected override void Dispose(bool disposing)
+      {
+         if (disposing) { Inner?.Dispose(); Inner = null; }
+         base.Dispose(disposing);
+      }
+   }
+
+   /// <summary>Stand-in for IBM.Data.DB2.DB2Transaction: a PostgreSQL transaction.</summary>
+   public sealed class DB2Transaction : DbTransaction
+   {
+      private readonly DB2Connection connection;
+      internal readonly NpgsqlTransaction Inner;
+
+      internal DB2Transaction(DB2Connection connection, NpgsqlTransaction inner)
+      {
+         this.connection = connection;
+         Inner = inner;
+      }
+
+      protected override DbConnection DbConnection => connection;
+      public override IsolationLevel IsolationLevel => Inner.IsolationLevel;
+      public override void Commit() { Inner.Commit(); }
+      public override void Rollback() { Inner.Rollback(); }
+   }
+}
