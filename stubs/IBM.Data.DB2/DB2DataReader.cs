@@ -50,7 +50,19 @@ namespace IBM.Data.DB2
             if (GetName(i) == name) return i;
          return inner.GetOrdinal(name);
       }
-      public override string GetDataTypeName(int ordinal) => inner.GetDataTypeName(ordinal);
+      /// <summary>DB2's name of a column's type, as sysibm.db2typename in catalog.sql gives it.</summary>
+      public override string GetDataTypeName(int ordinal)
+      {
+         string pg = inner.GetPostgresType(ordinal).InternalName;
+         switch (pg) {
+            case "int2": return "SMALLINT"; case "int4": return "INTEGER"; case "int8": return "BIGINT";
+            case "float4": return "REAL"; case "float8": return "DOUBLE"; case "numeric": return "DECIMAL";
+            case "bpchar": return "CHARACTER"; case "varchar": return "VARCHAR"; case "text": return "CLOB";
+            case "bytea": return "BLOB"; case "date": return "DATE"; case "time": return "TIME";
+            case "timestamp": case "timestamptz": return "TIMESTAMP"; case "bool": return "BOOLEAN";
+            default: return Db2Sql.ToDb2Name(pg);
+         }
+      }
       public override Type GetFieldType(int ordinal) => inner.GetFieldType(ordinal);
       public override object GetValue(int ordinal) => inner.GetValue(ordinal);
       public override int GetValues(object[] values) => inner.GetValues(values);

@@ -57,9 +57,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 if (value == null)
                 {
-                    // Null means fall back to the DBCONNNAME attribute of the DATACONNECTION node
+                    // Null means fall back to the DBCONNNAME attribute of the DATACONN node
                     // in the current description. That description must be set before this runs.
-                    value = Utilities.GetXmlAttribute(this.ObjectDescription, "DATACONNECTION", 
+                    value = Utilities.GetXmlAttribute(this.ObjectDescription, "DATACONN", 
                         "DBCONNNAME");
                 }
                 m_dbConnName = value;
@@ -89,10 +89,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
             {
                 if (value == null)
                 {
-                    // Null reads DBCONNSTRING from the description. Because this setter also
+                    // Null reads CONNECTIONSTRING from the description. Because this setter also
                     // resets DBConnectionName, both values come from the same node.
-                    value = Utilities.GetXmlAttribute(this.ObjectDescription, "DATACONNECTION", 
-                        "DBCONNSTRING");
+                    value = Utilities.GetXmlAttribute(this.ObjectDescription, "DATACONN", 
+                        "CONNECTIONSTRING");
                 }
                 m_connString = value;
                 // Setting ConnectionString always resets the name, so assign the name after the

@@ -575,7 +575,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			ObjectDescription = objDesc;
 			Name = DefaultFixedName;
 
-			// Null tells the connection subclass to read the value from the DATACONNECTION node of
+			// Null tells the connection subclass to read the value from the DATACONN node of
 			// the description set just above.
 			ConnectionString = null;
 			DBConnectionName = null;

@@ -7,7 +7,7 @@ using IBM.Data.Tools.db2vcxml;
 namespace IBM.Data.Tools.db2vcmui.nongui
 {
 	/// <summary>
-	/// Generates a DB2Command for each stored procedure found under DATACONNECTION/SPS. It emits
+	/// Generates a DB2Command for each stored procedure found under the DATACONN node. It emits
 	/// either setup code or a live component for the component tray.
 	/// </summary>
 	public class IBMDB2CodeGenSP : IBMDB2CodeGenCore
@@ -76,7 +76,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			get
 			{
-				return "DATACONNECTION/SPS" + "/SP";
+				return CacheElem.DATACONN + "/" + ObjectType.PROCEDURE + "S/" + ObjectType.PROCEDURE;
 			}
 		}
 		public override string DefaultFixedName

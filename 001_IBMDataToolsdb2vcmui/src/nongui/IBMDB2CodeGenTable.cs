@@ -915,7 +915,7 @@ public class IBMDB2CodeGenTable : IBMDB2CodeGenCore
   {
     get
     {
-      return "DATACONNECTION/TABLES/TABLE";
+      return CacheElem.DATACONN + "/" + ObjectType.TABLE + "S/" + ObjectType.TABLE;
     }
   }
 

@@ -47,7 +47,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			get
 			{
-				return "DATACONNECTION/UDFS" + "/UDF";
+				return CacheElem.DATACONN + "/" + ObjectType.FUNCTION + "S/" + ObjectType.FUNCTION;
 			}
 		}	
 		public override string DefaultFixedName

@@ -14,7 +14,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			get
 			{
-				return "DATACONNECTION/VIEWS" + "/VIEW";
+				return db2vcxml.CacheElem.DATACONN + "/" + db2vcxml.ObjectType.VIEW + "S/" + db2vcxml.ObjectType.VIEW;
 			}
 		}
 		protected override void WriteTheXMLElementHeader()

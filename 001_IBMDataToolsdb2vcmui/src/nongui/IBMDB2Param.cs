@@ -240,7 +240,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		//Takes in an Paramter node and parses it and creates and sets the class variables...
 		public IBMDB2Param(XmlNode node)
 		{
-			string nameStr = Utilities.GetChildNodeToString(node,CacheElem.PARAMNAME.ToString());
+			string nameStr = Utilities.GetChildNodeToString(node,"PARMNAME");
 			if (nameStr == null)//try for col formated values
 			{
 				nameStr = Utilities.GetChildNodeToString(node,CacheElem.COLNAME.ToString());

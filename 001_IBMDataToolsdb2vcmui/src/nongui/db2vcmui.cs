@@ -366,11 +366,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui {
 
   [GuidAttribute("3CC2F46E-1D25-457a-96FE-122B6D39A2FE")]
   public class PerformanceTimer {
-    [DllImport("Kernel32.dll")]
-    private static extern bool QueryPerformanceCounter(out ulong lpPerformanceCount);
+    private static bool QueryPerformanceCounter(out ulong lpPerformanceCount) { lpPerformanceCount = (ulong)System.Diagnostics.Stopwatch.GetTimestamp(); return true; }
 
-    [DllImport("Kernel32.dll")]
-    private static extern bool QueryPerformanceFrequency(out ulong lpFrequency);
+    private static bool QueryPerformanceFrequency(out ulong lpFrequency) { lpFrequency = (ulong)System.Diagnostics.Stopwatch.Frequency; return true; }
 
     private bool _started=false;
     private bool _stopped=false;
@@ -464,7 +462,6 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities {
   using System.Text;
   using System.Windows.Forms;
   using System.Xml;
-  using IDEAutomation;
 
   [GuidAttribute("F1D1C489-F624-4b62-AFC4-5AC7DAEC2305")]
   public class Utilities {

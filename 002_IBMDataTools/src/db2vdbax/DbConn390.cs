@@ -1,5 +1,4 @@
 using System;
-using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.db2vdbax

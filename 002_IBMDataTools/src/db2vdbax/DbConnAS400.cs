@@ -1,7 +1,6 @@
 using System;
 
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vcutl;
 
 namespace IBM.Data.Tools.db2vdbax
 {

@@ -27,7 +27,7 @@ namespace IBM.Data.Tools.db2vdbax
 	/// Commit - commits the ResultsSet or RowsAffected<br>
 	/// Rollback - rollback the ResultsSet or RowsAffected
 	/// </summary>
-	public	enum	DbCommitRollback	{ NONE, Commit, Rollback };
+	public	enum	DbCommitRollback	{ NONE, Commit, Rollback, None = NONE, COMMIT = Commit, ROLLBACK = Rollback };
 
 	/// <summary>
 	/// SqlStatement is an enumeration indicating what type of statement is made<br>

@@ -292,7 +292,7 @@ namespace IBM.Data.Tools.db2vdbtk
                     }
 					break;
 				}
-				case ObjectType.PROCEDURE:{
+				case ObjectType.PROCEDURE: case ObjectType.PL:{
 					// Procedures are called by name with the parameter objects, so output
 					// parameters are not inlined into text.
 					ds = DbConnection.executeSP(RoutineName, RuntimeSettings.Parms);

@@ -41,6 +41,8 @@ namespace IBM.Data.Tools.db2vtask
 		/// when Run returns.
 		/// </summary>
 		protected int completionCode;
+		public const int TASK_FINISHED_OKAY = (int) IBM.Data.Tools.db2vdbtk.TaskCompletionCode.SUCCESS;
+		public const int TASK_FINISHED_ERROR = (int) IBM.Data.Tools.db2vdbtk.TaskCompletionCode.FAIL;
 		//Async execution
 		private DelegateRunTask RunTask;
 		private AsyncCallback callback;

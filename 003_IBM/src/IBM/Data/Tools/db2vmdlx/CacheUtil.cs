@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Xml;
 using System.Collections;
-using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vdbtk;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vutlx;
@@ -11,7 +10,7 @@ using IBM.Data.Tools.db2vutlx;
 namespace IBM.Data.Tools.db2vmdlx
 {
     /// <summary>
-    /// Holds the cache as a single XmlDocument, CACHE/DATACONNS/DATACONN. Each connection has one
+    /// Holds the cache as a single XmlDocument, CACHE/DATACONN. Each connection has one
     /// child element per object type, and each of those starts with a FILTER child. Most members
     /// work relative to the connection chosen by setConn, whose path is kept in connXPath.
     /// </summary>
@@ -30,13 +29,26 @@ namespace IBM.Data.Tools.db2vmdlx
 
         public CacheUtil()
         {
-            // Gives "DATACONNS/DATACONN". This is relative to the document root, and every
+            // Gives "CACHE/DATACONN". This is relative to the document, and every
             // connection lookup adds a [@DBCONNNAME="..."] predicate to it.
-            commonXpath = CacheElem.DATACONN.ToString()
-                          + "S/"
+            commonXpath = CacheElem.CACHE.ToString()
+                          + "/"
                           + CacheElem.DATACONN.ToString();
             connXPath = null;
             connName = null;
+        }
+
+        // the template's folder that holds the objects of a type: TABLES, VIEWS, PROCEDURES or FUNCTIONS
+        private static String folderOf(ObjectType objectType)
+        {
+            switch (objectType)
+            {
+                case ObjectType.TABLES: return CacheElem.TABLES.ToString();
+                case ObjectType.VIEWS: return CacheElem.VIEWS.ToString();
+                case ObjectType.PROCEDURES: return CacheElem.PROCEDURES.ToString();
+                case ObjectType.FUNCTIONS: return CacheElem.FUNCTIONS.ToString();
+            }
+            return objectType.ToString() + "S";
         }
 
         private void createCacheTemplate()
@@ -325,8 +337,7 @@ namespace IBM.Data.Tools.db2vmdlx
             String xPath = null;
             XmlNodeList parentNode = null;
 
-            xPath = connXPath + "/" + objectType.ToString()
-                   + "S"
+            xPath = connXPath + "/" + folderOf(objectType)
                    + "/" + objectType.ToString();
 
             parentNode = domInstance.SelectNodes(xPath);
@@ -365,7 +376,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 if (platformNameStr != null)
                 {
-                    DbPlatformName platformName = XmlObjectUtil.getPlatformNameFromString(platformNameStr);
+                    DbPlatformName platformName = getPlatformNameFromString(platformNameStr);
                     modelConn.PlatformName = platformName;
                 }
             }
@@ -384,8 +395,7 @@ namespace IBM.Data.Tools.db2vmdlx
             if (uniqueName.IndexOf("\"") >= 0)
                 objectStringQualifier = "'";
 
-            String xPath = connXPath + "/" + objectType.ToString()
-                + "S"
+            String xPath = connXPath + "/" + folderOf(objectType)
                 + "/" + objectType.ToString()
                 + "[" + schemaColName + "=" + schemaStringQualifier + owner + schemaStringQualifier
                 + " and " + objectNameOrIdColName + "=" + objectStringQualifier + uniqueName + objectStringQualifier + "]"
@@ -423,7 +433,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 if (platformNameStr != null)
                 {
-                    DbPlatformName platformName = XmlObjectUtil.getPlatformNameFromString(platformNameStr);
+                    DbPlatformName platformName = getPlatformNameFromString(platformNameStr);
                     modelConn.PlatformName = platformName;
                 }
             }
@@ -438,8 +448,7 @@ namespace IBM.Data.Tools.db2vmdlx
             if (uniqueName.IndexOf("\"") >= 0)
                 objectStringQualifier = "'";
 
-            String xPath = connXPath + "/" + objectType.ToString()
-                + "S"
+            String xPath = connXPath + "/" + folderOf(objectType)
                 + "/" + objectType.ToString()
                 + "[" + schemaColName + "=" + schemaStringQualifier + owner + schemaStringQualifier
                 + " and " + objectNameOrIdColName + "=" + objectStringQualifier + uniqueName + objectStringQualifier + "]";
@@ -775,7 +784,7 @@ namespace IBM.Data.Tools.db2vmdlx
             // at this point set the new name on the connection node
             if (connNode != null)
             {
-                ((XmlNode)connNode.Attributes[CacheElem.CONNECTION.ToString()]).Value = newConnName;
+                ((XmlNode)connNode.Attributes["DBCONNNAME"]).Value = newConnName;
             }
         }
 
@@ -784,7 +793,7 @@ namespace IBM.Data.Tools.db2vmdlx
             // create the Xpath for the object node
             if (objectType == ObjectType.ALL)
             {
-                String xPath = connXPath + "/" + ObjectType.TABLES + "S";
+                String xPath = connXPath + "/" + CacheElem.TABLES;
                 XmlNode parentNode = domInstance.SelectSingleNode(xPath);
                 if (parentNode != null)
                 {
@@ -799,7 +808,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     if (cloneNode != null)
                         parentNode.AppendChild(cloneNode);
                 }
-                xPath = connXPath + "/" + ObjectType.VIEWS + "S";
+                xPath = connXPath + "/" + CacheElem.VIEWS;
                 parentNode = domInstance.SelectSingleNode(xPath);
                 if (parentNode != null)
                 {
@@ -814,7 +823,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     if (cloneNode != null)
                         parentNode.AppendChild(cloneNode);
                 }
-                xPath = connXPath + "/" + ObjectType.PROCEDURES + "S";
+                xPath = connXPath + "/" + CacheElem.PROCEDURES;
                 parentNode = domInstance.SelectSingleNode(xPath);
                 if (parentNode != null)
                 {
@@ -829,7 +838,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     if (cloneNode != null)
                         parentNode.AppendChild(cloneNode);
                 }
-                xPath = connXPath + "/" + ObjectType.FUNCTIONS + "S";
+                xPath = connXPath + "/" + CacheElem.FUNCTIONS;
                 parentNode = domInstance.SelectSingleNode(xPath);
                 if (parentNode != null)
                 {
@@ -867,7 +876,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                     if (platformNameStr != null && platformNameStr.Length != 0)
                     {
-                        DbPlatformName platformName = XmlObjectUtil.getPlatformNameFromString(platformNameStr);
+                        DbPlatformName platformName = getPlatformNameFromString(platformNameStr);
                         modelConn.PlatformName = platformName;
                     }
                 }
@@ -882,8 +891,7 @@ namespace IBM.Data.Tools.db2vmdlx
                 if (uniqueName.IndexOf("\"") >= 0)
                     objectStringQualifier = "'";
 
-                String xPath = connXPath + "/" + objectType.ToString()
-                    + "S"
+                String xPath = connXPath + "/" + folderOf(objectType)
                     + "/" + objectType.ToString()
                     + "[" + schemaColName + "=" + schemaStringQualifier + owner + schemaStringQualifier
                     + " and " + objectNameOrIdColName + "=" + objectStringQualifier + uniqueName + objectStringQualifier
@@ -898,8 +906,7 @@ namespace IBM.Data.Tools.db2vmdlx
         internal Filter getFilter(ObjectType objectType)
         {
             String xPath = connXPath
-                + "/" + objectType.ToString()
-                + "S"
+                + "/" + folderOf(objectType)
                 + "/" + CacheElem.FILTER.ToString();
 
             // If the connection has no FILTER node, an empty Filter is returned instead of null.
@@ -914,8 +921,7 @@ namespace IBM.Data.Tools.db2vmdlx
         internal void setFilter(ObjectType objectType, Filter filter)
         {
             String xPath = connXPath
-                + "/" + objectType.ToString()
-                + "S"
+                + "/" + folderOf(objectType)
                 + "/" + CacheElem.FILTER.ToString();
 
             XmlNode father = domInstance.SelectSingleNode(xPath);
@@ -1040,11 +1046,11 @@ namespace IBM.Data.Tools.db2vmdlx
             // used. A value holding both kinds would still give a broken expression.
             String schemaId = "\"";
             String objectId = "\"";
-            switch (task.Type)
+            switch ((TaskType)task.Type)
             {
                 case TaskType.GET_SERVEROBJECTS:
                     objectType = ((TaskGetServerObjects)task).ObjectType;
-                    resName = connXPath + "/" + objectType.ToString() + "S";
+                    resName = connXPath + "/" + folderOf(objectType);
 
                     // get the filter node
                     XmlNode filterNode = domInstance.SelectSingleNode(resName + @"/FILTER");
@@ -1117,7 +1123,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     if (uniquename.IndexOf("\"") >= 0)
                         objectId = "'";
 
-                    resName = connXPath + "/" + objectType.ToString() + "S"
+                    resName = connXPath + "/" + folderOf(objectType)
                         + "/" + objectType.ToString()
                         + "[" + schemaColName + "=" + schemaId + owner + schemaId
                         + " and " + objectNameOrIdColName + "=" + objectId + uniquename + objectId + "]";
@@ -1184,7 +1190,7 @@ namespace IBM.Data.Tools.db2vmdlx
                         if (uniquename.IndexOf("\"") >= 0)
                             objectId = "'";
 
-                        resName = connXPath + "/" + objectType.ToString() + "S"
+                        resName = connXPath + "/" + folderOf(objectType)
                             + "/" + objectType.ToString()
                             + "[" + schemaColName + "=" + schemaId + owner + schemaId
                             + " and " + objectNameOrIdColName + "=" + objectId + uniquename + objectId + "]";
@@ -1260,7 +1266,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     if (uniquename.IndexOf("\"") >= 0)
                         objectId = "'";
 
-                    resName = connXPath + "/" + objectType.ToString() + "S"
+                    resName = connXPath + "/" + folderOf(objectType)
                         + "/" + objectType.ToString()
                         + "[" + schemaColName + "=" + schemaId + owner + schemaId
                         + " and " + objectNameOrIdColName + "=" + objectId + uniquename + objectId + "]";
@@ -1307,7 +1313,7 @@ namespace IBM.Data.Tools.db2vmdlx
                     if (uniquename.IndexOf("\"") >= 0)
                         objectId = "'";
 
-                    resName = connXPath + "/" + objectType.ToString() + "S"
+                    resName = connXPath + "/" + folderOf(objectType)
                         + "/" + objectType.ToString()
                         + "[" + schemaColName + "=" + schemaId + owner + schemaId
                         + " and " + objectNameOrIdColName + "=" + objectId + uniquename + objectId + "]";

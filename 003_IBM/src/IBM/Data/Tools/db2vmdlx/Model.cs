@@ -6,8 +6,6 @@ using System.Runtime.InteropServices;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vdbtk;
-using IBM.Data.Tools.db2vdbtk.db2vrtk;
-using IBM.Data.Tools.db2vutl;
 using IBM.Data.Tools.db2vutlx;
 
 namespace IBM.Data.Tools.db2vmdlx 
@@ -461,8 +459,8 @@ namespace IBM.Data.Tools.db2vmdlx
 			{
 				string quotedOwner = owner;
 				string quotedName = uniqueName;
-				DbUtil.getQuotedNameForObject(ref quotedOwner);
-				DbUtil.getQuotedNameForObject(ref quotedName);
+				quotedOwner = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.getQuotedNameForObject(quotedOwner);
+				quotedName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.getQuotedNameForObject(quotedName);
 
 				// On z/OS the unquoted, trimmed owner and name are used, so a null owner or
 				// uniqueName throws here.

@@ -1,4 +1,3 @@
-using db2vdbrtk=IBM.Data.Tools.db2vdbtk.db2vrtk;
 
 namespace IBM.Data.Tools.db2vmdlx 
 {
