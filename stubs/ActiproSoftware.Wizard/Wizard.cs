@@ -262,6 +262,16 @@ namespace ActiproSoftware.Wizard
                 SelectedIndex = m_selectedIndex + 1;
         }
 
+        /// <summary>Pages that are not shown are not children, so they are disposed here.</summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                foreach (WizardPage page in m_pages)
+                    if (page != SelectedPage)
+                        page.Dispose();
+            base.Dispose(disposing);
+        }
+
         internal void RefreshHeader()
         {
             WizardPage page = SelectedPage;

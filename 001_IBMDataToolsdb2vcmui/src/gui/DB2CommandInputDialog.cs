@@ -6,12 +6,10 @@ using System.Runtime.InteropServices;
 using IBM.Data.DB2;
 using System.Resources;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.DB2.Diagnostics;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.DB2.Internal;
 
 
 namespace IBM.Data.Tools.db2vcmui.gui

@@ -277,7 +277,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
     {
       String connectionStr = null;
 
-      // The add-in is expected to return XML for one DATACONNECTION. A missing add-in, a null
+      // The add-in is expected to return XML for one DATACONN. A missing add-in, a null
       // result or an empty result ends the action silently.
       Object classInstance = nongui.AddinHelper.GetAddinObject();
       if ( classInstance == null )
@@ -359,8 +359,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
       XmlDocument xDoc = new XmlDocument();
       xDoc.LoadXml( conXML );
       
-      // Only DATACONNECTION children of a DATACONNECTIONS root are read.
-      XmlNodeList xDataConNodes = xDoc.SelectNodes( "/DATACONNECTIONS/DATACONNECTION" );
+      // Only DATACONN children of the root (the explorer's CACHE, or DATACONNECTIONS) are read.
+      XmlNodeList xDataConNodes = xDoc.SelectNodes( "/*/" + CacheElem.DATACONN.ToString() );
       foreach ( XmlNode node in xDataConNodes )
         _addToTheConnectionList( node );
     }
@@ -373,7 +373,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
     /// </summary>
     private bool _addToTheConnectionList( XmlNode conNode )
     {
-      String conName = Utilities.GetXmlAttribute( conNode, ".", CacheElem.CONNECTION_NAME.ToString() );
+      String conName = Utilities.GetXmlAttribute( conNode, ".", "DBCONNNAME" );
       if ( ( conName == null ) || ( conName.Trim().Length == 0 ) )
         return false;
  
@@ -604,16 +604,16 @@ namespace IBM.Data.Tools.db2vcmui.gui
           XmlDocument xDoc = new XmlDocument();
           xDoc.LoadXml( value );
           
-          XmlNode dataConnectionNode = xDoc.SelectSingleNode( "/" + CacheElem.DATACONNECTION.ToString() );
+          XmlNode dataConnectionNode = xDoc.SelectSingleNode( "/" + CacheElem.DATACONN.ToString() );
           if( dataConnectionNode == null )
             return;
 
-          String conName = Utilities.GetXmlAttribute( dataConnectionNode, ".", CacheElem.CONNECTION_NAME.ToString() );
+          String conName = Utilities.GetXmlAttribute( dataConnectionNode, ".", "DBCONNNAME" );
           String dbAlias = Utilities.GetXmlAttribute( dataConnectionNode, ".", CacheElem.DBALIAS.ToString() );
           String tmpconName = Utilities.GetXmlAttribute( dataConnectionNode, ".", CacheElem.USERID.ToString() );
           String generatedConName;
           // The generated name is "alias.user" when a user ID is present, or the alias alone when
-          // it is not. It falls back to CONNECTION_NAME when the alias is null. For example, alias
+          // it is not. It falls back to DBCONNNAME when the alias is null. For example, alias
           // SAMPLE and user db2admin give "SAMPLE.db2admin".
           if ( ( tmpconName != null ) && ( tmpconName.Trim().Length != 0 ) )
           {
@@ -628,11 +628,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
             generatedConName = conName;
             
           if ( ( conName == null ) || ( conName.Trim().Length == 0 ) )
-            Utilities.SetXmlAttribute( dataConnectionNode, ".", CacheElem.CONNECTION_NAME.ToString(), generatedConName );
+            Utilities.SetXmlAttribute( dataConnectionNode, ".", "DBCONNNAME", generatedConName );
           else if ( ! conName.ToUpper().Equals( generatedConName.ToUpper() ) )
           {
             if ( ( ConnectionComboBox.Items.Count != 0 ) && ( ConnectionComboBox.Items.Contains( conName ) ) )
-              Utilities.SetXmlAttribute( dataConnectionNode, ".", CacheElem.CONNECTION_NAME.ToString(), generatedConName );
+              Utilities.SetXmlAttribute( dataConnectionNode, ".", "DBCONNNAME", generatedConName );
             else
               generatedConName = conName;
           }
@@ -658,9 +658,9 @@ namespace IBM.Data.Tools.db2vcmui.gui
     /// </summary>
     public String ComposeTheConXMLString()
     {
-      String str = "<" + CacheElem.DATACONNECTION.ToString() +
+      String str = "<" + CacheElem.DATACONN.ToString() +
                    " " + CacheElem.DBALIAS.ToString() + "=\"" + System.Security.SecurityElement.Escape( DBAlias ) + "\"" +
-                   " " + CacheElem.CONNECTION_NAME.ToString() + "=\"" + System.Security.SecurityElement.Escape( ConnectionName ) + "\"" +
+                   " DBCONNNAME=\"" + System.Security.SecurityElement.Escape( ConnectionName ) + "\"" +
                    " " + CacheElem.USERID.ToString() + "=\"" + System.Security.SecurityElement.Escape( UserID ) + "\"" +
                    " " + CacheElem.PASSWORD.ToString() + "=\"" + System.Security.SecurityElement.Escape( Passwsord ) + "\"" +
                    " " + CacheElem.CONNECTIONSTRING.ToString() + "=\"" + System.Security.SecurityElement.Escape( ComposeTheConnectionString() ) + "\"" +
@@ -689,7 +689,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
     private void _setTheConProperties( XmlNode node )
     {
       CurrentConnectionXMLNode = node;
-      ConnectionName    = Utilities.GetXmlAttribute( node, ".", CacheElem.CONNECTION_NAME.ToString() );
+      ConnectionName    = Utilities.GetXmlAttribute( node, ".", "DBCONNNAME" );
       DBAlias           = Utilities.GetXmlAttribute( node, ".", CacheElem.DBALIAS.ToString() );
       UserID            = Utilities.GetXmlAttribute( node, ".", CacheElem.USERID.ToString() );
       Passwsord         = Utilities.GetXmlAttribute( node, ".", CacheElem.PASSWORD.ToString() );
@@ -747,7 +747,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
     {
       if ( connectionStringParser() )
       {
-        // A null name makes ComposeTheConXMLString emit an empty CONNECTION_NAME.
+        // A null name makes ComposeTheConXMLString emit an empty DBCONNNAME.
         // ConnectionStringXML then assigns the generated name.
         ConnectionName = null;
         ConnectionStringXML = ComposeTheConXMLString();

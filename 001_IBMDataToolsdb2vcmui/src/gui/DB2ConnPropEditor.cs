@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vcmui.util;
 using System.Runtime.InteropServices;
 
 namespace IBM.Data.Tools.db2vcmui.gui

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vcutl;
 using System.Runtime.InteropServices;
 using System.Xml;
 using IBM.Data.Tools.db2vcxml;
@@ -462,7 +461,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
             set
             {
                 this.m_optVisible = value;
-                if (this.m_optVisible)
+                if (!this.m_optVisible)
                 {
                     // Both branches check Contains first, so setting the same value twice neither
                     // removes a missing page nor adds the page a second time.

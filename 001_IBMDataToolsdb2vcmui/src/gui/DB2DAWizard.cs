@@ -8,12 +8,9 @@ using System.Drawing.Printing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vshmi;
-using IBM.Data.Tools.db2vutl;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vcmui.nongui;
-using IBM.Data.Tools.db2vcmui.nongui.com;
 using IBM.Data.Tools.db2vcxml;
 
 namespace IBM.Data.Tools.db2vcmui.gui
@@ -557,7 +554,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         void SelParamBTN_Click(object sender, System.EventArgs e)
         {
-            DB2ParameterDlgWindow dlg = new DB2ParameterDlgWindow( DB2SelectCommand );
+            DB2CommandInputDialog dlg = new DB2CommandInputDialog( DB2SelectCommand );
             dlg.StartPosition = FormStartPosition.CenterParent;
             dlg.ShowDialog(this);
             // The box is refreshed from the command after the dialog closes, so both show the same
@@ -828,7 +825,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         void InsertParamBTN_Click(object sender, System.EventArgs e)
         {
-            DB2ParameterDlgWindow dlg = new DB2ParameterDlgWindow( DB2InsertCommand );
+            DB2CommandInputDialog dlg = new DB2CommandInputDialog( DB2InsertCommand );
             dlg.StartPosition = FormStartPosition.CenterParent;
             dlg.ShowDialog(this);
             InsertEditBox.Text = DB2InsertCommand.CommandText;
@@ -858,7 +855,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         void UpdateParamBtn_Click(object sender, System.EventArgs e)
         {
-            DB2ParameterDlgWindow dlg = new DB2ParameterDlgWindow( DB2UpdateCommand );
+            DB2CommandInputDialog dlg = new DB2CommandInputDialog( DB2UpdateCommand );
             dlg.StartPosition = FormStartPosition.CenterParent;
             dlg.ShowDialog(this);
             UpdateEditBox.Text = DB2UpdateCommand.CommandText;
@@ -883,7 +880,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         void DeleteParamBtn_Click(object sender, System.EventArgs e)
         {
-            DB2ParameterDlgWindow dlg = new DB2ParameterDlgWindow( DB2DeleteCommand );
+            DB2CommandInputDialog dlg = new DB2CommandInputDialog( DB2DeleteCommand );
             dlg.StartPosition = FormStartPosition.CenterParent;
             dlg.ShowDialog(this);
             DeleteEditBox.Text = DB2DeleteCommand.CommandText;
@@ -1036,11 +1033,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
                 // The adapter is offered as a service only while its commands are placed on the
                 // tray. The finally block removes it even if a transfer throws.
-                vsCodeBridge.AddService( typeof(IBM.Data.DB2.DB2DataAdapter), m_db2DataDataAdapter );
+                vsCodeBridge?.AddService( typeof(IBM.Data.DB2.DB2DataAdapter), m_db2DataDataAdapter );
 
                 try
                 {
-                    vsCodeBridge.AddToTheComponentTray( m_db2DataDataAdapter );
+                    vsCodeBridge?.AddToTheComponentTray( m_db2DataDataAdapter );
                     m_db2DataDataAdapter.SelectCommand = tfansferTheData( m_db2DataDataAdapter.SelectCommand, DB2SelectCommand, vsCodeBridge, IBMDB2CodeGenCore.DEFAULT_SELECT_VAR_NAME );
                     m_db2DataDataAdapter.UpdateCommand = tfansferTheData( m_db2DataDataAdapter.UpdateCommand, DB2UpdateCommand, vsCodeBridge, IBMDB2CodeGenCore.DEFAULT_UPDATE_VAR_NAME );
                     m_db2DataDataAdapter.DeleteCommand = tfansferTheData( m_db2DataDataAdapter.DeleteCommand, DB2DeleteCommand, vsCodeBridge, IBMDB2CodeGenCore.DEFAULT_DELETE_VAR_NAME );
@@ -1048,7 +1045,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 }
                 finally
                 {
-                    vsCodeBridge.RemoveService(typeof(IBM.Data.DB2.DB2DataAdapter));
+                    vsCodeBridge?.RemoveService(typeof(IBM.Data.DB2.DB2DataAdapter));
                 }
 
                 // Mappings are rebuilt only when the select text was edited in this session;

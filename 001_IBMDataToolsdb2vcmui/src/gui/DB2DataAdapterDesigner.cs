@@ -4,7 +4,6 @@ using System.ComponentModel.Design;
 using System.ComponentModel;
 using IBM.Data.DB2;
 using System.Windows.Forms.Design;
-using IBM.Data.Tools.db2vcmui.util;
 
 namespace IBM.Data.Tools.db2vcmui.gui
 {

@@ -331,7 +331,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			ParameterType.Type		=null;
 			ParamNameField.Text		=null;
 			ParamModeComboBox.Text	=null;
-            SourceColumnTextField.Text = null;
+            SourceColumnTextField.Text = "";
             SourceVersionComoBox.Text = null;
 			IsNullableCheckBox.CheckState = WSForms.CheckState.Unchecked;
 			ParamModeComboBox.SelectedText=null;

@@ -8,13 +8,24 @@ using System.Runtime.InteropServices;
 using EnvDTE;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcmui.eventargs;
-using IBM.Data.Tools.db2vcmui.exceptions;
 namespace IBM.Data.Tools.db2vcmui.gui {
 	/// <summary>
 	/// Summary description for IBMDB2DataTypeWidget.
 	/// </summary>
 	[Guid("D8A28F5A-348B-4968-8933-693FC974E160")]
 	public class IBMDB2DataTypeWidget : System.Windows.Forms.UserControl {
+		public IBMDB2DataTypeWidget() {
+			InitializeComponent();
+			IBMDB2DataTypeObject = null;
+			m_LengthErrorMessage = new SortedList();
+			for (int i = 0; i < LENGTH_ERROR_MESSAGES.GetLength(0); i++)
+				m_LengthErrorMessage.Add(LENGTH_ERROR_MESSAGES[i, 0], LENGTH_ERROR_MESSAGES[i, 1]);
+			m_pointSchemaLabel = EncodingSchemaLabel.Location;
+			m_pointSchemaField = EncodingSchemaComboBox.Location;
+			m_pointSubTypeLabel = CharacterSubTypeLabel.Location;
+			m_pointSubTypeField = CharacterSubTypeComboBox.Location;
+		}
+
 		/// <summary>
 		/// Several controls share a position: length and precision at (168,24), scale and unit at
 		/// (272,24), encoding and CCSID at (168,72). SetTheParamTypeAttrs shows at most one of each

@@ -3,7 +3,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vcutl.cp;
 using IBM.Data.Tools.db2vcmui.eventargs;
 using System.Runtime.InteropServices;
 

@@ -826,7 +826,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 			if(RunTimeOptionsTextField.Text.Trim().Equals(m_os390Setting.OS390RunTimeOptions))
 				return;
 			m_os390Setting.OS390RunTimeOptions = RunTimeOptionsTextField.Text.Trim();
-			RunTimeOptionsTextField.Text = m_os390Setting.OS390RunTimeOptions;
+			RunTimeOptionsTextField.Text = m_os390Setting.OS390RunTimeOptions ?? "";
 		}
 
 		private void BuildOwnerTextField_TextChanged(object sender, System.EventArgs e)

@@ -5,8 +5,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using IBM.Data.Tools.db2vwiz.sp.nongui;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vcmui.sp.nongui;
-using IBM.Data.Tools.db2vcutl.SP;
 
 using IBM.Data.Tools.db2vcxml;
 

@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using IBM.Data.Tools.db2vwiz.sp.nongui;
 using IBM.Data.Tools.db2vcmui;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
-using IBM.Data.Tools.db2vcutl.SP;
-using IBM.Data.Tools.db2vcmui.sp.nongui;
 using IBM.Data.DB2;
 using System.Data;
 using IBM.Data.Tools.db2vcxml;

@@ -143,7 +143,7 @@ namespace IBM.Data.Tools.db2vwiz.sp.gui
 		public VSStoredProcWizard(string connXML, string SPXmlFileName, string SPCodeFileName, string platform)
 		{
 			InitializeComponent();
-			BaseGUIInitialization(null, SPXmlFileName, SPCodeFileName, platform, null);
+			BaseGUIInitialization(connXML, SPXmlFileName, SPCodeFileName, platform, null);
 			PostBaseGUIInitialization();
 		}
 

@@ -4,7 +4,6 @@ using System.Collections ;
 using System.Xml ;
 using System.Xml.Serialization ;
 using IBM.Data.DB2 ;
-using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vutlx ;
 using IBM.Data.Tools.db2vcmui ;

@@ -3,7 +3,6 @@ namespace IBM.Data.Tools.db2vwiz.sp.nongui
     using System;
     using System.Data;
     using IBM.Data.Tools.db2vwiz;
-    using IBM.Data.Tools.db2vwiz.nongui;
     using System.Collections;
     using IBM.Data.DB2;
     using IBM.Data.Tools.db2vcxml;
@@ -249,12 +248,12 @@ namespace IBM.Data.Tools.db2vwiz.sp.nongui
                 return null;
 
             ArrayList paramList = new ArrayList();
-            DataTable resulttable = ((DataSet)(output[0])).Tables[RoutineConstant.ROUTINE_OUTPUT.ToString()];
+            DataTable resulttable = ((DataSet)(output[0])).Tables[RoutineConstant.OUTPUT.ToString()];
             if (resulttable != null)
             {
                 foreach (DataRow resultrow in resulttable.Rows)
                 {
-                    object o = resultrow[RoutineConstant.ROUTINE_OUTPUT.ToString()];
+                    object o = resultrow[RoutineConstant.OUTPUT.ToString()];
                     paramList.Add(o);
                 }
             }

@@ -3,7 +3,6 @@ namespace IBM.Data.Tools.db2vwiz.sp.nongui
     using System;
     using System.Xml;
     using IBM.Data.Tools.db2vwiz;
-    using IBM.Data.Tools.db2vwiz.nongui;
     using IBM.Data.DB2;
     using IBM.Data.Tools.db2vcmui.nongui;
     using System.Runtime.InteropServices;

@@ -7,10 +7,8 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using IBM.Data.DB2;
 
-using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vdbax;
 using IBM.Data.Tools.db2vcmui;
-using IBM.Data.Tools.db2vcmui.guiutilities;
 using IBM.Data.Tools.db2vcmui.eventargs;
 using IBM.Data.Tools.db2vcmui.nongui.utilities;
 using IBM.Data.Tools.db2vutlx;
@@ -72,7 +70,7 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
 			
 			// A default statement is created and registered under its name, which is the key in
 			// SQLStatementsList.
-			m_currentSQL = m_spManager.CreateASQLStatement (null);
+			m_currentSQL = m_spManager.CreateASQLStatement ((string)null);
 			m_spManager.SQLStatementsList.Add ( m_currentSQL.Name, m_currentSQL);
 			SQLStatementField.Text = m_currentSQL.SQLStatement;
 			SQLNameField.Text = m_currentSQL.Name;

@@ -1,0 +1,207 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.db2vcmui.nongui;
+using IBM.Data.Tools.db2vwiz.customdialogues;
+using IBM.Data.Tools.db2vwiz.cutomdialogues;
+using IBM.Data.Tools.db2vwiz.sp.gui;
+using IBM.Data.Tools.db2vwiz.sp.nongui;
+using IBM.Data.Tools.db2vwiz.udf.gui;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	// The wizards' name counters and default statements are static: these tests run alone.
+	[CollectionDefinition("Wizards", DisableParallelization = true)]
+	public class WizardCollection { }
+
+	/// <summary>The stored procedure wizard, with its manager in the test's reach.</summary>
+	class SPWizard : VSStoredProcWizard
+	{
+		public SPWizard(string connXML, string xmlFile, string codeFile) : base(connXML, xmlFile, codeFile) { }
+		public VSSPManager Manager { get { return m_spManager; } }
+	}
+
+	class UDFWizard : VSUDFWizard
+	{
+		// as a host that knows the platform opens it
+		public UDFWizard(string connXML) : base(connXML, null, null, "LUW") { }
+		public VSSPManager Manager { get { return m_spManager; } }
+		public SQLISenseCtrl Statement { get { return SQLStatementField; } }
+		public ComboBox OutputType { get { return UDFOutPutTypeComboBox; } }
+	}
+
+	[Collection("Wizards")]
+	public class WizardTests : IDisposable
+	{
+		const string Db = "database=SAMPLE;user id=db2inst1;password=db2inst1";
+		// the connection as the connection editor hands it to a wizard (DB2ConnPropEditorForm.GetConnXML)
+		const string ConnXml = "<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"SAMPLE\" USERNAME=\"db2inst1\" PASSWORD=\"db2inst1\""
+			+ " CONNSTR=\"" + Db + "\" PLATFORM=\"UDB_LUW\" DBVERSION=\"DB2_VERSION_8_0\" DEFAULTOWNER=\"WIZTESTS\"/>";
+		readonly string dir = Path.Combine(Path.GetTempPath(), "wizards-" + Guid.NewGuid().ToString("N"));
+
+		public WizardTests() { Directory.CreateDirectory(dir); }
+
+		public void Dispose() { Directory.Delete(dir, true); }
+
+		static VSSPParam Param(VSSPManager manager, string name, string type, string mode, int position)
+		{
+			VSSPParam param = manager.CreateAParameter(name, null);
+			param.Type = type;
+			param.paramMode = CNLS.loadString(mode);
+			param.paramOrderPosition = position;
+			manager.ParametersList.Add(param.paramName, param);
+			return param;
+		}
+
+		[Fact]
+		public void StoredProcedureScriptAndXmlThatReopensTheWizard()
+		{
+			string xmlFile = Path.Combine(dir, "emp.xml"), codeFile = Path.Combine(dir, "emp.db2");
+			VSSPManager manager = new VSSPManager(null, xmlFile, codeFile);
+			manager.SPName = "EMP_BY_DEPT";
+			manager.SpecificName = "EMP_BY_DEPT_1";
+			manager.SchemaName = "WIZTESTS";
+			manager.Comment = "Employees of a department";
+			Param(manager, "DEPT", "CHAR", "PARAM_TYPE_IN", 1).paramLength = 3;
+			Param(manager, "HOW_MANY", "INTEGER", "PARAM_TYPE_OUT", 2);
+			VSSPSQLStmnt select = manager.CreateASQLStatement((string)null);
+			select.SQLStatement = "SELECT EMPNO, LASTNAME FROM EMPLOYEE WHERE WORKDEPT = DEPT";
+			select.SQLOrder = 1;
+			manager.SQLStatementsList.Add(select.Name, select);
+			manager.ErrorsType = VSSPManager.SP_SQL_STATE_ERROR;
+			manager.GenerateDropStmnt = true;
+			manager.GenerateGrantPermissionStmnt = true;
+
+			string script = manager.GetCode(true);
+			Assert.Equal(script, File.ReadAllText(codeFile));
+			Assert.Equal(xmlFile, manager.GetXML());
+			Assert.Contains("DROP SPECIFIC PROCEDURE WIZTESTS.EMP_BY_DEPT_1", script);
+			Assert.Matches(@"CREATE PROCEDURE WIZTESTS.EMP_BY_DEPT\(\s+IN\s+DEPT\s+CHARACTER\(3\),\s+OUT\s+HOW_MANY\s+INTEGER,", script);
+			Assert.Contains("DYNAMIC RESULT SETS 1", script);
+			Assert.Matches(@"DECLARE DB2_SP_SQL1 CURSOR WITH RETURN FOR\s+SELECT EMPNO, LASTNAME FROM EMPLOYEE WHERE WORKDEPT = DEPT;", script);
+			Assert.Contains("OPEN DB2_SP_SQL1;", script);
+			Assert.Contains("COMMENT ON SPECIFIC PROCEDURE WIZTESTS.EMP_BY_DEPT_1 IS 'Employees of a department'", script);
+			Assert.Contains("GRANT EXECUTE ON SPECIFIC PROCEDURE WIZTESTS.EMP_BY_DEPT_1 TO PUBLIC", script);
+
+			SPWizard reopened = new SPWizard(null, null, codeFile);
+			reopened.SetUpTheWizard(xmlFile, true);
+			Assert.Equal(manager.ToXML(true), reopened.Manager.ToXML(true));
+
+			manager.GenerateDropStmnt = false;
+			manager.GenerateGrantPermissionStmnt = false;
+			script = manager.GetCode(false);
+			Assert.DoesNotContain("DROP SPECIFIC", script);
+			Assert.DoesNotContain("GRANT", script);
+		}
+
+		/// <summary>The UDF wizard from its first page to the return type page, as a user goes.</summary>
+		static UDFWizard ToReturnTypePage(string outputType, string sql)
+		{
+			UDFWizard wizard = new UDFWizard(ConnXml);
+			wizard.OutputType.SelectedItem = CNLS.loadString(outputType);
+			wizard.Wizard.GoNext();
+			wizard.Wizard.GoNext();
+			wizard.Statement.Text = sql;
+			wizard.Wizard.GoNext();
+			Assert.Equal(3, wizard.Wizard.SelectedIndex);
+			return wizard;
+		}
+
+		[Fact]
+		public void UdfReturnsTheTypesTheDatabaseReports()
+		{
+			TaskDatabase.Execute("DROP SCHEMA IF EXISTS wiztests CASCADE; CREATE SCHEMA wiztests;"
+				+ "CREATE TABLE wiztests.staff (id integer, name varchar(20), hired date)");
+			try
+			{
+				string scalar = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "DATE('2024-01-31')").Manager.GetCode(false);
+				Assert.Matches(@"CREATE FUNCTION WIZTESTS.UDF\d+\s*\(\s*\)\s+RETURNS DATE\b", scalar);
+
+				string table = ToReturnTypePage("WIS_UDF_OUT_TABLE_TYPE", "SELECT ID, NAME, HIRED FROM WIZTESTS.STAFF").Manager.GetCode(false);
+				Assert.Matches(@"RETURNS TABLE\s*\(\s*ID\s+INTEGER,\s*NAME\s+VARCHAR\(\d+\),\s*HIRED\s+DATE\s*\)", table);
+			}
+			finally
+			{
+				TaskDatabase.Execute("DROP SCHEMA wiztests CASCADE");
+			}
+		}
+
+		static void Invoke(object target, string handler)
+		{
+			target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { target, EventArgs.Empty });
+		}
+
+		static DataGrid Grid(ParamValueInputDialog dialog)
+		{
+			return (DataGrid)typeof(ParamValueInputDialog).GetField("ParamDataGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
+		}
+
+		[Fact]
+		public void ValuesEnteredInTheGridReachTheParameters()
+		{
+			IBMDB2Param count = new IBMDB2Param("HOW_MANY") { Type = "INTEGER" };
+			IBMDB2Param name = new IBMDB2Param("WHO") { Type = "VARCHAR", paramValue = "'ANN'" };
+			IBMDB2Param note = new IBMDB2Param("NOTE") { Type = "VARCHAR", paramValue = "x" };
+			SortedList parms = new SortedList { { count.paramName, count }, { name.paramName, name }, { note.paramName, note } };
+			ParamValueInputDialog dialog = new ParamValueInputDialog(parms);
+			DataGrid grid = Grid(dialog);
+			// rows in key order: HOW_MANY, NOTE, WHO; the quotes around a value are taken off for the grid
+			Assert.Equal("ANN", grid[2, 3]);
+			// a row whose value is null starts with its null box checked: the user clears it first
+			Assert.Equal(true, grid[0, 2]);
+			grid[0, 2] = false;
+			grid[0, 3] = "42";
+			grid[1, 2] = true;
+			grid[2, 3] = "BOB";
+			Invoke(dialog, "OKButton_Click");
+			Assert.Equal(42, count.Db2ValueObject);
+			Assert.Null(note.paramValue);
+			Assert.Equal("BOB", name.Db2ValueObject);
+
+			// a value an INTEGER cannot take reaches the parameter, and its type class refuses it
+			dialog = new ParamValueInputDialog(parms);
+			grid = Grid(dialog);
+			grid[0, 3] = "forty-two";
+			Invoke(dialog, "OKButton_Click");
+			Assert.Equal("forty-two", count.paramValue);
+			Assert.Null(count.Db2ValueObject);
+		}
+
+		[Fact]
+		public void BuildOptionsGoThroughExecuteSPAndAMissingRoutineLeavesTheDialogAsItWas()
+		{
+			TaskDatabase.Execute("DROP SCHEMA IF EXISTS wiztests CASCADE; CREATE SCHEMA wiztests;"
+				+ "CREATE PROCEDURE wiztests.getvars(OUT a varchar, OUT b varchar, OUT c varchar, OUT d varchar, OUT e integer)"
+				+ " LANGUAGE plpgsql AS 'BEGIN a := ''-DPRE''; b := ''/opt/cc''; c := ''cc -c''; d := ''TRUE''; e := 7; END'");
+			try
+			{
+				// the stand-in server has no compiler-variables routine (db2psmdr!psmd_GetCompilerVariables):
+				// ExecuteSP hands back no values and the dialog keeps what it holds
+				BldStoredProcOptionsDlgInput dialog = new BldStoredProcOptionsDlgInput(ConnXml);
+				BldStoredProcOptionsWidget widget = dialog.SPBldOptionsWidget;
+				Assert.NotNull(widget.ModelConnObject);
+				Assert.True(string.IsNullOrEmpty(widget.CompileOptions));
+				widget.PreCompileOptions = "-DNEW";
+				Invoke(dialog, "OKButton_Click");
+				Assert.Equal("-DNEW", widget.PreCompileOptions);
+
+				// the widget's five settings as the call's parameters, on a routine the server has:
+				// they come back in the order the widget reads them
+				ArrayList settings = (ArrayList)typeof(BldStoredProcOptionsWidget)
+					.GetMethod("setUpTheParameters", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(widget, null);
+				ArrayList values = new VSSPMetaDataParser(ConnXml).ExecuteSP("WIZTESTS.GETVARS", settings);
+				Assert.Equal(new object[] { "-DPRE", "/opt/cc", "cc -c", "TRUE", "7" }, values.ToArray());
+				Assert.Null(new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_GetCompilerVariables", settings));
+			}
+			finally
+			{
+				TaskDatabase.Execute("DROP SCHEMA wiztests CASCADE");
+			}
+		}
+	}
+}
