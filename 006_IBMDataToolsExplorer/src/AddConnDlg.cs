@@ -7,10 +7,8 @@ using System.Windows.Forms;
 using IBM.Data.Tools.db2vdbax;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vutlx;
-using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vmdlx;
 using IBM.Data.Tools.db2vwiz;
-using IBM.Data.Tools.db2vshmi;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui;
 

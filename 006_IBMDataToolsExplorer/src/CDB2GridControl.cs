@@ -21,6 +21,16 @@ namespace IBM.Data.Tools.Explorer
 		private Object gridCtrl;
 		private Task m_task = null;
 
+		public CDB2GridControl(_DTE applicationObject, AddIn addInInstance, Task task)
+		{
+			this.applicationObject = applicationObject;
+			this.addInInstance = addInInstance;
+			m_task = task;
+			// each grid is a tool window of its own, named after the task, holding a ResultsCtl
+			gridWindow = applicationObject.Windows.CreateToolWindow(addInInstance, "DB2GridCtrl.DB2GridCtrl", task.GetTaskTitle(), "{" + Guid.NewGuid() + "}", ref gridCtrl);
+			gridCtrl.GetType().InvokeMember("LoadDB2GridCtrl", BindingFlags.InvokeMethod, null, gridCtrl, new Object[] { applicationObject });
+		}
+
 		public void DisplayDataSet(DataSet inDataSet, string inTableName, OutputManager inOm)
 		{
 			Object[] parameters = new Object[4];

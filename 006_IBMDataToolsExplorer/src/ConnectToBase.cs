@@ -578,14 +578,15 @@ namespace IBM.Data.Tools.Explorer
             }
 
             DialogResult dlgRssult = editor.ShowDialog();
-            editor.Dispose();
             if (dlgRssult == DialogResult.OK)
             {
                 xmlOut = editor.GetConnXML();
+                editor.Dispose();
                 return true;
             }
             else
             {
+                editor.Dispose();
                 return false;
             }
         }
@@ -625,7 +626,15 @@ namespace IBM.Data.Tools.Explorer
         }
         public stdole.IPictureDisp getIPict(Image img)
         {
-            return (stdole.IPictureDisp)AxHost.GetIPictureDispFromPicture(img);
+            try
+            {
+                return (stdole.IPictureDisp)AxHost.GetIPictureDispFromPicture(img);
+            }
+            catch (NotImplementedException)
+            {
+                // Mono makes no COM pictures: the window keeps the host's tab picture.
+                return null;
+            }
         }
     }
 }

@@ -11,13 +11,11 @@ using System.Runtime.Remoting;
 using System.Data.Common;
 using EnvDTE;
 using IBM.Data.DB2;
-using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vdbax;
 using IBM.Data.Tools.db2vdbtk;
 using IBM.Data.Tools.db2vmdlx;
-using IBM.Data.Tools.db2vshmi;
 using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vwiz;
@@ -223,6 +221,7 @@ namespace IBM.Data.Tools.Explorer
 					mi = new MenuItem(CNLS.loadString("AddConnectionWindow"), new System.EventHandler(OnPopupAddConn));
 				    mi.Shortcut = Shortcut.CtrlA;
 					expContextMenu.MenuItems.Add(mi);
+					expContextMenu.MenuItems.Add(new MenuItem(CNLS.loadString("Refresh"), new System.EventHandler(OnPopupRefresh)));
 				}
 				else //other tree nodes
 				{
@@ -246,6 +245,7 @@ namespace IBM.Data.Tools.Explorer
 							mi = new MenuItem(CNLS.loadString("Rename"), new System.EventHandler(OnPopupRenameConn));
 							mi.Shortcut = Shortcut.CtrlN;
 							expContextMenu.MenuItems.Add(mi);
+							expContextMenu.MenuItems.Add(new MenuItem(CNLS.loadString("BLD_SP_OPTION_TITLE"), new System.EventHandler(OnPopupSqlBuild)));
 
 							mi = new MenuItem(CNLS.loadString("Properties"), new System.EventHandler(OnPopupProperties));
 							mi.Shortcut = Shortcut.CtrlP;
@@ -1002,10 +1002,10 @@ namespace IBM.Data.Tools.Explorer
 			// The quoted owner and object name together form qualifiedTableName, which is what the
 			// task runs against. connName and connNameUnquoted stay unquoted for display and
 			// tracing.
-			DbUtil.getQuotedNameForObject(ref objFullName);
+			objFullName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.getQuotedNameForObject(objFullName);
 
 			string ownerName = objNode.owner;
-			DbUtil.getQuotedNameForObject(ref ownerName);
+			ownerName = IBM.Data.Tools.db2vcmui.nongui.utilities.Utilities.getQuotedNameForObject(ownerName);
 
 			string qualifiedTableName = ownerName + "." + objFullName;
 
@@ -1241,9 +1241,9 @@ namespace IBM.Data.Tools.Explorer
 						{
 							traceMethodX.text(41, connNameUnquoted);
 							TaskExecuteRoutine te = null;
-							if(objNode.Type.ToString().Equals(CacheElem.FUNCTION.ToString()))
+							if(objNode.objectType == ObjectType.Function)
 							{
-								te = taskServerDataAccess.createTaskExecuteRoutine(qualifiedTableName, ObjectType.SqlFunction, runtimeSettingSp, null, this.taskManager, connObj);
+								te = taskServerDataAccess.createTaskExecuteRoutine(qualifiedTableName, objNode.Type == "T" ? ObjectType.TABLE_FUNCTION : ObjectType.SqlFunction, runtimeSettingSp, null, this.taskManager, connObj);
 							}
 							else if(objNode.Type.ToString().Equals(CacheElem.SP.ToString()))
 							{
@@ -1561,7 +1561,8 @@ namespace IBM.Data.Tools.Explorer
 					this.modelUtil.OutputManager = this.outputManager;
 
 					//task manager
-					this.taskManager = TaskManager.createTaskManager(this.outputManager);
+					this.taskManager = TaskManager.createTaskManager();
+					this.taskManager.AddListener(this.outputManager);
 
 					//treeutil may be shared by all ExpControl: for info purpose
 					TreeUtil.ExplorerCtl = this;

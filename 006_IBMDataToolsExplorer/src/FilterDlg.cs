@@ -6,10 +6,7 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vmdlx;
-using IBM.Data.Tools.db2vamgr.util;
-using IBM.Data.Tools.db2vcutl;
 using IBM.Data.Tools.db2vcxml;
-using IBM.Data.Tools.db2vshmi;
 using IBM.Data.Tools.db2vutlx;
 using IBM.Data.Tools.db2vwiz;
 using IBM.Data.Tools.db2vcmui;
@@ -297,21 +294,21 @@ namespace IBM.Data.Tools.Explorer
 		{
 			get
 			{
-				// Anything other than "all" checked reads as ANY, so INVALID is never returned.
+				// Anything other than "all" checked reads as OR, so INVALID is never returned.
 				FilterMode mode = FilterMode.INVALID;
 				if (FILTER_MEET_ALL.Checked == true)
 				{
-					mode = FilterMode.ALL;
+					mode = FilterMode.AND;
 				} else 
 				{
-					mode = FilterMode.ANY;
+					mode = FilterMode.OR;
 				}						
 				return mode;
 			}
 			set
 			{
-				// Every value other than ALL, including INVALID, selects "any".
-				if (value == FilterMode.ALL)
+				// Every value other than AND, including INVALID, selects "any".
+				if (value == FilterMode.AND)
 				{
 					FILTER_MEET_ALL.Checked = true;
 					FILTER_MEET_ANY.Checked = false;

@@ -81,7 +81,7 @@ namespace IBM.Data.Tools.Explorer
                             // The owner and name element names depend on the object type and
                             // platform, so each cache result is read by those names rather than
                             // fixed ones.
-                            DbUtil.getObjectColumnForPlatform(eventData.ObjType, eventData.PlatformName, out owner, out objNameElemName);
+                            new CacheUtil().getObjectColumnForPlatform(eventData.ObjType, eventData.PlatformName, out owner, out objNameElemName);
                             traceMethodResultsAvlbl.text(16, eventData.PlatformName.ToString() + owner + ":" + objNameElemName);
                             foreach (XmlNode objectNode in detailXmlDoc.DocumentElement.ChildNodes)
                             {
@@ -127,13 +127,14 @@ namespace IBM.Data.Tools.Explorer
 
                     //if DB2 V6/V7 trigger is retrieved - search source by parts ... 
                     if (eventData.ObjType == ObjectType.TRIGGER
-                        || eventData.ObjType == ObjectType.MQT)
+                        || eventData.ObjType == ObjectType.MQT
+                        || eventData.ObjType == ObjectType.PROCEDURE || eventData.ObjType == ObjectType.FUNCTION)
                     {
                         //try to display trigger from source - first - if fails - show it in grid 
                         if (eventData.XmlResult != null && eventData.XmlResult.Length != 0)
                         {
-                            // For triggers and MQTs, a result that does not parse as XML is taken
-                            // to be plain source text; only that case skips the details grid.
+                            // For triggers, MQTs and routines, a result that does not parse as XML is
+                            // the source file; only that case skips the details grid.
                             try
                             {
                                 XmlDocument objDoc = new XmlDocument();

@@ -3,13 +3,9 @@ using System.Drawing;
 using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
-using IBM.Data.DB2.VisualStudio.Explorer;
 using System.Runtime.InteropServices;
 
 using IBM.Data.DB2;
-using IBM.Data.Tools.Base;
-using IBM.Data.Tools.Base.Db;
-using IBM.Data.Tools.Base.Fw;
 using IBM.Data.Tools.db2vcxml;
 using System.Data;
 

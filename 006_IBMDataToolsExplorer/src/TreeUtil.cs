@@ -4,8 +4,6 @@ using System.Collections;
 using System.Windows.Forms;
 
 
-using DB2vcUtil;
-using DB2vcMdlUI;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
 
@@ -89,8 +87,8 @@ namespace IBM.Data.Tools.Explorer
                         String description = "";
                         String paraStyle = "";
                         String paraCnt = "";
-                        // Fields are matched by element name against the enum member name. A field
-                        // that is absent stays "", and a repeated one keeps its last value.
+                        // Fields are matched by element name against the catalog column names the
+                        // cache holds. A field that is absent stays "", and a repeated one keeps its last value.
                         foreach (XmlNode n in newNode)
                         {
                             switch (clickedNode.objectType)
@@ -98,51 +96,51 @@ namespace IBM.Data.Tools.Explorer
                                 case ObjectType.TABLE:
                                 case ObjectType.VIEW:
 
-                                    if (string.Equals(n.Name, CacheElem.SCHEMA.ToString()))
+                                    if (string.Equals(n.Name, "TABSCHEMA"))
                                         ownerName = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.NAME.ToString()))
+                                    if (string.Equals(n.Name, "TABNAME"))
                                         objectName = n.InnerText;
                                     break;
 
                                 case ObjectType.STOREDPROCEDURE:
-                                    if (string.Equals(n.Name, CacheElem.OBJECTNAME.ToString()))
+                                    if (string.Equals(n.Name, "PROCNAME"))
                                         objectName = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.OWNER.ToString()))
+                                    if (string.Equals(n.Name, "PROCSCHEMA"))
                                         ownerName = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.UNIQUENAME.ToString()))
+                                    if (string.Equals(n.Name, "SPECIFICNAME"))
                                         specName = n.InnerText;
 
                                     if (string.Equals(n.Name, CacheElem.LANGUAGE.ToString()))
                                         language = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.RETURNED_RESULT_SETS.ToString()))
+                                    if (string.Equals(n.Name, "RESULT_SETS"))
                                         resultSet = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.DETAILS.ToString()))
+                                    if (string.Equals(n.Name, "PACKAGENAME"))
                                         packageName = n.InnerText;
 
                                     if (string.Equals(n.Name, CacheElem.FENCED.ToString()))
                                         fenced = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.PARAMETER_STYLE.ToString()))
+                                    if (string.Equals(n.Name, "PARM_STYLE"))
                                         paraStyle = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.PARAMETER_COUNT.ToString()))
+                                    if (string.Equals(n.Name, "PARM_COUNT"))
                                         paraCnt = n.InnerText;
 
                                     break;
 
                                 case ObjectType.FUNCTION:
-                                    if (string.Equals(n.Name, CacheElem.FUNCOWNER.ToString()))
+                                    if (string.Equals(n.Name, "FUNCSCHEMA"))
                                         ownerName = n.InnerText;
 
                                     if (string.Equals(n.Name, CacheElem.FUNCNAME.ToString()))
                                         objectName = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.UNIQUENAME.ToString()))
+                                    if (string.Equals(n.Name, "SPECIFICNAME"))
                                         specName = n.InnerText;
 
                                     if (string.Equals(n.Name, CacheElem.LANGUAGE.ToString()))
@@ -151,10 +149,10 @@ namespace IBM.Data.Tools.Explorer
                                     if (string.Equals(n.Name, CacheElem.FENCED.ToString()))
                                         fenced = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.PARAMETER_STYLE.ToString()))
+                                    if (string.Equals(n.Name, "PARM_STYLE"))
                                         paraStyle = n.InnerText;
 
-                                    if (string.Equals(n.Name, CacheElem.PARAMETER_COUNT.ToString()))
+                                    if (string.Equals(n.Name, "PARM_COUNT"))
                                         paraCnt = n.InnerText;
 
                                     break;
@@ -164,7 +162,7 @@ namespace IBM.Data.Tools.Explorer
                             if (string.Equals(n.Name, CacheElem.TYPE.ToString()))
                                 type = n.InnerText;
 
-                            if (string.Equals(n.Name, CacheElem.DESCRIPTION.ToString()))
+                            if (string.Equals(n.Name, "REMARKS"))
                                 description = n.InnerText;
 
                         }
@@ -306,9 +304,9 @@ namespace IBM.Data.Tools.Explorer
                 deleteChildNodes(clickedNode.Nodes);
                 for (XmlNode node = doc.DocumentElement.FirstChild; node != null; node = node.NextSibling)
                 {
-                    // Only OBJECTDETAIL elements are read. Each of their children is one detail
+                    // Only COLUMNS elements are read. Each of their children is one detail
                     // row whose fields are its own children.
-                    if (string.Equals(node.Name, CacheElem.OBJECTDETAIL.ToString()))
+                    if (string.Equals(node.Name, CacheElem.COLUMNS.ToString()))
                     {
                         String objectName = "";
                         String objectType = "";
@@ -332,52 +330,53 @@ namespace IBM.Data.Tools.Explorer
                                     case ObjectType.TABLE:
                                     case ObjectType.VIEW:
 
-                                        if (string.Equals(node3.Name, CacheElem.COLUMNNAME.ToString()))
+                                        if (string.Equals(node3.Name, "COLNAME"))
                                             objectName = node3.InnerText;
-                                        // For columns, LENGTH is kept in paraCnt and SCALE in
-                                        // paraStyle. They reach TableDetTreeNode by position, so
-                                        // the argument order there must stay in step.
-                                        if (string.Equals(node3.Name, CacheElem.LENGTH.ToString()))
-                                            paraCnt = node3.InnerText;
-                                        if (string.Equals(node3.Name, CacheElem.SCALE.ToString()))
-                                            paraStyle = node3.InnerText;
-                                        if (string.Equals(node3.Name, CacheElem.ISOWNER.ToString()))
+                                        if (string.Equals(node3.Name, "NULLS"))
                                             isOwner = node3.InnerText;
 
                                         break;
 
                                     case ObjectType.STOREDPROCEDURE:
-                                        if (string.Equals(node3.Name, CacheElem.PARAMETERNAME.ToString()))
+                                        if (string.Equals(node3.Name, "PARMNAME"))
                                             objectName = node3.InnerText;
 
-                                        if (node3.Name.Equals(CacheElem.UNIQUEID.ToString()))
+                                        if (node3.Name.Equals("PARM_MODE"))
                                             detailsId = node3.InnerText;
                                         break;
                                     case ObjectType.FUNCTION:
-                                        if (string.Equals(node3.Name, CacheElem.PARAMETERNAME.ToString()))
+                                        if (string.Equals(node3.Name, "PARMNAME"))
                                             objectName = node3.InnerText;
 
-                                        if (node3.Name.Equals(CacheElem.ORDINAL.ToString()))
-                                            detailsId = node3.InnerText;
+                                        // a function's result (ROWTYPE other than P) is its return value
+                                        if (node3.Name.Equals("ROWTYPE"))
+                                            detailsId = node3.InnerText == "P" ? "IN" : "OUT(WIS)";
                                         break;
                                 }
-                                if (string.Equals(node3.Name, CacheElem.DATATYPE.ToString()))
+                                // LENGTH is kept in paraCnt and SCALE in paraStyle, the type's
+                                // schema in languaje, KEYSEQ in unique and IDENTITY in specific.
+                                if (string.Equals(node3.Name, CacheElem.LENGTH.ToString()))
+                                    paraCnt = node3.InnerText;
+                                if (string.Equals(node3.Name, CacheElem.SCALE.ToString()))
+                                    paraStyle = node3.InnerText;
+
+                                if (string.Equals(node3.Name, CacheElem.TYPENAME.ToString()))
                                     objectType = node3.InnerText;
 
-                                if (string.Equals(node3.Name, CacheElem.UNIQUE.ToString()))
+                                if (string.Equals(node3.Name, "KEYSEQ"))
                                     unique = node3.InnerText;
 
-                                if (string.Equals(node3.Name, CacheElem.DETAIL_LANGUAGE.ToString()))
+                                if (string.Equals(node3.Name, "UDSCHEMA"))
                                     languaje = node3.InnerText;
 
-                                if (string.Equals(node3.Name, CacheElem.SPECIFIC.ToString()))
+                                if (string.Equals(node3.Name, "IDENTITY"))
                                     specific = node3.InnerText;
                             }
                             switch (((ExpTreeNode)clickedNode.Parent).objectType)
                             {
                                 case ObjectType.TABLE:
                                 case ObjectType.VIEW:
-                                    objDetNode = new TableDetTreeNode(objectName, ObjectType.UNKNOWN, unique, objectType, languaje, specific, paraCnt, paraStyle, isOwner, xml);
+                                    objDetNode = new TableDetTreeNode(objectName, ObjectType.DatabaseRoot, objectType, languaje, paraCnt, paraStyle, unique, specific, isOwner, xml);
                                     break;
                                 case ObjectType.STOREDPROCEDURE:
                                 case ObjectType.FUNCTION:
@@ -388,7 +387,7 @@ namespace IBM.Data.Tools.Explorer
                                     {
                                         objectName = " ";
                                     }
-                                    objDetNode = new RoutineDetTreeNode(objectName, ObjectType.UNKNOWN, unique, objectType, languaje, specific, detailsId, xml);
+                                    objDetNode = new RoutineDetTreeNode(objectName, ObjectType.DatabaseRoot, objectType, languaje, paraCnt, paraStyle, detailsId, xml);
                                     break;
                             }
 

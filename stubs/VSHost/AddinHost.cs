@@ -1,0 +1,236 @@
+// Stand-in for Visual Studio loading an add-in: not rebuilt. The program makes the automation objects the
+// add-in reaches (EnvDTE _DTE, AddIn, Windows, Window, OutputWindow and its panes, ItemOperations, and the
+// command bars of stubs/Microsoft.Office.Core), answered by name through Automation (Program.cs), with only
+// the members the add-in calls. Its main window holds the command bars on top, the tool windows on the
+// left, the documents in the middle, the Properties window on the right and the Output window below.
+// Main creates the add-in's Connect, calls OnConnection and OnStartupComplete, and on close calls
+// OnBeginShutdown and OnDisconnection. A code file given as argument opens in the form designer (Host).
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using EnvDTE;
+using Extensibility;
+using Microsoft.Office.Core;
+
+namespace VSHost
+{
+	public class AddinHost
+	{
+		public const string ExplorerAddin = "IBM.Data.Tools.Explorer.Connect, IBM.Data.Tools.Explorer";
+		public const string PropertiesWindow = "{EEFA5220-E298-11D0-8F78-00A0C9110057}";
+
+		public readonly Form MainForm = new Form { Text = "VSHost", Width = 1000, Height = 700 };
+		public readonly TabControl ToolArea = new TabControl { Dock = DockStyle.Left, Width = 300 };
+		public readonly TabControl Documents = new TabControl { Dock = DockStyle.Fill };
+		public readonly TabControl OutputArea = new TabControl { Dock = DockStyle.Bottom, Height = 150 };
+		public readonly PropertyGrid Properties = new PropertyGrid { Dock = DockStyle.Right, Width = 250 };
+		public readonly ToolStripPanel BarArea = new ToolStripPanel { Dock = DockStyle.Top };
+		public readonly CommandBars CommandBars = new CommandBars();
+		public readonly HostWindows Windows;
+		public readonly Host Designer;
+		public readonly _DTE Dte;
+		public readonly AddIn AddIn;
+		public readonly IDTExtensibility2 Connect;
+		Array m_custom = new object[0];
+
+		/// <summary>The host for the add-in class of that assembly-qualified name, and a code file to design, or null.</summary>
+		public AddinHost(string addinClass, string codeFile)
+		{
+			MainForm.Controls.AddRange(new Control[] { Documents, Properties, ToolArea, OutputArea, BarArea });
+			Windows = new HostWindows(this);
+			if (codeFile != null)
+			{
+				Designer = new Host(codeFile, true);
+				Control view = (Control)Designer.Surface.View;
+				view.Dock = DockStyle.Fill;
+				TabPage page = new TabPage(Path.GetFileName(codeFile));
+				page.Controls.Add(view);
+				Documents.TabPages.Add(page);
+			}
+			Dte = Automation.Wrap<_DTE>(new AddinDte(this));
+			AddIn = Automation.Wrap<AddIn>(new AddInObject());
+			Connect = (IDTExtensibility2)Activator.CreateInstance(Type.GetType(addinClass, true));
+		}
+
+		/// <summary>Loads the add-in into the shown window, then shows the command bars it made.</summary>
+		public void Start()
+		{
+			Connect.OnConnection(Dte, ext_ConnectMode.ext_cm_Startup, AddIn, ref m_custom);
+			Connect.OnStartupComplete(ref m_custom);
+			foreach (CommandBar bar in CommandBars)
+				BarArea.Join(bar.Strip);
+		}
+
+		public void Stop()
+		{
+			Connect.OnBeginShutdown(ref m_custom);
+			Connect.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref m_custom);
+		}
+
+		[STAThread]
+		static void Main(string[] args)
+		{
+			AddinHost host = new AddinHost(ExplorerAddin, args.Length > 0 ? args[0] : null);
+			host.MainForm.Shown += delegate { host.Start(); };
+			host.MainForm.FormClosing += delegate { host.Stop(); };
+			Application.Run(host.MainForm);
+		}
+	}
+
+	class AddinDte
+	{
+		readonly AddinHost m_host;
+		public AddinDte(AddinHost host) { m_host = host; }
+		public HostWindows Windows { get { return m_host.Windows; } }
+		public HostWindow MainWindow { get { return m_host.Windows.Main; } }
+		public int LocaleID { get { return 1033; } }
+		public string Version { get { return "7.10"; } }
+		public object CommandBars { get { return m_host.CommandBars; } }
+		public ItemOperationsObject ItemOperations { get { return new ItemOperationsObject(m_host); } }
+		public object ActiveDocument { get { return m_host.Designer == null ? null : ((DteObject)Automation.Unwrap(m_host.Designer.Dte)).ActiveDocument; } }
+	}
+
+	class AddInObject
+	{
+		public object Object { get; set; }
+	}
+
+	/// <summary>The host's windows: the main window, the Output and Properties windows and the tool windows the add-in makes.</summary>
+	public class HostWindows
+	{
+		readonly AddinHost m_host;
+		public readonly HostWindow Main, Output, Properties;
+		readonly System.Collections.Generic.List<HostWindow> m_windows = new System.Collections.Generic.List<HostWindow>();
+
+		public HostWindows(AddinHost host)
+		{
+			m_host = host;
+			Main = new HostWindow(host, host.MainForm, "", host.MainForm);
+			Output = new HostWindow(host, host.OutputArea, Constants.vsWindowKindOutput, Automation.Wrap<OutputWindow>(new OutputWindowObject(host.OutputArea)));
+			Properties = new HostWindow(host, host.Properties, AddinHost.PropertiesWindow, host.Properties);
+			m_windows.AddRange(new[] { Output, Properties });
+		}
+
+		/// <summary>Makes the control whose class has that ProgId and puts it in a new tab of the tool window area.</summary>
+		public HostWindow CreateToolWindow(AddIn addInInst, string progID, string caption, string guidPosition, ref object docObj)
+		{
+			Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => { try { return a.GetTypes(); } catch (ReflectionTypeLoadException e) { return e.Types.Where(t => t != null).ToArray(); } })
+				.First(t => t.GetCustomAttributes(typeof(ProgIdAttribute), false).Cast<ProgIdAttribute>().Any(p => p.Value == progID));
+			Control control = (Control)Activator.CreateInstance(type);
+			control.Dock = DockStyle.Fill;
+			TabPage page = new TabPage(caption);
+			page.Controls.Add(control);
+			HostWindow window = new HostWindow(m_host, page, guidPosition, control);
+			m_windows.Add(window);
+			docObj = control;
+			return window;
+		}
+
+		public HostWindow Item(object index)
+		{
+			HostWindow window = m_windows.FirstOrDefault(w => string.Equals(w.ObjectKind, (string)index, StringComparison.OrdinalIgnoreCase));
+			if (window == null)
+				throw new ArgumentException("no window " + index);
+			return window;
+		}
+	}
+
+	/// <summary>A window: a tool window is a tab page that Visible puts into the tool window area.</summary>
+	public class HostWindow
+	{
+		readonly AddinHost m_host;
+		public readonly Control Frame;
+		public readonly string ObjectKind;
+		public HostWindow(AddinHost host, Control frame, string kind, object obj) { m_host = host; Frame = frame; ObjectKind = kind; Object = obj; }
+
+		public object Object { get; private set; }
+
+		public bool Visible
+		{
+			get { return Frame.Visible && Frame.Parent != null; }
+			set
+			{
+				TabPage page = Frame as TabPage;
+				if (value && page != null && page.Parent == null)
+					m_host.ToolArea.TabPages.Add(page);
+				if (page == null)
+					Frame.Visible = value;
+			}
+		}
+
+		public void Activate()
+		{
+			TabPage page = Frame as TabPage;
+			if (page != null && page.Parent != null)
+				((TabControl)page.Parent).SelectedTab = page;
+			Frame.Focus();
+		}
+
+		/// <summary>The tab shows its caption only.</summary>
+		public void SetTabPicture(object picture) { }
+
+		/// <summary>The Properties window shows the objects selected in this window.</summary>
+		public void SetSelectionContainer(ref object[] objects) { m_host.Properties.SelectedObjects = objects.Where(o => o != null).ToArray(); }
+	}
+
+	/// <summary>The Output window: one tab with a text box for each pane.</summary>
+	class OutputWindowObject
+	{
+		readonly TabControl m_tabs;
+		public OutputWindowObject(TabControl tabs) { m_tabs = tabs; }
+		public OutputWindowObject OutputWindowPanes { get { return this; } }
+
+		public OutputPane Add(string name)
+		{
+			TextBox text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
+			TabPage page = new TabPage(name) { Name = name };
+			page.Controls.Add(text);
+			m_tabs.TabPages.Add(page);
+			return new OutputPane(text);
+		}
+
+		public OutputPane Item(object index)
+		{
+			TabPage page = m_tabs.TabPages[(string)index];
+			if (page == null)
+				throw new ArgumentException("no pane " + index);
+			return new OutputPane((TextBox)page.Controls[0]);
+		}
+	}
+
+	public class OutputPane
+	{
+		public readonly TextBox Text;
+		public OutputPane(TextBox text) { Text = text; }
+		public void OutputString(string s)
+		{
+			if (Text.InvokeRequired)
+				Text.Invoke(new Action<string>(OutputString), s);
+			else
+				Text.AppendText(s.Replace("\n", Environment.NewLine));
+		}
+		public void Clear() { Text.Clear(); }
+		public void ForceItemsToTaskList() { }
+	}
+
+	/// <summary>Opens a file as a read-only text document.</summary>
+	class ItemOperationsObject
+	{
+		readonly AddinHost m_host;
+		public ItemOperationsObject(AddinHost host) { m_host = host; }
+
+		public HostWindow OpenFile(string fileName, string viewKind)
+		{
+			TextBox text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = File.ReadAllText(fileName) };
+			TabPage page = new TabPage(Path.GetFileName(fileName));
+			page.Controls.Add(text);
+			m_host.Documents.TabPages.Add(page);
+			m_host.Documents.SelectedTab = page;
+			return new HostWindow(m_host, page, fileName, text);
+		}
+	}
+}

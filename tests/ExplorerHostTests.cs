@@ -1,0 +1,225 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using IBM.Data.DB2;
+using IBM.Data.Tools.db2vmdlx;
+using IBM.Data.Tools.db2vshm;
+using IBM.Data.Tools.Explorer;
+using Microsoft.Office.Core;
+using VSHost;
+using Xunit;
+
+namespace BackEnd.Tests
+{
+	// The explorer's model is one per process and reads the application-data folder: these tests run alone.
+	[CollectionDefinition("Explorer", DisableParallelization = true)]
+	public class ExplorerCollection { }
+
+	/// <summary>
+	/// The add-in started by the host stand-in as the host program starts it, over an application-data
+	/// folder of its own; dialogs are answered from a timer while they are shown.
+	/// </summary>
+	[Collection("Explorer")]
+	public class ExplorerHostTests : IDisposable
+	{
+		const string ConnName = "SAMPLE.db2inst1";
+		readonly string appData = Path.Combine(Path.GetTempPath(), "explorer-" + Guid.NewGuid().ToString("N"));
+		readonly AddinHost host;
+
+		// The master model and the task manager keep the listeners of whoever made them first: each host
+		// starts with neither, and leaves neither behind.
+		static void ForgetTheMasterModel()
+		{
+			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
+			typeof(Model).GetField("masterInstance", flags).SetValue(null, null);
+			typeof(IBM.Data.Tools.db2vtask.TaskManager).GetField("taskManagerInstance", flags).SetValue(null, null);
+		}
+
+		public ExplorerHostTests()
+		{
+			ForgetTheMasterModel();
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
+			host = new AddinHost(AddinHost.ExplorerAddin, null);
+			host.MainForm.Show();
+			host.Start();
+		}
+
+		public void Dispose()
+		{
+			if (!host.MainForm.IsDisposed)
+			{
+				host.Stop();
+				host.MainForm.Dispose();
+			}
+			Directory.Delete(appData, true);
+			ForgetTheMasterModel();
+		}
+
+		Connect Connect { get { return (Connect)host.Connect; } }
+		ExplorerControl Explorer { get { return (ExplorerControl)((IDB2VSUserControlHostCtl)host.Windows.Item("{C819B6F6-827A-414a-973F-71DFDA7DF777}").Object).Object; } }
+		TreeNode Root { get { return Explorer.TreeView.Nodes[0]; } }
+		TreeNode Node(string name) { return Root.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == name); }
+
+		/// <summary>Runs answer on the first shown form of that type (MessageBoxForm: a message box) once it is up.</summary>
+		internal static Timer WhenShown(string typeName, Action<Form> answer)
+		{
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += delegate
+			{
+				Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
+				if (form == null)
+					return;
+				timer.Dispose();
+				answer(form);
+			};
+			timer.Start();
+			return timer;
+		}
+
+		internal static void Set(Form form, string control, string text) { form.Controls.Find(control, true)[0].Text = text; }
+		internal static void Click(Form form, string button) { ((Button)form.Controls.Find(button, true)[0]).PerformClick(); }
+
+		// the message box's text and caption
+		static string MessageOf(Form box)
+		{
+			return box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box) + "|" + box.Text;
+		}
+
+		/// <summary>Adds SAMPLE as db2inst1 through the add-in's Add Connection dialog.</summary>
+		string AddConnection()
+		{
+			string message = null;
+			Timer failure = null;
+			WhenShown("AddConnDlg", dlg =>
+			{
+				Set(dlg, "dbAlias", "SAMPLE");
+				Set(dlg, "userID", "db2inst1");
+				Set(dlg, "password", "db2inst1");
+				failure = WhenShown("MessageBoxForm", box => { message = MessageOf(box); box.Close(); dlg.Close(); });
+				Click(dlg, "okButton");
+			});
+			string xml = Connect.addConnection();
+			failure.Dispose();
+			Assert.Null(message);
+			return xml;
+		}
+
+		void Menu(TreeNode node, string item)
+		{
+			Explorer.TreeView.SelectedNode = node;
+			Explorer.TreeView.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == CNLS.loadString(item)).PerformClick();
+		}
+
+		[Fact]
+		public void LoadOpensTheExplorerAndUnloadSavesTheCache()
+		{
+			Assert.Equal(CNLS.loadString("DATACONNECTIONS"), Root.Text);
+			Assert.NotNull(Connect.Master);
+			Assert.NotNull(Connect.CodegenManager);
+			Assert.Same(Connect, host.AddIn.Object);
+			Assert.Equal(8, host.CommandBars.Cast<CommandBar>().Single().Strip.Items.Count);
+
+			string cache = Path.Combine(appData, "IBM", "vsnet", "cache.xml");
+			Assert.False(File.Exists(cache));
+			host.Stop();
+			host.MainForm.Dispose();
+			Assert.True(File.Exists(cache));
+		}
+
+		[Fact]
+		public void AddListRenameAndDeleteAConnection()
+		{
+			string added = AddConnection();
+			Assert.Contains("DBCONNNAME=\"" + ConnName + "\"", added);
+			TreeNode node = Node(ConnName);
+			Assert.Equal(new[] { "VIEWS", "TABLES", "SPS", "FUNCTIONS" }.Select(CNLS.loadString), node.Nodes.Cast<TreeNode>().Select(n => n.Text));
+			Assert.Contains("DBCONNNAME=\"" + ConnName + "\"", Connect.getAllConnections());
+
+			Menu(node, "Rename");
+			Explorer.TreeView.Controls.OfType<TextBox>().Single(t => t.Visible).Text = "RENAMED";
+			node.EndEdit(false);
+			Assert.Equal("RENAMED", node.Text);
+			Assert.Contains("DBCONNNAME=\"RENAMED\"", Connect.getAllConnections());
+			Assert.DoesNotContain(ConnName, Connect.getAllConnections());
+
+			Menu(node, "Delete");
+			Assert.Null(Node("RENAMED"));
+			Assert.DoesNotContain("RENAMED", Connect.getAllConnections() ?? "");
+		}
+
+		[Fact]
+		public void ModifyAsksForOtherCredentialsWhenTheConnectionFails()
+		{
+			AddConnection();
+			ConnTreeNode node = (ConnTreeNode)Node(ConnName);
+			bool retried = false;
+			WhenShown("AddConnDlg", dlg => { Set(dlg, "password", "wrong"); Click(dlg, "okButton"); });
+			WhenShown("RetryConnDlg", retry =>
+			{
+				retried = true;
+				Set(retry, "userID", "db2inst1");
+				Set(retry, "password", "db2inst1");
+				Click(retry, "okButton");
+			});
+			Menu(node, "ModifyWindow");
+			Assert.True(retried);
+			Assert.Equal("db2inst1", node.Conn.Password);
+			Assert.Equal(ConnName, node.Text);
+		}
+
+		[Fact]
+		public void PropertiesOfAConnectionLeaveOutItsPassword()
+		{
+			AddConnection();
+			Menu(Node(ConnName), "Properties");
+			ConnectionProperties properties = (ConnectionProperties)host.Properties.SelectedObject;
+			Assert.Equal(ConnName, properties.Name);
+			Assert.Contains("database=SAMPLE", properties.ConnectionString);
+			Assert.DoesNotContain("password", properties.ConnectionString);
+		}
+
+		[Fact]
+		public void SelectConnectionReturnsTheConnectXmlOfTheChosenConnection()
+		{
+			AddConnection();
+			WhenShown("DB2ConnPropEditorForm", editor =>
+			{
+				((ComboBox)editor.Controls.Find("ConnectionComboBox", true)[0]).SelectedItem = ConnName;
+				Click(editor, "OkButton");
+			});
+			string xml;
+			Assert.True(Connect.SelectConnection("", false, out xml));
+			Assert.StartsWith("<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"" + ConnName + "\" USERNAME=\"db2inst1\"", xml);
+		}
+
+		[Fact]
+		public void ToolButtonsStartTheirBatchFilesOrShowTheError()
+		{
+			string stubs = AppDomain.CurrentDomain.BaseDirectory;
+			while (!Directory.Exists(Path.Combine(stubs, "stubs", "db2tools")))
+				stubs = Path.GetDirectoryName(stubs);
+			string log = Path.Combine(appData, "db2tools.log"), path = Environment.GetEnvironmentVariable("PATH");
+			ToolStripItemCollection buttons = host.CommandBars.Cast<CommandBar>().Single().Strip.Items;
+			try
+			{
+				Environment.SetEnvironmentVariable("DB2TOOLS_LOG", log);
+				Environment.SetEnvironmentVariable("PATH", Path.Combine(stubs, "stubs", "db2tools") + ":" + path);
+				buttons[0].PerformClick();
+				buttons[7].PerformClick();
+				Assert.Equal(new[] { "db2dc.bat dc", "db2ic.bat " }, File.ReadAllLines(log));
+
+				Environment.SetEnvironmentVariable("PATH", path);
+				string message = null;
+				WhenShown("MessageBoxForm", box => { message = MessageOf(box); box.Close(); });
+				buttons[1].PerformClick();
+				Assert.Equal(CNLS.loadString("GeneralError") + "|" + CNLS.loadString("DB2_GENERAL_ERROR"), message);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+				Environment.SetEnvironmentVariable("DB2TOOLS_LOG", null);
+			}
+		}
+	}
+}
