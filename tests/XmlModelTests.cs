@@ -36,7 +36,7 @@ namespace BackEnd.Tests
 		public void ConnectionAndFilterWrittenToCacheXmlReadBackEqualWithoutPasswords()
 		{
 			ModelConn conn = new ModelConn("SAMPLE.db2inst1", "SAMPLE", "db2inst1", "s3cret!", "\"Owner\"",
-				DbPlatformName.UDB_LUW, DbPlatformVersion.DB2_VERSION_8_0, Db, "PKGOWN", "BLDOWN");
+				DbPlatformName.UDB_LUW, DbPlatformVersion.DB2_VERSION_8_0, "database=SAMPLE;user id=db2inst1;password=s3cret!", "PKGOWN", "BLDOWN");
 			Filter filter = new Filter();
 			filter.Mode = FilterMode.OR;
 			filter.FilterElements.Add(new FilterElement(FilterType.Owner, "NOT IN", new ArrayList { "SYSIBM", "SYSCAT" }));

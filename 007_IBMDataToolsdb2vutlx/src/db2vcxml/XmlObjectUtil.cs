@@ -143,7 +143,8 @@ namespace IBM.Data.Tools.db2vcxml
 
 		/// <summary>
 		/// Takes the PASSWORD attributes off every connection of the document and hands them back
-		/// as a PASSWORDS fragment, one DATACONN element (name and password) per connection.
+		/// as a PASSWORDS fragment, one DATACONN element (name and password) per connection. The
+		/// connection string, which holds the password too, goes with it.
 		/// </summary>
 		public static void removePasswords(ref XmlDocument doc, out string attributes)
 		{
@@ -156,6 +157,8 @@ namespace IBM.Data.Tools.db2vcxml
 				pwd.SetAttribute(CacheElem.PASSWORD.ToString(), conn.GetAttribute(CacheElem.PASSWORD.ToString()));
 				root.AppendChild(pwd);
 				conn.RemoveAttribute(CacheElem.PASSWORD.ToString());
+				if (conn.HasAttribute(CacheElem.CONNECTIONSTRING.ToString()))
+					pwd.SetAttributeNode((XmlAttribute)pwds.ImportNode(conn.RemoveAttributeNode(CacheElem.CONNECTIONSTRING.ToString(), ""), true));
 			}
 			attributes = root.HasChildNodes ? pwds.OuterXml : null;
 		}
@@ -171,8 +174,10 @@ namespace IBM.Data.Tools.db2vcxml
 				{
 					XmlElement conn = (XmlElement)doc.SelectSingleNode("//" + CacheElem.DATACONN + "[@" + CONN_NAME + "=\""
 						+ pwd.GetAttribute(CONN_NAME) + "\"]");
-					if (conn != null)
-						conn.SetAttribute(CacheElem.PASSWORD.ToString(), pwd.GetAttribute(CacheElem.PASSWORD.ToString()));
+					if (conn == null) continue;
+					conn.SetAttribute(CacheElem.PASSWORD.ToString(), pwd.GetAttribute(CacheElem.PASSWORD.ToString()));
+					if (pwd.HasAttribute(CacheElem.CONNECTIONSTRING.ToString()))
+						conn.SetAttribute(CacheElem.CONNECTIONSTRING.ToString(), pwd.GetAttribute(CacheElem.CONNECTIONSTRING.ToString()));
 				}
 				return true;
 			}
