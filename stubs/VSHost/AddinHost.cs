@@ -71,11 +71,27 @@ namespace VSHost
 			Connect.OnDisconnection(ext_DisconnectMode.ext_dm_HostShutdown, ref m_custom);
 		}
 
+		/// <summary>
+		/// Add New Item: the stored procedure ("sp") or UDF ("udf") wizard on the connection chosen in the
+		/// add-in's connection editor, writing the wizard's XML and code files.
+		/// </summary>
+		public void AddNewItem(string kind, string xmlFile, string codeFile)
+		{
+			string connXML;
+			if (!((IBM.Data.Tools.Explorer.Connect)Connect).SelectConnection("", true, out connXML))
+				return;
+			IBM.Data.Tools.db2vwiz.sp.gui.VSStoredProcWizard wizard = kind == "udf"
+				? new IBM.Data.Tools.db2vwiz.udf.gui.VSUDFWizard(connXML, xmlFile, codeFile)
+				: new IBM.Data.Tools.db2vwiz.sp.gui.VSStoredProcWizard(connXML, xmlFile, codeFile);
+			wizard.ShowDialog(MainForm);
+		}
+
 		[STAThread]
 		static void Main(string[] args)
 		{
-			AddinHost host = new AddinHost(ExplorerAddin, args.Length > 0 ? args[0] : null);
-			host.MainForm.Shown += delegate { host.Start(); };
+			bool newItem = args.Length == 4 && args[0] == "-newitem";
+			AddinHost host = new AddinHost(ExplorerAddin, args.Length > 0 && !newItem ? args[0] : null);
+			host.MainForm.Shown += delegate { host.Start(); if (newItem) host.AddNewItem(args[1], args[2], args[3]); };
 			host.MainForm.FormClosing += delegate { host.Stop(); };
 			Application.Run(host.MainForm);
 		}
