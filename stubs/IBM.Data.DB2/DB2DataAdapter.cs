@@ -5,6 +5,8 @@ using System.Data.Common;
 
 namespace IBM.Data.DB2
 {
+   // the add-in's designer gives an adapter on a designed form its verbs (configure, generate data set)
+   [System.ComponentModel.Designer("IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner, IBM.Data.Tools.db2vcmui")]
    public sealed class DB2DataAdapter : DbDataAdapter
    {
       public DB2DataAdapter() { }
