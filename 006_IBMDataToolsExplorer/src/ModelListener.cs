@@ -85,7 +85,8 @@ namespace IBM.Data.Tools.Explorer
                             traceMethodResultsAvlbl.text(16, eventData.PlatformName.ToString() + owner + ":" + objNameElemName);
                             foreach (XmlNode objectNode in detailXmlDoc.DocumentElement.ChildNodes)
                             {
-                                if (objectNode.Name.Equals(CacheElem.OBJECT_CACHE_RESULT.ToString()))
+                                // each object of the cache result is an element named after its type
+                                if (objectNode.Name.Equals(eventData.ObjType.ToString()))
                                 {
                                     traceMethodResultsAvlbl.text(16, objectNode.Name);
                                     foreach (XmlNode attribs in objectNode.ChildNodes)

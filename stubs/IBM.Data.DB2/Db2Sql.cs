@@ -55,6 +55,10 @@ namespace IBM.Data.DB2
 
       private static readonly Regex ValuesWithoutParens = new Regex(@"^\s*values\s+(?!\()", RegexOptions.IgnoreCase);
 
+      // DROP SPECIFIC PROCEDURE|FUNCTION names a routine by its specific name, which the catalog views give as SQL<oid>.
+      private static readonly Regex DropSpecific = new Regex(
+         @"^\s*drop\s+specific\s+(?:procedure|function)\s+(?:""[^""]*""\.|\w+\.)?""?SQL(\d+)""?\s*;?\s*$", RegexOptions.IgnoreCase);
+
       /// <summary>
       /// Returns the statement as PostgreSQL takes it. A leading SET CURRENT SCHEMA|SQLID '&lt;x&gt;'; is
       /// taken off and its value returned in schema; `?` markers become @p1, @p2, ... (their count in
@@ -73,6 +77,7 @@ namespace IBM.Data.DB2
                    : value[0] == '"' ? value.Substring(1, value.Length - 2) : value.ToUpperInvariant();
             sql = sql.Substring(set.Length);
          }
+         sql = DropSpecific.Replace(sql, "DO 'BEGIN EXECUTE ''DROP ROUTINE '' || CAST($1 AS regprocedure); END'");
          sql = FunctionCast.Replace(sql, m => "CAST(" + m.Groups["v"].Value + " AS " + CastType(m.Groups["t"].Value) + ")");
          if (ValuesWithoutParens.IsMatch(sql)) {
             Match values = ValuesWithoutParens.Match(sql);

@@ -241,6 +241,7 @@ namespace VSHost
 
 		public HostWindow OpenFile(string fileName, string viewKind)
 		{
+			if (m_host.MainForm.InvokeRequired) return (HostWindow)m_host.MainForm.Invoke(new Func<string, string, HostWindow>(OpenFile), fileName, viewKind);
 			TextBox text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = File.ReadAllText(fileName) };
 			TabPage page = new TabPage(Path.GetFileName(fileName));
 			page.Controls.Add(text);

@@ -95,7 +95,7 @@ namespace DB2GridCtrl
 			if (inDataSet.Tables.Count == 1)
 			{
 				// Expand(-1) expands every row so the single table's rows show at once.
-				resultGrid.Expand(-1);
+				try { resultGrid.Expand(-1); } catch (IndexOutOfRangeException) { } // Mono's DataGrid cannot expand all rows
 			}
 		}
 
@@ -125,7 +125,7 @@ namespace DB2GridCtrl
 			// An empty member binds the whole data set, so the grid lists every table it has
 			// gathered.
 			resultGrid.SetDataBinding(dataSet, tn);
-			resultGrid.Expand(-1);
+			try { resultGrid.Expand(-1); } catch (IndexOutOfRangeException) { } // Mono's DataGrid cannot expand all rows
 		}
 
 		/// <summary>
