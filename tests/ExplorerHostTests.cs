@@ -9,6 +9,7 @@ using IBM.Data.Tools.Explorer;
 using Microsoft.Office.Core;
 using VSHost;
 using Xunit;
+using static BackEnd.Tests.Shared;
 
 namespace BackEnd.Tests
 {
@@ -18,76 +19,39 @@ namespace BackEnd.Tests
 
 	/// <summary>
 	/// The add-in started by the host stand-in as the host program starts it, over an application-data
-	/// folder of its own; dialogs are answered from a timer while they are shown.
+	/// folder of its own and with a model and task manager of its own; dialogs are answered from a timer while they are shown.
 	/// </summary>
-	[Collection("Explorer")]
-	public class ExplorerHostTests : IDisposable
+	public abstract class ExplorerHostBase : IDisposable
 	{
-		const string ConnName = "SAMPLE.db2inst1";
-		readonly string appData = Path.Combine(Path.GetTempPath(), "explorer-" + Guid.NewGuid().ToString("N"));
-		readonly AddinHost host;
+		protected const string ConnName = "SAMPLE.db2inst1";
+		protected readonly TempFolder appData = new TempFolder(true);
+		readonly object[] singletons = Singletons();
+		protected readonly AddinHost host;
 
-		// The master model and the task manager keep the listeners of whoever made them first: each host
-		// starts with neither, and leaves neither behind.
-		static void ForgetTheMasterModel()
+		// prepare readies the application-data folder and gives the form open in the designer, if any
+		protected ExplorerHostBase(Func<string, string> prepare)
 		{
-			System.Reflection.BindingFlags flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static;
-			typeof(Model).GetField("masterInstance", flags).SetValue(null, null);
-			typeof(IBM.Data.Tools.db2vtask.TaskManager).GetField("taskManagerInstance", flags).SetValue(null, null);
-		}
-
-		public ExplorerHostTests()
-		{
-			ForgetTheMasterModel();
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", appData);
-			host = new AddinHost(AddinHost.ExplorerAddin, null);
+			host = new AddinHost(AddinHost.ExplorerAddin, prepare(appData));
 			host.MainForm.Show();
 			host.Start();
 		}
 
-		public void Dispose()
+		public virtual void Dispose()
 		{
 			if (!host.MainForm.IsDisposed)
 			{
 				host.Stop();
 				host.MainForm.Dispose();
 			}
-			Directory.Delete(appData, true);
-			ForgetTheMasterModel();
+			appData.Dispose();
+			Singletons(singletons);
 		}
 
-		Connect Connect { get { return (Connect)host.Connect; } }
-		ExplorerControl Explorer { get { return (ExplorerControl)((IDB2VSUserControlHostCtl)host.Windows.Item("{C819B6F6-827A-414a-973F-71DFDA7DF777}").Object).Object; } }
-		TreeNode Root { get { return Explorer.TreeView.Nodes[0]; } }
-		TreeNode Node(string name) { return Root.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == name); }
-
-		/// <summary>Runs answer on the first shown form of that type (MessageBoxForm: a message box) once it is up.</summary>
-		internal static Timer WhenShown(string typeName, Action<Form> answer)
-		{
-			Timer timer = new Timer { Interval = 100 };
-			timer.Tick += delegate
-			{
-				Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == typeName && f.Visible);
-				if (form == null)
-					return;
-				timer.Dispose();
-				answer(form);
-			};
-			timer.Start();
-			return timer;
-		}
-
-		internal static void Set(Form form, string control, string text) { form.Controls.Find(control, true)[0].Text = text; }
-		internal static void Click(Form form, string button) { ((Button)form.Controls.Find(button, true)[0]).PerformClick(); }
-
-		// the message box's text and caption
-		static string MessageOf(Form box)
-		{
-			return box.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box) + "|" + box.Text;
-		}
+		protected Connect Connect { get { return (Connect)host.Connect; } }
+		protected ExplorerControl Explorer { get { return (ExplorerControl)((IDB2VSUserControlHostCtl)host.Windows.Item("{C819B6F6-827A-414a-973F-71DFDA7DF777}").Object).Object; } }
 
 		/// <summary>Adds SAMPLE as db2inst1 through the add-in's Add Connection dialog.</summary>
-		string AddConnection()
+		protected string AddConnection()
 		{
 			string message = null;
 			Timer failure = null;
@@ -105,11 +69,20 @@ namespace BackEnd.Tests
 			return xml;
 		}
 
-		void Menu(TreeNode node, string item)
+		protected void Menu(TreeNode node, string item)
 		{
 			Explorer.TreeView.SelectedNode = node;
 			Explorer.TreeView.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == CNLS.loadString(item)).PerformClick();
 		}
+	}
+
+	[Collection("Explorer")]
+	public class ExplorerHostTests : ExplorerHostBase
+	{
+		public ExplorerHostTests() : base(appData => null) { }
+
+		TreeNode Root { get { return Explorer.TreeView.Nodes[0]; } }
+		TreeNode Node(string name) { return Root.Nodes.Cast<TreeNode>().FirstOrDefault(n => n.Text == name); }
 
 		[Fact]
 		public void LoadOpensTheExplorerAndUnloadSavesTheCache()
@@ -120,7 +93,7 @@ namespace BackEnd.Tests
 			Assert.Same(Connect, host.AddIn.Object);
 			Assert.Equal(8, host.CommandBars.Cast<CommandBar>().Single().Strip.Items.Count);
 
-			string cache = Path.Combine(appData, "IBM", "vsnet", "cache.xml");
+			string cache = Path.Combine(appData.Path, "IBM", "vsnet", "cache.xml");
 			Assert.False(File.Exists(cache));
 			host.Stop();
 			host.MainForm.Dispose();
@@ -199,7 +172,7 @@ namespace BackEnd.Tests
 			string stubs = AppDomain.CurrentDomain.BaseDirectory;
 			while (!Directory.Exists(Path.Combine(stubs, "stubs", "db2tools")))
 				stubs = Path.GetDirectoryName(stubs);
-			string log = Path.Combine(appData, "db2tools.log"), path = Environment.GetEnvironmentVariable("PATH");
+			string log = Path.Combine(appData.Path, "db2tools.log"), path = Environment.GetEnvironmentVariable("PATH");
 			ToolStripItemCollection buttons = host.CommandBars.Cast<CommandBar>().Single().Strip.Items;
 			try
 			{

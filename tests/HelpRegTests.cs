@@ -2,12 +2,12 @@ using System;
 using System.IO;
 using System.Reflection;
 using System.Threading;
-using System.Windows.Forms;
 using System.Xml;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
 using ibm.db2.vsnet.gui.HelpUtility;
 using Xunit;
+using static BackEnd.Tests.Shared;
 
 namespace BackEnd.Tests
 {
@@ -19,26 +19,24 @@ namespace BackEnd.Tests
 	[Collection("HelpReg")]
 	public class HelpRegTests : IDisposable
 	{
-		readonly string dir = Path.Combine(Path.GetTempPath(), "helpreg-" + Guid.NewGuid().ToString("N"));
-		readonly string record;
-		// where the program writes its log, built as the program builds it
-		static readonly string LogFile = Path.Combine(FileUtil.getAppDataLocation() + "\\IBM\\vsnet", DB2VSHelpReg.LOG_FILE_NAME);
+		// the folder of the manifest's files, and the application-data folder where the program writes its log
+		readonly TempFolder dir = new TempFolder(true);
+		readonly string record, logFile;
 
 		public HelpRegTests()
 		{
-			Directory.CreateDirectory(dir);
 			record = Path.Combine(dir, "HxRegistry.xml");
+			logFile = Path.Combine(FileUtil.getAppDataLocation() + "\\IBM\\vsnet", DB2VSHelpReg.LOG_FILE_NAME);
 			Environment.SetEnvironmentVariable("MSHELPSTUB_RECORD", record);
 			// the host's own collection, which the manifest's plug-in hangs from
 			File.WriteAllText(record, "<HxRegistry><Namespace Name=\"MS.VSCC\" /></HxRegistry>");
 			foreach (string ext in new[] { "HxC", "HxS", "HxI", "HxA" }) File.WriteAllText(Path.Combine(dir, "Help." + ext), "");
-			if (File.Exists(LogFile)) File.Delete(LogFile);
 		}
 
 		public void Dispose()
 		{
 			Environment.SetEnvironmentVariable("MSHELPSTUB_RECORD", null);
-			Directory.Delete(dir, true);
+			dir.Dispose();
 		}
 
 		// One LOCALE with one collection, title, plug-in and filter; file names are absolute, so the
@@ -68,27 +66,14 @@ namespace BackEnd.Tests
 		}
 
 		// Starts Main as a user would, on a thread of its own; a message box it shows is read
-		// ("caption: text") and closed by a timer on that thread, so no click is needed.
+		// ("text|caption") and closed by a timer on that thread, so no click is needed.
 		static string RunMain(params string[] args)
 		{
 			string shown = null;
 			Thread thread = new Thread(() =>
 			{
-				System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-				timer.Tick += delegate
-				{
-					foreach (Form form in Application.OpenForms)
-						if (form.GetType().Name == "MessageBoxForm")
-						{
-							// Mono's message box keeps its text in this field.
-							shown = form.Text + ": " + form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-							form.Close();
-							return;
-						}
-				};
-				timer.Start();
-				typeof(DB2VSHelpReg).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
-				timer.Dispose();
+				using (WhenShown("MessageBoxForm", box => { shown = MessageOf(box); box.Close(); }))
+					typeof(DB2VSHelpReg).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
 			});
 			thread.SetApartmentState(ApartmentState.STA);
 			thread.Start();
@@ -108,7 +93,7 @@ namespace BackEnd.Tests
 			Assert.Equal(Path.Combine(dir, "Help.HxI"), ns.SelectSingleNode("Title[@Id='HelpTitle' and @LangId='1033']/@IndexFile").Value);
 			Assert.Equal("\"DocSet\"=\"DB2\"", ns.SelectSingleNode("Filter[@Title='DB2']/@Query").Value);
 			Assert.NotNull(reg.SelectSingleNode("/HxRegistry/PlugIn[@Parent='MS.VSCC' and @Child='Help.1033' and @ChildHxt='_DEFAULT']"));
-			string log = File.ReadAllText(LogFile);
+			string log = File.ReadAllText(logFile);
 			Assert.Contains(CNLS.loadString("HLP_REGISTERING_NAMESPACE") + "Help.1033", log);
 			Assert.Contains(CNLS.loadString("HLP_COMPLETED_WITH_SUCCESS"), log);
 
@@ -116,7 +101,7 @@ namespace BackEnd.Tests
 			reg = Record();
 			Assert.Null(reg.SelectSingleNode("//*[@Name='Help.1033' or @Child='Help.1033']"));
 			Assert.NotNull(reg.SelectSingleNode("/HxRegistry/Namespace[@Name='MS.VSCC']"));
-			Assert.Contains(CNLS.loadString("HLP_UNREG_COMPLETED_WITH_SUCCESS"), File.ReadAllText(LogFile));
+			Assert.Contains(CNLS.loadString("HLP_UNREG_COMPLETED_WITH_SUCCESS"), File.ReadAllText(logFile));
 		}
 
 		[Fact]
@@ -137,9 +122,9 @@ namespace BackEnd.Tests
 		{
 			string manifest = WriteManifest(Locale("en-US", "1033", "Help"));
 
-			Assert.Equal(CNLS.loadString("ERR_TITLE_ERROR") + ": " + CNLS.loadString("ERR_INVALID_SWITCH"), RunMain(manifest, "-x"));
+			Assert.Equal(CNLS.loadString("ERR_INVALID_SWITCH") + "|" + CNLS.loadString("ERR_TITLE_ERROR"), RunMain(manifest, "-x"));
 			Assert.Null(Record().SelectSingleNode("/HxRegistry/Namespace[@Name='Help.1033']"));
-			Assert.False(File.Exists(LogFile));
+			Assert.False(File.Exists(logFile));
 		}
 	}
 }

@@ -16,15 +16,13 @@ namespace BackEnd.Tests
 	/// </summary>
 	public class ModelFixture : ModelListenerBase, IDisposable
 	{
-		public readonly string AppData = Path.Combine(Path.GetTempPath(), "modeltests-" + Guid.NewGuid().ToString("N"));
+		readonly TempFolder appData = new TempFolder(true);
 		public readonly BlockingCollection<ModelResultEventArgs> Results = new BlockingCollection<ModelResultEventArgs>();
 		public readonly Model Master;
 		public readonly ArrayList FirstConnections;
-		readonly string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
 		public ModelFixture()
 		{
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", AppData);
 			TaskDatabase.Execute("DROP SCHEMA IF EXISTS mdla CASCADE; DROP SCHEMA IF EXISTS mdlb CASCADE; CREATE SCHEMA mdla; CREATE SCHEMA mdlb;"
 				+ "CREATE TABLE mdla.ma_emp (id integer PRIMARY KEY, name varchar(20)); CREATE TABLE mdlb.mb_dept (id integer);"
 				+ "CREATE PROCEDURE mdla.ma_proc(IN a integer) LANGUAGE plpgsql AS 'BEGIN PERFORM a; END';");
@@ -57,8 +55,7 @@ namespace BackEnd.Tests
 		public void Dispose()
 		{
 			TaskDatabase.Execute("DROP SCHEMA mdla CASCADE; DROP SCHEMA mdlb CASCADE");
-			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
-			Directory.Delete(AppData, true);
+			appData.Dispose();
 		}
 	}
 

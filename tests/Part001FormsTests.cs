@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Xml;
@@ -15,14 +14,13 @@ using IBM.Data.Tools.db2vcmui.nongui;
 using IBM.Data.Tools.db2vcxml;
 using VSHost;
 using Xunit;
+using static BackEnd.Tests.Shared;
 
 namespace BackEnd.Tests
 {
 	/// <summary>The table the part 001 forms work on, in the default schema of db2inst1.</summary>
 	public class Part001FormsTable : IDisposable
 	{
-		public const string ConnString = "database=SAMPLE;user id=db2inst1;password=db2inst1";
-
 		public Part001FormsTable()
 		{
 			TaskDatabase.Execute("DROP TABLE IF EXISTS db2inst1.p1f_item;"
@@ -61,16 +59,6 @@ namespace BackEnd.Tests
 	[Collection("Part001Forms")]
 	public class Part001FormsTests
 	{
-		static T Get<T>(object o, string field)
-		{
-			return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
-		}
-
-		static void Call(object o, string method, params object[] args)
-		{
-			o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
-		}
-
 		/// <summary>
 		/// Runs a step of a form; a message box it shows (an error the form reports) is closed
 		/// from inside its modal loop, and the step fails with its text.
@@ -219,7 +207,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void CommandDialogWritesTextAndParametersBack()
 		{
-			DB2Command cmd = new DB2Command("SELECT QTY FROM P1F_ITEM", new DB2Connection { ConnectionString = Part001FormsTable.ConnString });
+			DB2Command cmd = new DB2Command("SELECT QTY FROM P1F_ITEM", new DB2Connection { ConnectionString = TaskDatabase.ConnString });
 			NoMessage(() =>
 			{
 				DB2CommandInputDialog dlg = new DB2CommandInputDialog(cmd);
@@ -270,8 +258,7 @@ namespace BackEnd.Tests
 		[Fact]
 		public void DataSetGenerationWritesTheTablesSchema()
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "p1fdataset-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
+			TempFolder dir = new TempFolder();
 			string code = Path.Combine(dir, "Form1.cs");
 			File.WriteAllText(code, "public class Form1 : System.Windows.Forms.Form\n{\n}\n");
 			Host host = new Host(code, true);
@@ -279,7 +266,7 @@ namespace BackEnd.Tests
 			try
 			{
 				DB2DataAdapter da = new DB2DataAdapter();
-				da.SelectCommand = new DB2Command("SELECT ID, NAME, QTY FROM P1F_ITEM", new DB2Connection { ConnectionString = Part001FormsTable.ConnString });
+				da.SelectCommand = new DB2Command("SELECT ID, NAME, QTY FROM P1F_ITEM", new DB2Connection { ConnectionString = TaskDatabase.ConnString });
 				da.TableMappings.Add(new DataTableMapping("Table", "P1F_ITEM", new[] {
 					new DataColumnMapping("ID", "ID"), new DataColumnMapping("NAME", "NAME"), new DataColumnMapping("QTY", "QTY") }));
 				host.DesignerHost.Container.Add(da, "db2DataAdapter1");
@@ -299,7 +286,7 @@ namespace BackEnd.Tests
 			finally
 			{
 				AddinHelper.SetGlobalAddinHelper(null);
-				Directory.Delete(dir, true);
+				dir.Dispose();
 			}
 		}
 	}

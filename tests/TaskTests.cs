@@ -20,6 +20,7 @@ namespace BackEnd.Tests
 	/// </summary>
 	public class TaskDatabase : IDisposable
 	{
+		public const string ConnString = "database=SAMPLE;user id=db2inst1;password=db2inst1";
 		public readonly ModelConn Conn = new ModelConn("TASKTESTS", "SAMPLE", "db2inst1", "db2inst1", "tasktests", true);
 		public readonly string ProcSpecificName;
 
@@ -51,7 +52,7 @@ namespace BackEnd.Tests
 		{
 			using (DB2Connection conn = new DB2Connection())
 			{
-				conn.ConnectionString = "database=SAMPLE;user id=db2inst1;password=db2inst1";
+				conn.ConnectionString = ConnString;
 				conn.Open();
 				using (DB2Command command = new DB2Command(sql, conn))
 					return command.ExecuteScalar();
@@ -168,13 +169,6 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void RefreshReadsTheOneObjectAgain()
-		{
-			DataTable view = Result(server.createTaskRefreshServerObject(ObjectType.View, "TASKTESTS", "TT_EMP_V", requestor, manager, db.Conn));
-			Assert.Equal("TT_EMP_V", Column(view, "TABNAME"));
-		}
-
-		[Fact]
 		public void ExecuteTableGivesTheFirstRowsOfATable()
 		{
 			RuntimeSettingsTable settings = new RuntimeSettingsTable(2, DbCommitRollback.COMMIT);
@@ -245,13 +239,13 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void BatchRunsItsTasksInOrder()
+		public void BatchRunsItsTasksInOrderAndRefreshReadsTheOneObjectAgain()
 		{
-			Task first = server.createTaskRefreshServerObject(ObjectType.Table, "TASKTESTS", "TT_EMP", requestor, manager, db.Conn);
+			Task first = server.createTaskRefreshServerObject(ObjectType.View, "TASKTESTS", "TT_EMP_V", requestor, manager, db.Conn);
 			Task second = server.createTaskGetServerObjectDetails(ObjectType.Table, "TASKTESTS", "TT_EMP", requestor, manager, db.Conn);
 			requestor.Run(server.createTaskBatchExec(new ArrayList { first, second }, requestor, manager));
 			Assert.Equal(new object[] { first, second }, requestor.Senders);
-			Assert.Equal("TT_EMP", Column(requestor.Results[0].Tables[0], "TABNAME"));
+			Assert.Equal("TT_EMP_V", Column(requestor.Results[0].Tables[0], "TABNAME"));
 			Assert.Equal("ID,NAME", Column(requestor.Results[1].Tables[0], "COLNAME"));
 		}
 

@@ -15,15 +15,14 @@ namespace BackEnd.Tests
 	[Collection("Utility")]
 	public class UtilityTests : IDisposable
 	{
-		readonly string dir = Path.Combine(Path.GetTempPath(), "utiltests-" + Guid.NewGuid().ToString("N"));
+		readonly TempFolder dir = new TempFolder();
 
-		public UtilityTests() { Directory.CreateDirectory(dir); }
 
 		public void Dispose()
 		{
 			Environment.SetEnvironmentVariable("DB2VUTIL_TRACE", null);
 			Environment.SetEnvironmentVariable("DB2VUTIL_TRACEFILE", null);
-			Directory.Delete(dir, true);
+			dir.Dispose();
 		}
 
 		string[] RunTracedCall(string traceSetting)

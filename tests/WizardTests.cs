@@ -12,6 +12,7 @@ using IBM.Data.Tools.db2vwiz.sp.gui;
 using IBM.Data.Tools.db2vwiz.sp.nongui;
 using IBM.Data.Tools.db2vwiz.udf.gui;
 using Xunit;
+using static BackEnd.Tests.Shared;
 
 namespace BackEnd.Tests
 {
@@ -38,15 +39,13 @@ namespace BackEnd.Tests
 	[Collection("Wizards")]
 	public class WizardTests : IDisposable
 	{
-		const string Db = "database=SAMPLE;user id=db2inst1;password=db2inst1";
+		const string Db = TaskDatabase.ConnString;
 		// the connection as the connection editor hands it to a wizard (DB2ConnPropEditorForm.GetConnXML)
 		const string ConnXml = "<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"SAMPLE\" USERNAME=\"db2inst1\" PASSWORD=\"db2inst1\""
 			+ " CONNSTR=\"" + Db + "\" PLATFORM=\"UDB_LUW\" DBVERSION=\"DB2_VERSION_8_0\" DEFAULTOWNER=\"WIZTESTS\"/>";
-		readonly string dir = Path.Combine(Path.GetTempPath(), "wizards-" + Guid.NewGuid().ToString("N"));
+		readonly TempFolder dir = new TempFolder();
 
-		public WizardTests() { Directory.CreateDirectory(dir); }
-
-		public void Dispose() { Directory.Delete(dir, true); }
+		public void Dispose() { dir.Dispose(); }
 
 		static VSSPParam Param(VSSPManager manager, string name, string type, string mode, int position)
 		{
@@ -131,16 +130,6 @@ namespace BackEnd.Tests
 			}
 		}
 
-		static void Invoke(object target, string handler)
-		{
-			target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { target, EventArgs.Empty });
-		}
-
-		static DataGrid Grid(ParamValueInputDialog dialog)
-		{
-			return (DataGrid)typeof(ParamValueInputDialog).GetField("ParamDataGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-		}
-
 		[Fact]
 		public void ValuesEnteredInTheGridReachTheParameters()
 		{
@@ -149,7 +138,7 @@ namespace BackEnd.Tests
 			IBMDB2Param note = new IBMDB2Param("NOTE") { Type = "VARCHAR", paramValue = "x" };
 			SortedList parms = new SortedList { { count.paramName, count }, { name.paramName, name }, { note.paramName, note } };
 			ParamValueInputDialog dialog = new ParamValueInputDialog(parms);
-			DataGrid grid = Grid(dialog);
+			DataGrid grid = Get<DataGrid>(dialog, "ParamDataGrid");
 			// rows in key order: HOW_MANY, NOTE, WHO; the quotes around a value are taken off for the grid
 			Assert.Equal("ANN", grid[2, 3]);
 			// a row whose value is null starts with its null box checked: the user clears it first
@@ -158,16 +147,16 @@ namespace BackEnd.Tests
 			grid[0, 3] = "42";
 			grid[1, 2] = true;
 			grid[2, 3] = "BOB";
-			Invoke(dialog, "OKButton_Click");
+			Call(dialog, "OKButton_Click", dialog, EventArgs.Empty);
 			Assert.Equal(42, count.Db2ValueObject);
 			Assert.Null(note.paramValue);
 			Assert.Equal("BOB", name.Db2ValueObject);
 
 			// a value an INTEGER cannot take reaches the parameter, and its type class refuses it
 			dialog = new ParamValueInputDialog(parms);
-			grid = Grid(dialog);
+			grid = Get<DataGrid>(dialog, "ParamDataGrid");
 			grid[0, 3] = "forty-two";
-			Invoke(dialog, "OKButton_Click");
+			Call(dialog, "OKButton_Click", dialog, EventArgs.Empty);
 			Assert.Equal("forty-two", count.paramValue);
 			Assert.Null(count.Db2ValueObject);
 		}
@@ -187,7 +176,7 @@ namespace BackEnd.Tests
 				Assert.NotNull(widget.ModelConnObject);
 				Assert.True(string.IsNullOrEmpty(widget.CompileOptions));
 				widget.PreCompileOptions = "-DNEW";
-				Invoke(dialog, "OKButton_Click");
+				Call(dialog, "OKButton_Click", dialog, EventArgs.Empty);
 				Assert.Equal("-DNEW", widget.PreCompileOptions);
 
 				// the widget's five settings as the call's parameters, on a routine the server has:

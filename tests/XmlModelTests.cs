@@ -16,15 +16,13 @@ namespace BackEnd.Tests
 	[Collection("XmlModel")]
 	public class XmlModelTests : IDisposable
 	{
-		const string Db = "database=SAMPLE;user id=db2inst1;password=db2inst1";
-		readonly string dir = Path.Combine(Path.GetTempPath(), "xmlmodel-" + Guid.NewGuid().ToString("N"));
+		readonly TempFolder dir = new TempFolder();
 
-		public XmlModelTests() { Directory.CreateDirectory(dir); }
 
 		public void Dispose()
 		{
 			UserSettingsUtil.UserSettingsAsDom = new XmlDocument();
-			Directory.Delete(dir, true);
+			dir.Dispose();
 		}
 
 		static ModelConn Sample(string password)
@@ -113,25 +111,11 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void TestConnectionSucceedsAndReportsTheServersErrorForAWrongPassword()
+		public void OpeningFindsTheLuwPlatformAndTestConnectionReportsTheServersErrorForAWrongPassword()
 		{
 			DbPlatformName platform;
 			DbPlatformVersion version;
-			string label;
-			Assert.True(DbUtil.testConnection(Sample("db2inst1"), out platform, out version, out label), label);
-			Assert.Equal(DbPlatformName.UDB_LUW, platform);
-
-			Assert.False(DbUtil.testConnection(Sample("wrong"), out platform, out version, out label));
-			Assert.Contains("password authentication failed", label);
-			Assert.Equal(DbPlatformName.Unknown, platform);
-		}
-
-		[Fact]
-		public void OpeningFindsTheLuwPlatformThatSelectsTheLuwDialect()
-		{
-			DbPlatformName platform;
-			DbPlatformVersion version;
-			string connString;
+			string connString, label;
 			DbUtil.dummyOpenGetPlatform(Sample("db2inst1"), out platform, out version, out connString);
 			Assert.Equal(DbPlatformName.UDB_LUW, platform);
 			// the names of this platform in the other layers are the same value
@@ -140,19 +124,18 @@ namespace BackEnd.Tests
 			Assert.Equal(DbPlatformName.LUW, platform);
 			Assert.Equal(DbPlatformVersion.DB2_VERSION_8_0, version);
 			Assert.Contains("database=SAMPLE", connString);
+			Assert.True(DbUtil.testConnection(Sample("db2inst1"), out platform, out version, out label), label);
+
 			Assert.Throws<DB2Exception>(() => DbUtil.dummyOpenGetPlatform(Sample("wrong"), out platform, out version, out connString));
+			Assert.False(DbUtil.testConnection(Sample("wrong"), out platform, out version, out label));
+			Assert.Contains("password authentication failed", label);
+			Assert.Equal(DbPlatformName.Unknown, platform);
 		}
 
 		[Fact]
 		public void ColumnNamesAndTypesOfAQuery()
 		{
-			using (DB2Connection conn = new DB2Connection())
-			{
-				conn.ConnectionString = Db;
-				conn.Open();
-				new DB2Command("DROP TABLE IF EXISTS XMLMODEL_T", conn).ExecuteNonQuery();
-				new DB2Command("CREATE TABLE XMLMODEL_T (ID INTEGER, NAME VARCHAR(20), PRICE DECIMAL(7,2))", conn).ExecuteNonQuery();
-			}
+			TaskDatabase.Execute("DROP TABLE IF EXISTS XMLMODEL_T; CREATE TABLE XMLMODEL_T (ID INTEGER, NAME VARCHAR(20), PRICE DECIMAL(7,2))");
 			ArrayList names, types;
 			Assert.True(DbUtil.getColumnDataType(Sample("db2inst1"), "SELECT ID, NAME, PRICE FROM XMLMODEL_T", out names, out types));
 			Assert.Equal(new ArrayList { "ID", "NAME", "PRICE" }, names);

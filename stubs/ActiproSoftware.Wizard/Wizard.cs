@@ -124,12 +124,11 @@ namespace ActiproSoftware.Wizard
         private readonly Label m_caption = new Label();
         private readonly Label m_description = new Label();
         private readonly Panel m_header = new Panel();
-        internal readonly Panel PageHost = new Panel();
+        private readonly Panel m_pageHost = new Panel();
         private readonly Button m_help = new Button(), m_back = new Button(), m_next = new Button(),
             m_finish = new Button(), m_cancel = new Button();
         private readonly WizardPageCollection m_pages;
         private int m_selectedIndex = -1;
-        private WizardAcceptButtonDefault m_acceptButton = WizardAcceptButtonDefault.NextButton;
 
         public event WizardPageCancelEventHandler BeforePageSelect;
         public event EventHandler AfterPageSelect;
@@ -151,7 +150,7 @@ namespace ActiproSoftware.Wizard
             m_header.Controls.Add(m_caption);
             m_header.Controls.Add(m_description);
             Controls.Add(m_header);
-            Controls.Add(PageHost);
+            Controls.Add(m_pageHost);
             HelpButtonText = "Help";
             BackButtonText = "< Back";
             NextButtonText = "Next >";
@@ -189,10 +188,8 @@ namespace ActiproSoftware.Wizard
         /// <summary>The button that the form's Enter key presses.</summary>
         public WizardAcceptButtonDefault FormAcceptButton
         {
-            get { return m_acceptButton; }
             set
             {
-                m_acceptButton = value;
                 Form f = FindForm();
                 if (f != null)
                     f.AcceptButton = value == WizardAcceptButtonDefault.FinishButton ? m_finish : m_next;
@@ -223,9 +220,9 @@ namespace ActiproSoftware.Wizard
                 // Only the shown page is a child of the wizard, so its controls are created
                 // when it is shown.
                 page.Dock = DockStyle.Fill;
-                PageHost.Controls.Add(page);
+                m_pageHost.Controls.Add(page);
                 if (old != null)
-                    PageHost.Controls.Remove(old);
+                    m_pageHost.Controls.Remove(old);
                 m_back.Enabled = value > 0;
                 m_next.Enabled = value < m_pages.Count - 1;
                 RefreshHeader();
@@ -291,7 +288,7 @@ namespace ActiproSoftware.Wizard
             int headerHeight = m_header.Visible ? 60 : 0;
             int y = Height - 34;
             m_header.SetBounds(0, 0, Width, headerHeight);
-            PageHost.SetBounds(0, headerHeight, Width, Math.Max(0, y - 8 - headerHeight));
+            m_pageHost.SetBounds(0, headerHeight, Width, Math.Max(0, y - 8 - headerHeight));
             m_help.Location = new Point(10, y);
             m_cancel.Location = new Point(Width - 90, y);
             m_finish.Location = new Point(Width - 176, y);

@@ -131,15 +131,13 @@ namespace IBM.Data.DB2
       /// </summary>
       private string CallText()
       {
-         string schema;
-         int none;
          var args = new List<string>();
          for (int i = 0; i < parameters.Count; i++) {
             ParameterDirection direction = parameters[i].Direction;
             if (direction != ParameterDirection.ReturnValue)
                args.Add(direction == ParameterDirection.Output ? "NULL" : "@p" + (i + 1));
          }
-         return "CALL " + Db2Sql.Rewrite(CommandText, out schema, out none) + "(" + string.Join(", ", args) + ")";
+         return "CALL " + Db2Sql.Rewrite(CommandText, out _, out _) + "(" + string.Join(", ", args) + ")";
       }
 
       /// <summary>The row a CALL returns holds the OUT and INOUT values in argument order.</summary>

@@ -9,15 +9,9 @@ namespace IBM.Data.DB2
 {
    public sealed class DB2Connection : DbConnection
    {
-      private string connectionString;
       internal NpgsqlConnection Inner;
 
-      public DB2Connection() { }
-
-      public override string ConnectionString {
-         get { return connectionString; }
-         set { connectionString = value; }
-      }
+      public override string ConnectionString { get; set; }
 
       /// <summary>Seconds to wait for the server; settable, unlike IDbConnection's.</summary>
       public new int ConnectionTimeout { get; set; } = 15;
@@ -63,7 +57,7 @@ namespace IBM.Data.DB2
          if (State == ConnectionState.Open) return;
          try {
             Inner?.Dispose();
-            Inner = new NpgsqlConnection(ToNpgsql(connectionString, ConnectionTimeout));
+            Inner = new NpgsqlConnection(ToNpgsql(ConnectionString, ConnectionTimeout));
             Inner.Open();
          } catch (Exception e) when (!(e is DB2Exception)) {
             throw DB2Exception.From(e);

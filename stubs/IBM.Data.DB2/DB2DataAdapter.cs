@@ -9,27 +9,10 @@ namespace IBM.Data.DB2
    [System.ComponentModel.Designer("IBM.Data.Tools.db2vcmui.gui.DB2DataAdapterDesigner, IBM.Data.Tools.db2vcmui")]
    public sealed class DB2DataAdapter : DbDataAdapter
    {
-      public DB2DataAdapter() { }
-
-      public new DB2Command SelectCommand {
-         get { return (DB2Command)base.SelectCommand; }
-         set { base.SelectCommand = value; }
-      }
-
-      public new DB2Command InsertCommand {
-         get { return (DB2Command)base.InsertCommand; }
-         set { base.InsertCommand = value; }
-      }
-
-      public new DB2Command UpdateCommand {
-         get { return (DB2Command)base.UpdateCommand; }
-         set { base.UpdateCommand = value; }
-      }
-
-      public new DB2Command DeleteCommand {
-         get { return (DB2Command)base.DeleteCommand; }
-         set { base.DeleteCommand = value; }
-      }
+      public new DB2Command SelectCommand { get => (DB2Command)base.SelectCommand; set => base.SelectCommand = value; }
+      public new DB2Command InsertCommand { get => (DB2Command)base.InsertCommand; set => base.InsertCommand = value; }
+      public new DB2Command UpdateCommand { get => (DB2Command)base.UpdateCommand; set => base.UpdateCommand = value; }
+      public new DB2Command DeleteCommand { get => (DB2Command)base.DeleteCommand; set => base.DeleteCommand = value; }
    }
 
    public sealed class DB2CommandBuilder : DbCommandBuilder

@@ -25,9 +25,9 @@ namespace IBM.Data.DB2
       {
          var errors = new DB2ErrorCollection();
          if (e is PostgresException pg) {
-            errors.Add(new DB2Error(pg.MessageText, pg.SqlState, -1, "IBM.Data.DB2"));
+            errors.Add(new DB2Error(pg.MessageText, pg.SqlState, -1));
          } else {
-            errors.Add(new DB2Error(e.Message, e is NpgsqlException ? "08001" : "HY000", 0, "IBM.Data.DB2"));
+            errors.Add(new DB2Error(e.Message, e is NpgsqlException ? "08001" : "HY000", 0));
          }
          return new DB2Exception(errors[0].Message, e, errors);
       }
@@ -35,18 +35,17 @@ namespace IBM.Data.DB2
 
    public sealed class DB2Error
    {
-      internal DB2Error(string message, string sqlState, int nativeError, string source)
+      internal DB2Error(string message, string sqlState, int nativeError)
       {
          Message = message;
          SQLState = sqlState;
          NativeError = nativeError;
-         Source = source;
       }
 
       public string Message { get; }
       public string SQLState { get; }
       public int NativeError { get; }
-      public string Source { get; }
+      public string Source => "IBM.Data.DB2";
    }
 
    public sealed class DB2ErrorCollection

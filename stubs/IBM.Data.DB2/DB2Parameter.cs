@@ -19,9 +19,6 @@ namespace IBM.Data.DB2
 
    public sealed class DB2Parameter : DbParameter
    {
-      private DB2Type db2Type = DB2Type.VarChar;
-      private object value;
-
       public DB2Parameter() { }
 
       public DB2Parameter(string parameterName, DB2Type db2Type) : this(parameterName, db2Type, 0) { }
@@ -46,14 +43,11 @@ namespace IBM.Data.DB2
          Value = value;
       }
 
-      public DB2Type DB2Type {
-         get { return db2Type; }
-         set { db2Type = value; }
-      }
+      public DB2Type DB2Type { get; set; } = DB2Type.VarChar;
 
       public override DbType DbType {
-         get { return Types[(int)db2Type].Db; }
-         set { db2Type = FromDbType(value); }
+         get { return Types[(int)DB2Type].Db; }
+         set { DB2Type = FromDbType(value); }
       }
 
       public override ParameterDirection Direction { get; set; } = ParameterDirection.Input;
@@ -66,12 +60,9 @@ namespace IBM.Data.DB2
       public override bool SourceColumnNullMapping { get; set; }
       public override DataRowVersion SourceVersion { get; set; } = DataRowVersion.Current;
 
-      public override object Value {
-         get { return value; }
-         set { this.value = value; }
-      }
+      public override object Value { get; set; }
 
-      public override void ResetDbType() { db2Type = DB2Type.VarChar; }
+      public override void ResetDbType() { DB2Type = DB2Type.VarChar; }
 
       public override string ToString() => ParameterName;
 
@@ -91,7 +82,7 @@ namespace IBM.Data.DB2
          (DB2Type.DbClob, NpgsqlDbType.Text, DbType.String),
       };
 
-      internal NpgsqlDbType ToNpgsqlDbType() => Types[(int)db2Type].Pg;
+      internal NpgsqlDbType ToNpgsqlDbType() => Types[(int)DB2Type].Pg;
 
       /// <summary>The first DB2 type of that DbType; VarChar for one with none.</summary>
       private static DB2Type FromDbType(DbType t)
@@ -111,10 +102,7 @@ namespace IBM.Data.DB2
          return parameter;
       }
 
-      public new DB2Parameter this[int index] {
-         get { return items[index]; }
-         set { items[index] = value; }
-      }
+      public new DB2Parameter this[int index] => items[index];
 
       public override int Count => items.Count;
       public override object SyncRoot => ((ICollection)items).SyncRoot;

@@ -79,10 +79,9 @@ namespace IBM.Data.DB2
          }
          sql = DropSpecific.Replace(sql, "DO 'BEGIN EXECUTE ''DROP ROUTINE '' || CAST($1 AS regprocedure); END'");
          sql = FunctionCast.Replace(sql, m => "CAST(" + m.Groups["v"].Value + " AS " + CastType(m.Groups["t"].Value) + ")");
-         if (ValuesWithoutParens.IsMatch(sql)) {
-            Match values = ValuesWithoutParens.Match(sql);
+         Match values = ValuesWithoutParens.Match(sql);
+         if (values.Success)
             sql = sql.Substring(0, values.Length) + "(" + sql.Substring(values.Length).TrimEnd().TrimEnd(';') + ")";
-         }
 
          // Walk the text: literals and comments are copied, quoted names folded, the rest rewritten.
          var result = new StringBuilder();

@@ -45,7 +45,6 @@ namespace Microsoft.Office.Core
 			Controls = new CommandBarControls(this);
 		}
 
-		public string Name { get { return Strip.Name; } }
 		public bool Visible { get { return Strip.Visible; } set { Strip.Visible = value; } }
 
 		public MsoBarPosition Position
@@ -68,7 +67,6 @@ namespace Microsoft.Office.Core
 			m_bar.Strip.Items.Add(button.Item);
 			return button;
 		}
-
 	}
 
 	public class CommandBarControl
@@ -82,7 +80,12 @@ namespace Microsoft.Office.Core
 
 		public CommandBarButton()
 		{
-			Item.Click += delegate { Execute(); };
+			Item.Click += delegate
+			{
+				bool cancelDefault = false;
+				if (Click != null)
+					Click(this, ref cancelDefault);
+			};
 		}
 
 		public string Caption { get { return Item.Text; } set { Item.Text = value; Item.ToolTipText = value; } }
@@ -93,13 +96,6 @@ namespace Microsoft.Office.Core
 			Item.Image = Clipboard.GetImage();
 			if (Item.Image != null)
 				Item.DisplayStyle = ToolStripItemDisplayStyle.Image;
-		}
-
-		public void Execute()
-		{
-			bool cancelDefault = false;
-			if (Click != null)
-				Click(this, ref cancelDefault);
 		}
 	}
 }

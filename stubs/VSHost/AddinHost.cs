@@ -52,7 +52,7 @@ namespace VSHost
 				Documents.TabPages.Add(page);
 			}
 			Dte = Automation.Wrap<_DTE>(new AddinDte(this));
-			AddIn = Automation.Wrap<AddIn>(new AddInObject());
+			AddIn = Automation.Wrap<AddIn>(new ObjectHolder());
 			Connect = (IDTExtensibility2)Activator.CreateInstance(Type.GetType(addinClass, true));
 		}
 
@@ -110,25 +110,19 @@ namespace VSHost
 		public object ActiveDocument { get { return m_host.Designer == null ? null : ((DteObject)Automation.Unwrap(m_host.Designer.Dte)).ActiveDocument; } }
 	}
 
-	class AddInObject
-	{
-		public object Object { get; set; }
-	}
-
 	/// <summary>The host's windows: the main window, the Output and Properties windows and the tool windows the add-in makes.</summary>
 	public class HostWindows
 	{
 		readonly AddinHost m_host;
-		public readonly HostWindow Main, Output, Properties;
+		public readonly HostWindow Main;
 		readonly System.Collections.Generic.List<HostWindow> m_windows = new System.Collections.Generic.List<HostWindow>();
 
 		public HostWindows(AddinHost host)
 		{
 			m_host = host;
 			Main = new HostWindow(host, host.MainForm, "", host.MainForm);
-			Output = new HostWindow(host, host.OutputArea, Constants.vsWindowKindOutput, Automation.Wrap<OutputWindow>(new OutputWindowObject(host.OutputArea)));
-			Properties = new HostWindow(host, host.Properties, AddinHost.PropertiesWindow, host.Properties);
-			m_windows.AddRange(new[] { Output, Properties });
+			m_windows.Add(new HostWindow(host, host.OutputArea, Constants.vsWindowKindOutput, Automation.Wrap<OutputWindow>(new OutputWindowObject(host.OutputArea))));
+			m_windows.Add(new HostWindow(host, host.Properties, AddinHost.PropertiesWindow, host.Properties));
 		}
 
 		/// <summary>Makes the control whose class has that ProgId and puts it in a new tab of the tool window area.</summary>
@@ -167,7 +161,6 @@ namespace VSHost
 
 		public bool Visible
 		{
-			get { return Frame.Visible && Frame.Parent != null; }
 			set
 			{
 				TabPage page = Frame as TabPage;
@@ -200,13 +193,16 @@ namespace VSHost
 		public OutputWindowObject(TabControl tabs) { m_tabs = tabs; }
 		public OutputWindowObject OutputWindowPanes { get { return this; } }
 
-		public OutputPane Add(string name)
+		public OutputPane Add(string name) { return new OutputPane(AddTextTab(m_tabs, name)); }
+
+		/// <summary>A read-only text box filling a new tab of that name.</summary>
+		internal static TextBox AddTextTab(TabControl tabs, string name)
 		{
 			TextBox text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill };
 			TabPage page = new TabPage(name) { Name = name };
 			page.Controls.Add(text);
-			m_tabs.TabPages.Add(page);
-			return new OutputPane(text);
+			tabs.TabPages.Add(page);
+			return text;
 		}
 
 		public OutputPane Item(object index)
@@ -242,12 +238,10 @@ namespace VSHost
 		public HostWindow OpenFile(string fileName, string viewKind)
 		{
 			if (m_host.MainForm.InvokeRequired) return (HostWindow)m_host.MainForm.Invoke(new Func<string, string, HostWindow>(OpenFile), fileName, viewKind);
-			TextBox text = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, Text = File.ReadAllText(fileName) };
-			TabPage page = new TabPage(Path.GetFileName(fileName));
-			page.Controls.Add(text);
-			m_host.Documents.TabPages.Add(page);
-			m_host.Documents.SelectedTab = page;
-			return new HostWindow(m_host, page, fileName, text);
+			TextBox text = OutputWindowObject.AddTextTab(m_host.Documents, Path.GetFileName(fileName));
+			text.Text = File.ReadAllText(fileName);
+			m_host.Documents.SelectedTab = (TabPage)text.Parent;
+			return new HostWindow(m_host, text.Parent, fileName, text);
 		}
 	}
 }

@@ -229,7 +229,6 @@ namespace VSHost
 		/// <summary>Setting a comment writes it as comment lines just before the element.</summary>
 		public string Comment
 		{
-			get { return null; }
 			set
 			{
 				string mark = m_file.Basic ? "' " : "// ";
@@ -262,8 +261,6 @@ namespace VSHost
 		public int Offset;
 		public Point(CodeFile file, int offset) { m_file = file; Offset = offset; }
 
-		public int AbsoluteCharOffset { get { return Offset + 1; } }
-		public int Line { get { return m_file.Text.Substring(0, Offset).Count(c => c == '\n') + 1; } }
 		public Point CreateEditPoint() { return new Point(m_file, Offset); }
 		public void StartOfDocument() { Offset = 0; }
 		public void MoveToPoint(object point) { Offset = ((Point)Automation.Unwrap(point)).Offset; }

@@ -37,17 +37,6 @@ namespace VSHost
 			Dte = Automation.Wrap<_DTE>(new DteObject(new ProjectObject(Path.GetDirectoryName(Path.GetFullPath(codeFile))), codeFile, DesignerHost));
 		}
 
-		[STAThread]
-		static void Main(string[] args)
-		{
-			Host host = new Host(args[0], true);
-			Form shell = new Form { Text = args[0] };
-			Control view = (Control)host.Surface.View;
-			view.Dock = DockStyle.Fill;
-			shell.Controls.Add(view);
-			Application.Run(shell);
-		}
-
 		/// <summary>Loads an empty form named after the class of the code file as the root component.</summary>
 		class FormLoader : DesignerLoader
 		{
@@ -102,21 +91,23 @@ namespace VSHost
 		public DocumentObject ActiveDocument { get; }
 		public DteObject(ProjectObject project, string file, IDesignerHost host)
 		{
-			ActiveDocument = new DocumentObject(project.Add(file), host);
+			ActiveDocument = new DocumentObject(project.AddFromFile(file), host);
 		}
 	}
 
 	class DocumentObject
 	{
 		public ProjectItemObject ProjectItem { get; }
-		public WindowObject ActiveWindow { get; }
-		public DocumentObject(ProjectItemObject item, IDesignerHost host) { ProjectItem = item; ActiveWindow = new WindowObject { Object = host }; }
+		public ObjectHolder ActiveWindow { get; }
+		public DocumentObject(ProjectItemObject item, IDesignerHost host) { ProjectItem = item; ActiveWindow = new ObjectHolder { Object = host }; }
 		public string Name { get { return ProjectItem.Name; } }
-		public string FullName { get { return ProjectItem.File.Path; } }
 	}
 
-	/// <summary>A designer window answers its designer host as its Object; a code window, nothing.</summary>
-	class WindowObject
+	/// <summary>
+	/// An automation object known by its Object: a designer window answers its designer host, a code
+	/// window nothing, and an add-in (AddinHost.cs) the object the add-in sets.
+	/// </summary>
+	class ObjectHolder
 	{
 		public object Object { get; set; }
 	}
@@ -130,8 +121,7 @@ namespace VSHost
 		public string FullName { get { return Path.Combine(m_dir, Path.GetFileName(m_dir) + ".proj"); } }
 		public ProjectObject ProjectItems { get { return this; } }
 		public IEnumerator GetEnumerator() { return m_items.Cast<object>().Select(i => Automation.Wrap<ProjectItem>(i)).GetEnumerator(); }
-		public ProjectItemObject AddFromFile(string file) { return Add(file); }
-		public ProjectItemObject Add(string file)
+		public ProjectItemObject AddFromFile(string file)
 		{
 			ProjectItemObject item = new ProjectItemObject(this, Path.GetFullPath(file));
 			m_items.Add(item);

@@ -19,12 +19,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		public enum CodeGenStatus { INTERNAL_DUP_COL_KEYSEQ_VALUE, INTERNAL_NO_TABLE_NAME, TABLE_HAS_NO_COLUMNS }
 
 		private _DTE m_applicationObject;
-		private TreeView m_explorerTree;
 
 		public DB2CodeGenManager(_DTE app, TreeView explorerTree)
 		{
 			m_applicationObject = app;
-			m_explorerTree = explorerTree;
 		}
 
 		public _DTE ApplicationObject

@@ -41,8 +41,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		protected CodeDomProvider m_codeDomProvider;
 		protected CodeClass m_classContext;
 		protected FileCodeModel m_fileCodeModel;
-		protected CodeFunction m_classConstructor;
-		private _DTE m_dte;
+		private CodeFunction m_classConstructor;
 		private Document m_document;
 		private IDesignerHost m_designerHost;
 		private bool m_codeWriteOut;
@@ -56,7 +55,6 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
 		protected IBMVSCodeBridge(_DTE dteObject, Document doc, IDesignerHost host, Window currWin)
 		{
-			m_dte = dteObject;
 			m_document = doc;
 			m_designerHost = host;
 			m_fileCodeModel = doc.ProjectItem.FileCodeModel;
@@ -162,10 +160,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		public bool CodeWriteOut { set { m_codeWriteOut = value; } }
 		public XmlTextWriter CodeXmlWriter { set { m_codeXmlWriter = value; } }
 
-		/// <summary>The statements collected so far; null starts an empty collection.</summary>
+		/// <summary>Null starts an empty collection of statements.</summary>
 		public XmlDocument CodeTreeModel
 		{
-			get { return m_codeTree; }
 			set
 			{
 				m_codeTree = value;

@@ -65,7 +65,6 @@ namespace IBM.Data.Tools.db2vcxml
 					platformName = DbPlatformName.UDB_390;
 					platformVersion = DbPlatformVersion.OS390;
 				}
-				conn.Close();
 			}
 		}
 

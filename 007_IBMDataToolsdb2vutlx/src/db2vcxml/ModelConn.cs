@@ -62,10 +62,6 @@ namespace IBM.Data.Tools.db2vcxml
 		private ArrayList filterElements = new ArrayList();
 		private FilterMode mode = FilterMode.AND;
 
-		public Filter()
-		{
-		}
-
 		public ArrayList FilterElements { get { return filterElements; } set { filterElements = value; } }
 		public FilterMode Mode { get { return mode; } set { mode = value; } }
 	}
