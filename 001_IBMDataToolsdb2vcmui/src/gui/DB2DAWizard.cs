@@ -1033,11 +1033,13 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
                 // The adapter is offered as a service only while its commands are placed on the
                 // tray. The finally block removes it even if a transfer throws.
-                vsCodeBridge?.AddService( typeof(IBM.Data.DB2.DB2DataAdapter), m_db2DataDataAdapter );
+                if ( vsCodeBridge != null )
+                    vsCodeBridge.AddService( typeof(IBM.Data.DB2.DB2DataAdapter), m_db2DataDataAdapter );
 
                 try
                 {
-                    vsCodeBridge?.AddToTheComponentTray( m_db2DataDataAdapter );
+                    if ( vsCodeBridge != null )
+                        vsCodeBridge.AddToTheComponentTray( m_db2DataDataAdapter );
                     m_db2DataDataAdapter.SelectCommand = tfansferTheData( m_db2DataDataAdapter.SelectCommand, DB2SelectCommand, vsCodeBridge, IBMDB2CodeGenCore.DEFAULT_SELECT_VAR_NAME );
                     m_db2DataDataAdapter.UpdateCommand = tfansferTheData( m_db2DataDataAdapter.UpdateCommand, DB2UpdateCommand, vsCodeBridge, IBMDB2CodeGenCore.DEFAULT_UPDATE_VAR_NAME );
                     m_db2DataDataAdapter.DeleteCommand = tfansferTheData( m_db2DataDataAdapter.DeleteCommand, DB2DeleteCommand, vsCodeBridge, IBMDB2CodeGenCore.DEFAULT_DELETE_VAR_NAME );
@@ -1045,7 +1047,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 }
                 finally
                 {
-                    vsCodeBridge?.RemoveService(typeof(IBM.Data.DB2.DB2DataAdapter));
+                    if ( vsCodeBridge != null )
+                        vsCodeBridge.RemoveService(typeof(IBM.Data.DB2.DB2DataAdapter));
                 }
 
                 // Mappings are rebuilt only when the select text was edited in this session;

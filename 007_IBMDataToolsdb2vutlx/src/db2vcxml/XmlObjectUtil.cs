@@ -8,9 +8,8 @@ namespace IBM.Data.Tools.db2vcxml
 {
 	/// <summary>
 	/// Moves connections (ModelConn) and filters between objects and XML. A connection is a
-	/// cache DATACONN element named by its DBCONNNAME attribute (the connection editor's
-	/// DATACONNECTION has the same attributes but names it CONNECTION_NAME), or the CONNECT
-	/// element that the connection dialog writes with CacheAttr attributes.
+	/// cache DATACONN element named by its DBCONNNAME attribute, or the CONNECT element that
+	/// the connection dialog writes with CacheAttr attributes.
 	/// </summary>
 	public class XmlObjectUtil
 	{
@@ -25,15 +24,13 @@ namespace IBM.Data.Tools.db2vcxml
 			doc.LoadXml(xml);
 			XmlNode node = doc.DocumentElement;
 			if (!isConnNode(node))
-				node = doc.SelectSingleNode("//" + CacheElem.DATACONN + "[@" + CONN_NAME + "] | //" + CacheElem.CONNECT
-					+ " | //" + CacheElem.DATACONNECTION);
+				node = doc.SelectSingleNode("//" + CacheElem.DATACONN + "[@" + CONN_NAME + "] | //" + CacheElem.CONNECT);
 			return setModelConnFromNode(node);
 		}
 
 		private static bool isConnNode(XmlNode node)
 		{
-			return node != null && (node.Name == CacheElem.CONNECT.ToString() || node.Name == CacheElem.DATACONNECTION.ToString()
-				|| node.Attributes[CONN_NAME] != null);
+			return node != null && (node.Name == CacheElem.CONNECT.ToString() || node.Attributes[CONN_NAME] != null);
 		}
 
 		private static string attr(XmlNode node, object name)
@@ -59,7 +56,7 @@ namespace IBM.Data.Tools.db2vcxml
 					parse(attr(node, CacheAttr.PLATFORM), DbPlatformName.NONE),
 					parse(attr(node, CacheAttr.DBVERSION), DbPlatformVersion.Unknown),
 					attr(node, CacheAttr.CONNSTR), attr(node, CacheAttr.PACKAGEOWNER), attr(node, CacheAttr.BUILDOWNER));
-			return new ModelConn(attr(node, CONN_NAME) ?? attr(node, CacheElem.CONNECTION_NAME), attr(node, CacheElem.DBALIAS),
+			return new ModelConn(attr(node, CONN_NAME), attr(node, CacheElem.DBALIAS),
 				attr(node, CacheElem.USERID), attr(node, CacheElem.PASSWORD), attr(node, CacheElem.OWNER),
 				parse(attr(node, CacheElem.DBPLATFORM), DbPlatformName.NONE),
 				parse(attr(node, CacheElem.DBVERSION), DbPlatformVersion.Unknown),
