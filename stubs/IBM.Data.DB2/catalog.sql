@@ -91,8 +91,7 @@ WHERE a.attnum > 0 AND NOT a.attisdropped AND c.relkind IN ('r', 'p', 'v', 'm', 
 -- User-defined (distinct) types are PostgreSQL's domains, sourced from their base type.
 CREATE VIEW syscat.datatypes AS
 SELECT sysibm.db2name(n.nspname) AS typeschema, sysibm.db2name(y.typname) AS typename,
-       sysibm.db2typeschema(y.typbasetype) AS sourceschema, sysibm.db2typename(y.typbasetype) AS sourcename,
-       CAST('T' AS char(1)) AS metatype,
+       sysibm.db2typename(y.typbasetype) AS sourcename,
        sysibm.db2length(y.oid, -1) AS length, sysibm.db2scale(y.oid, -1) AS scale
 FROM pg_type y JOIN pg_namespace n ON n.oid = y.typnamespace
 WHERE y.typtype = 'd' AND sysibm.usernsp(n.nspname);
@@ -184,12 +183,11 @@ WHERE NOT t.tgisinternal AND sysibm.usernsp(n.nspname);
 -- What a view depends on (DTYPE V; BTYPE T table, V view). PostgreSQL has no packages, so no BTYPE K rows.
 CREATE VIEW sysibm.sysdependencies AS
 SELECT DISTINCT sysibm.db2name(dn.nspname) AS dschema, sysibm.db2name(dc.relname) AS dname, CAST('V' AS char(1)) AS dtype,
-       sysibm.db2name(bn.nspname) AS bschema, sysibm.db2name(bc.relname) AS bname,
+       sysibm.db2name(bc.relname) AS bname,
        CAST(CASE bc.relkind WHEN 'v' THEN 'V' ELSE 'T' END AS char(1)) AS btype
 FROM pg_rewrite w JOIN pg_depend d ON d.classid = 'pg_rewrite'::regclass AND d.objid = w.oid
      JOIN pg_class dc ON dc.oid = w.ev_class JOIN pg_namespace dn ON dn.oid = dc.relnamespace
      JOIN pg_class bc ON bc.oid = d.refobjid AND d.refclassid = 'pg_class'::regclass AND bc.oid <> dc.oid
-     JOIN pg_namespace bn ON bn.oid = bc.relnamespace
 WHERE dc.relkind = 'v' AND sysibm.usernsp(dn.nspname);
 
 GRANT USAGE ON SCHEMA syscat, sysibm TO PUBLIC;
