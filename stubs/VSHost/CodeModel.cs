@@ -280,8 +280,7 @@ namespace VSHost
 		/// </summary>
 		public bool FindPattern(string pattern, int options, ref EditPoint endPoint, ref TextRanges tags)
 		{
-			string regex = (options & (int)vsFindOptions.vsFindOptionsRegularExpression) != 0 ? pattern
-				: (options & (int)vsFindOptions.vsFindOptionsWildcards) != 0 ? Regex.Escape(pattern).Replace(@"\*", @"[^\n]*?").Replace(@"\?", ".")
+			string regex = (options & (int)vsFindOptions.vsFindOptionsWildcards) != 0 ? Regex.Escape(pattern).Replace(@"\*", @"[^\n]*?").Replace(@"\?", ".")
 				: Regex.Escape(pattern);
 			Match m = new Regex(regex, (options & (int)vsFindOptions.vsFindOptionsMatchCase) != 0 ? RegexOptions.None : RegexOptions.IgnoreCase).Match(m_file.Text, Offset);
 			if (!m.Success) return false;
