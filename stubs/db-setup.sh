@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Sets up the stand-in for the DB2 server: a local PostgreSQL 15 with role db2inst1 (password db2inst1), its
-# schema db2inst1, database sample, and the SYSCAT/SYSIBM catalog views of IBM.Data.DB2/catalog.sql.
+# schema db2inst1, database sample, the SYSCAT/SYSIBM catalog views of IBM.Data.DB2/catalog.sql and the
+# server routines of IBM.Data.DB2/db2psmdr.sql.
 # Run as root; safe to run again.
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
@@ -17,3 +18,4 @@ END \$\$;"
   as_pg createdb -O db2inst1 sample
 as_pg psql -v ON_ERROR_STOP=1 -q -d sample -c "CREATE SCHEMA IF NOT EXISTS db2inst1 AUTHORIZATION db2inst1;"
 as_pg psql -v ON_ERROR_STOP=1 -q -d sample -f - < "$here/IBM.Data.DB2/catalog.sql"
+as_pg psql -v ON_ERROR_STOP=1 -q -d sample -f - < "$here/IBM.Data.DB2/db2psmdr.sql"

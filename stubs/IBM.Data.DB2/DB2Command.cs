@@ -127,7 +127,8 @@ namespace IBM.Data.DB2
 
       /// <summary>
       /// CALL name(@p1, ...): an OUT argument is passed as NULL, as PostgreSQL asks; a procedure there
-      /// has no return value, so a ReturnValue parameter is left as it is.
+      /// has no return value, so a ReturnValue parameter is left as it is. A library!entry name calls
+      /// routine entry of schema library.
       /// </summary>
       private string CallText()
       {
@@ -137,7 +138,7 @@ namespace IBM.Data.DB2
             if (direction != ParameterDirection.ReturnValue)
                args.Add(direction == ParameterDirection.Output ? "NULL" : "@p" + (i + 1));
          }
-         return "CALL " + Db2Sql.Rewrite(CommandText, out _, out _) + "(" + string.Join(", ", args) + ")";
+         return "CALL " + Db2Sql.Rewrite(CommandText.Replace('!', '.'), out _, out _) + "(" + string.Join(", ", args) + ")";
       }
 
       /// <summary>The row a CALL returns holds the OUT and INOUT values in argument order.</summary>
