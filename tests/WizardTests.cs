@@ -162,34 +162,33 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void BuildOptionsGoThroughExecuteSPAndAMissingRoutineLeavesTheDialogAsItWas()
+		public void BuildOptionsAreKeptOnTheServerAndAMissingRoutineGivesNoValues()
 		{
-			TaskDatabase.Execute("DROP SCHEMA IF EXISTS wiztests CASCADE; CREATE SCHEMA wiztests;"
-				+ "CREATE PROCEDURE wiztests.getvars(OUT a varchar, OUT b varchar, OUT c varchar, OUT d varchar, OUT e integer)"
-				+ " LANGUAGE plpgsql AS 'BEGIN a := ''-DPRE''; b := ''/opt/cc''; c := ''cc -c''; d := ''TRUE''; e := 7; END'");
+			// the dialog opens on what the server holds (db2psmdr!psmd_GetCompilerVariables); it is put back at the end
+			BldStoredProcOptionsDlgInput found = new BldStoredProcOptionsDlgInput(ConnXml);
+			ArrayList settings = (ArrayList)typeof(BldStoredProcOptionsWidget)
+				.GetMethod("setUpTheParameters", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(found.SPBldOptionsWidget, null);
+			ArrayList before = new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_GetCompilerVariables", settings);
 			try
 			{
-				// the stand-in server has no compiler-variables routine (db2psmdr!psmd_GetCompilerVariables):
-				// ExecuteSP hands back no values and the dialog keeps what it holds
 				BldStoredProcOptionsDlgInput dialog = new BldStoredProcOptionsDlgInput(ConnXml);
-				BldStoredProcOptionsWidget widget = dialog.SPBldOptionsWidget;
-				Assert.NotNull(widget.ModelConnObject);
-				Assert.True(string.IsNullOrEmpty(widget.CompileOptions));
-				widget.PreCompileOptions = "-DNEW";
+				dialog.SPBldOptionsWidget.PreCompileOptions = "-DNEW";
+				dialog.SPBldOptionsWidget.CompileEnvirnoment = "/opt/cc";
+				dialog.SPBldOptionsWidget.CompileOptions = "cc -c";
+				dialog.SPBldOptionsWidget.KeepFilesOnServer = true;
 				Call(dialog, "OKButton_Click", dialog, EventArgs.Empty);
-				Assert.Equal("-DNEW", widget.PreCompileOptions);
 
-				// the widget's five settings as the call's parameters, on a routine the server has:
-				// they come back in the order the widget reads them
-				ArrayList settings = (ArrayList)typeof(BldStoredProcOptionsWidget)
-					.GetMethod("setUpTheParameters", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(widget, null);
-				ArrayList values = new VSSPMetaDataParser(ConnXml).ExecuteSP("WIZTESTS.GETVARS", settings);
-				Assert.Equal(new object[] { "-DPRE", "/opt/cc", "cc -c", "TRUE", "7" }, values.ToArray());
-				Assert.Null(new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_GetCompilerVariables", settings));
+				// reopened, the dialog shows what OK stored (psmd_SetCompilerVariables), the integer kept as it was
+				BldStoredProcOptionsWidget widget = new BldStoredProcOptionsDlgInput(ConnXml).SPBldOptionsWidget;
+				Assert.Equal(new object[] { "-DNEW", "/opt/cc", "cc -c", true },
+					new object[] { widget.PreCompileOptions, widget.CompileEnvirnoment, widget.CompileOptions, widget.KeepFilesOnServer });
+				Assert.Equal(new object[] { "-DNEW", "/opt/cc", "cc -c", "TRUE", before[4] },
+					new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_GetCompilerVariables", settings).ToArray());
+				Assert.Null(new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_NoSuchRoutine", settings));
 			}
 			finally
 			{
-				TaskDatabase.Execute("DROP SCHEMA wiztests CASCADE");
+				Call(found, "OKButton_Click", found, EventArgs.Empty);
 			}
 		}
 	}
