@@ -164,11 +164,10 @@ namespace BackEnd.Tests
 		[Fact]
 		public void BuildOptionsAreKeptOnTheServerAndAMissingRoutineGivesNoValues()
 		{
-			// the dialog opens on what the server holds (db2psmdr!psmd_GetCompilerVariables); it is put back at the end
-			BldStoredProcOptionsDlgInput found = new BldStoredProcOptionsDlgInput(ConnXml);
-			ArrayList settings = (ArrayList)typeof(BldStoredProcOptionsWidget)
-				.GetMethod("setUpTheParameters", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(found.SPBldOptionsWidget, null);
-			ArrayList before = new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_GetCompilerVariables", settings);
+			// the widget's five settings as the routines' parameters; what the server holds is put back at the end
+			MethodInfo parameters = typeof(BldStoredProcOptionsWidget).GetMethod("setUpTheParameters", BindingFlags.NonPublic | BindingFlags.Instance);
+			ArrayList found = (ArrayList)parameters.Invoke(new BldStoredProcOptionsWidget(), null);
+			ArrayList before = new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_GetCompilerVariables", found);
 			try
 			{
 				BldStoredProcOptionsDlgInput dialog = new BldStoredProcOptionsDlgInput(ConnXml);
@@ -182,13 +181,16 @@ namespace BackEnd.Tests
 				BldStoredProcOptionsWidget widget = new BldStoredProcOptionsDlgInput(ConnXml).SPBldOptionsWidget;
 				Assert.Equal(new object[] { "-DNEW", "/opt/cc", "cc -c", true },
 					new object[] { widget.PreCompileOptions, widget.CompileEnvirnoment, widget.CompileOptions, widget.KeepFilesOnServer });
+				ArrayList settings = (ArrayList)parameters.Invoke(widget, null);
 				Assert.Equal(new object[] { "-DNEW", "/opt/cc", "cc -c", "TRUE", before[4] },
 					new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_GetCompilerVariables", settings).ToArray());
 				Assert.Null(new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_NoSuchRoutine", settings));
 			}
 			finally
 			{
-				Call(found, "OKButton_Click", found, EventArgs.Empty);
+				foreach (DB2Parameter p in found)
+					p.Direction = System.Data.ParameterDirection.Input;
+				new VSSPMetaDataParser(ConnXml).ExecuteSP("db2psmdr!psmd_SetCompilerVariables", found);
 			}
 		}
 	}
