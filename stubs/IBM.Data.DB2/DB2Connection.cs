@@ -11,6 +11,8 @@ namespace IBM.Data.DB2
    {
       internal NpgsqlConnection Inner;
 
+      // the add-in's connection editor edits the string from the Properties window's "..." button
+      [System.ComponentModel.Editor("IBM.Data.Tools.db2vcmui.gui.DB2ConnPropEditor, IBM.Data.Tools.db2vcmui", "System.Drawing.Design.UITypeEditor, System.Drawing, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
       public override string ConnectionString { get; set; }
 
       /// <summary>Seconds to wait for the server; settable, unlike IDbConnection's.</summary>

@@ -4,8 +4,11 @@
 // the members the add-in calls. Its main window holds the command bars on top, the tool windows on the
 // left, the documents in the middle, the Properties window on the right and the Output window below.
 // Main creates the add-in's Connect, calls OnConnection and OnStartupComplete, and on close calls
-// OnBeginShutdown and OnDisconnection. A code file given as argument opens in the form designer (Host).
+// OnBeginShutdown and OnDisconnection. A code file given as argument opens in the form designer (Host), with the
+// component tray below the form, and a second time as its code.
 using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -28,6 +31,7 @@ namespace VSHost
 		public readonly TabControl Documents = new TabControl { Dock = DockStyle.Fill };
 		public readonly TabControl OutputArea = new TabControl { Dock = DockStyle.Bottom, Height = 150 };
 		public readonly PropertyGrid Properties = new PropertyGrid { Dock = DockStyle.Right, Width = 250 };
+		public readonly ListBox Tray = new ListBox { Dock = DockStyle.Bottom, Height = 90, ContextMenuStrip = new ContextMenuStrip() };
 		public readonly ToolStripPanel BarArea = new ToolStripPanel { Dock = DockStyle.Top };
 		public readonly CommandBars CommandBars = new CommandBars();
 		public readonly HostWindows Windows;
@@ -45,15 +49,53 @@ namespace VSHost
 			if (codeFile != null)
 			{
 				Designer = new Host(codeFile, true);
+				DocumentObject document = ((DteObject)Automation.Unwrap(Designer.Dte)).ActiveDocument;
 				Control view = (Control)Designer.Surface.View;
 				view.Dock = DockStyle.Fill;
-				TabPage page = new TabPage(Path.GetFileName(codeFile));
+				TabPage page = new TabPage(document.Name + " [Design]");
 				page.Controls.Add(view);
+				page.Controls.Add(Tray);
 				Documents.TabPages.Add(page);
+				JoinTray();
+
+				// the code view: the file as it now is; while its tab is active the document's window is a code window
+				CodeFile file = document.ProjectItem.File;
+				TextBox code = OutputWindowObject.AddTextTab(Documents, document.Name);
+				code.Text = file.Text;
+				file.Changed += delegate { code.Text = file.Text; };
+				ObjectHolder designWindow = document.ActiveWindow, codeWindow = new ObjectHolder();
+				Documents.SelectedIndexChanged += delegate { document.ActiveWindow = Documents.SelectedTab == code.Parent ? codeWindow : designWindow; };
 			}
 			Dte = Automation.Wrap<_DTE>(new AddinDte(this));
 			AddIn = Automation.Wrap<AddIn>(new ObjectHolder());
 			Connect = (IDTExtensibility2)Activator.CreateInstance(Type.GetType(addinClass, true));
+		}
+
+		/// <summary>
+		/// The component tray: the designed form's non-visual components, kept as they are added and removed; the
+		/// selected one goes to the Properties window, and its designer's verbs make the tray's right-click menu.
+		/// </summary>
+		void JoinTray()
+		{
+			IComponentChangeService changes = (IComponentChangeService)Designer.Surface.GetService(typeof(IComponentChangeService));
+			ComponentEventHandler show = delegate
+			{
+				Tray.Items.Clear();
+				Tray.Items.AddRange(Designer.DesignerHost.Container.Components.Cast<IComponent>().Where(c => !(c is Control)).ToArray());
+			};
+			changes.ComponentAdded += show;
+			changes.ComponentRemoved += show;
+			Tray.SelectedIndexChanged += delegate { Properties.SelectedObject = Tray.SelectedItem; };
+			Tray.MouseDown += delegate(object sender, MouseEventArgs e) { if (e.Button == MouseButtons.Right) Tray.SelectedIndex = Tray.IndexFromPoint(e.Location); };
+			Tray.ContextMenuStrip.Opening += delegate(object sender, CancelEventArgs e)
+			{
+				Tray.ContextMenuStrip.Items.Clear();
+				IDesigner designer = Tray.SelectedItem == null ? null : Designer.DesignerHost.GetDesigner((IComponent)Tray.SelectedItem);
+				if (designer != null)
+					foreach (DesignerVerb verb in designer.Verbs)
+						Tray.ContextMenuStrip.Items.Add(verb.Text, null, delegate { verb.Invoke(); });
+				e.Cancel = Tray.ContextMenuStrip.Items.Count == 0;
+			};
 		}
 
 		/// <summary>Loads the add-in into the shown window, then shows the command bars it made.</summary>

@@ -19,6 +19,8 @@ namespace VSHost
 		public readonly string Path;
 		public readonly bool Basic;
 		public string Text;
+		/// <summary>Raised when an edit has been written to the file.</summary>
+		public event Action Changed;
 
 		public CodeFile(string path)
 		{
@@ -34,6 +36,7 @@ namespace VSHost
 		{
 			Text = Text.Insert(offset, text);
 			File.WriteAllText(Path, Text);
+			if (Changed != null) Changed();
 		}
 
 		/// <summary>The element of that kind and full name as the text stands now.</summary>

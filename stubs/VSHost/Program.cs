@@ -98,7 +98,8 @@ namespace VSHost
 	class DocumentObject
 	{
 		public ProjectItemObject ProjectItem { get; }
-		public ObjectHolder ActiveWindow { get; }
+		/// <summary>The designer window, or the code window while the code view's tab is active (AddinHost).</summary>
+		public ObjectHolder ActiveWindow { get; set; }
 		public DocumentObject(ProjectItemObject item, IDesignerHost host) { ProjectItem = item; ActiveWindow = new ObjectHolder { Object = host }; }
 		public string Name { get { return ProjectItem.Name; } }
 	}
@@ -140,6 +141,10 @@ namespace VSHost
 		public readonly Hashtable Values = new Hashtable();
 		public ProjectItemObject Properties { get { return this; } }
 		public PropertyObject Item(object name) { return new PropertyObject { Values = Values, Name = (string)name }; }
+		/// <summary>The item's own object (a VSProjectItem), which runs its custom tool.</summary>
+		public ProjectItemObject Object { get { return this; } }
+		/// <summary>Visual Studio's typed data set generator is not rebuilt: the schema file is left as it is.</summary>
+		public void RunCustomTool() { }
 	}
 
 	class PropertyObject
