@@ -445,6 +445,10 @@ namespace IBM.Data.Tools.db2vmdlx
 					else
 						query = "drop specific function ";
 					break;
+				case ObjectType.DatabaseConnection:
+					// A connection's cached lists are emptied, their filters kept; no SQL is executed.
+					cacheUtil.removeObject(null, null, ObjectType.ALL, modelConn);
+					break;
 				case ObjectType.Alias:
 					// Aliases are removed only from the cache, with null owner and name, and no
 					// SQL is executed. The result is still false.
