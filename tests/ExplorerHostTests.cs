@@ -101,7 +101,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void AddListRenameAndDeleteAConnection()
+		public void AddListRenameModifyAndDeleteAConnection()
 		{
 			string added = AddConnection();
 			Assert.Contains("DBCONNNAME=\"" + ConnName + "\"", added);
@@ -113,6 +113,14 @@ namespace BackEnd.Tests
 			Explorer.TreeView.Controls.OfType<TextBox>().Single(t => t.Visible).Text = "RENAMED";
 			node.EndEdit(false);
 			Assert.Equal("RENAMED", node.Text);
+			Assert.Contains("DBCONNNAME=\"RENAMED\"", Connect.getAllConnections());
+			Assert.DoesNotContain(ConnName, Connect.getAllConnections());
+
+			// Modify, OK with alias and user as they were keeps the new name
+			WhenShown("AddConnDlg", dlg => Click(dlg, "okButton"));
+			Menu(node, "ModifyWindow");
+			Assert.Equal("RENAMED", node.Text);
+			Assert.Equal("RENAMED", ((ConnectionProperties)host.Properties.SelectedObject).Name);
 			Assert.Contains("DBCONNNAME=\"RENAMED\"", Connect.getAllConnections());
 			Assert.DoesNotContain(ConnName, Connect.getAllConnections());
 

@@ -59,6 +59,7 @@ namespace IBM.Data.Tools.Explorer
 		private ModelUtil modelUtil = null;
 		private string org_dbAlias = null;
 		private string org_userID = null;
+		private string org_connName = null;
 		private bool bFilterDirty = false;
 		private IBM.Data.Tools.db2vcxml.ModelConn modelConn = null;
 		public IBM.Data.Tools.db2vcxml.ModelConn ModelConnCreated
@@ -75,9 +76,14 @@ namespace IBM.Data.Tools.Explorer
 		/// <summary>
 		/// Gives "alias.user", or just the alias when no user is entered. For example, SAMPLE and
 		/// db2admin give "SAMPLE.db2admin". The properties trim their text and never return null.
+		/// While modifying, the connection keeps its own name as long as alias and user stay.
 		/// </summary>
 		public string ConnName{
 			get{
+				if(org_connName != null && string.Compare(org_dbAlias, DbAlias, true) == 0 && string.Compare(org_userID, UserID, true) == 0)
+				{
+					return org_connName;
+				}
 				string id = "";
 				if(UserID != null && UserID.Length > 0)
 				{
@@ -222,7 +228,6 @@ namespace IBM.Data.Tools.Explorer
 		public void initializeDlgForModel(IBM.Data.Tools.db2vcxml.ModelConn modelConn) 
 		{
 
-			connName.Text = modelConn.ConnName;
 			dbAlias.Text = modelConn.DatabaseAliasName;
             userID.Text = modelConn.UserName;
 			password.Text = modelConn.Password;
@@ -234,6 +239,8 @@ namespace IBM.Data.Tools.Explorer
 			// user.
 			org_dbAlias = modelConn.DatabaseAliasName;
 			org_userID = modelConn.UserName;
+			org_connName = modelConn.ConnName;
+			connName.Text = modelConn.ConnName;
 
 			//always treat like online conn - since properties page for this model's conn will
 			//allow for changing it to offline

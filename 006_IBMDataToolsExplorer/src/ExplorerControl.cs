@@ -1341,6 +1341,7 @@ namespace IBM.Data.Tools.Explorer
 							if(nodeBeingEdited != null)
 							{
 								modelUtil.renameConnection(nodeBeingEdited, newLabel);
+								((ConnTreeNode)e.Node).Conn.ConnName = newLabel;
 							}
 						}
 						else
