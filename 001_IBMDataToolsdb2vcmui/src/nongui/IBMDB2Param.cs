@@ -419,7 +419,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			get
 			{
-				return m_db2Type.ConvertValue(paramValue);
+				// A null value stays null (SQL NULL); the numeric types would make it 0.
+				return paramValue == null ? null : m_db2Type.ConvertValue(paramValue);
 			}
 		}
 	}

@@ -461,6 +461,8 @@ namespace IBM.Data.Tools.db2vwiz.customdialogues
 			// Rows correspond one-to-one with parameters, so adding a row from the grid is turned
 			// off.
 			dv.AllowNew = false;
+			// No box is being edited yet, so each box shows its row's value.
+			ParamDataGrid.EndEdit(ParamDataGrid.TableStyles[0].GridColumnStyles[NULL_CHECK_BOX_COL_NUMBER], 0, true);
         }
 
         /// <summary>
@@ -558,6 +560,10 @@ namespace IBM.Data.Tools.db2vwiz.customdialogues
                         // OKButton_Click.
                         ParamDataGrid[hitTestInfo.Row, PARAM_VALUE_COL_NUMBER] = param.paramValue;
                     }
+                    // The grid's own edit of the box is dropped, so this toggle is the only one, and
+                    // the row is drawn anew.
+                    ParamDataGrid.EndEdit(ParamDataGrid.TableStyles[0].GridColumnStyles[hitTestInfo.Column], hitTestInfo.Row, true);
+                    ParamDataGrid.Invalidate();
                 }
             }
             catch (Exception exc)
