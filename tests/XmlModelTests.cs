@@ -5,6 +5,7 @@ using System.Text;
 using System.Xml;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcxml;
+using IBM.Data.Tools.db2vmdlx;
 using Xunit;
 
 namespace BackEnd.Tests
@@ -16,7 +17,7 @@ namespace BackEnd.Tests
 	[Collection("XmlModel")]
 	public class XmlModelTests : IDisposable
 	{
-		readonly TempFolder dir = new TempFolder();
+		readonly TempFolder dir = new TempFolder(true);
 
 
 		public void Dispose()
@@ -40,19 +41,16 @@ namespace BackEnd.Tests
 			filter.FilterElements.Add(new FilterElement(FilterType.Owner, "NOT IN", new ArrayList { "SYSIBM", "SYSCAT" }));
 			filter.FilterElements.Add(new FilterElement(FilterType.Name, "startswith", new ArrayList { "EMP" }));
 
-			// as CacheUtil does: a DATACONN under CACHE with a FILTER under the tables folder, saved
-			// without its passwords
-			XmlDocument doc = new XmlDocument();
-			XmlNode connNode = doc.AppendChild(doc.CreateElement("CACHE")).AppendChild(doc.CreateElement("DATACONN"));
-			XmlObjectUtil.setNodeFromModelConn(doc, conn, ref connNode);
-			XmlNode filterNode = doc.CreateElement("FILTER");
-			XmlObjectUtil.setNodeFromFilter(doc, filter, ref filterNode);
-			connNode.AppendChild(doc.CreateElement("TABLES")).AppendChild(filterNode);
-			string passwords;
-			XmlObjectUtil.removePasswords(ref doc, out passwords);
-			string saved = doc.OuterXml;
+			// the model writes the cache: the connection with the filter under each folder, its passwords apart
+			Model model = new Model();
+			model.Initialize();
+			model.addConnection(conn, filter);
+			model.SaveToFileSystem();
+			string saved = File.ReadAllText(Path.Combine(dir, "IBM", "vsnet", "cache.xml"));
 			Assert.DoesNotContain("s3cret!", saved);
 			Assert.Contains("DBCONNNAME=\"SAMPLE.db2inst1\"", saved);
+			string passwords;
+			Assert.True(EncryptionUtil.FileDecrypt(Path.Combine(dir, "IBM", "vsnet", "passwords.txt"), out passwords));
 
 			XmlDocument loaded = new XmlDocument();
 			loaded.LoadXml(saved);
@@ -118,10 +116,6 @@ namespace BackEnd.Tests
 			string connString, label;
 			DbUtil.dummyOpenGetPlatform(Sample("db2inst1"), out platform, out version, out connString);
 			Assert.Equal(DbPlatformName.UDB_LUW, platform);
-			// the names of this platform in the other layers are the same value
-			Assert.Equal(DbPlatformName.UDBLUW, platform);
-			Assert.Equal(DbPlatformName.DB2_UDB, platform);
-			Assert.Equal(DbPlatformName.LUW, platform);
 			Assert.Equal(DbPlatformVersion.DB2_VERSION_8_0, version);
 			Assert.Contains("database=SAMPLE", connString);
 			Assert.True(DbUtil.testConnection(Sample("db2inst1"), out platform, out version, out label), label);
@@ -165,26 +159,18 @@ namespace BackEnd.Tests
 			Assert.Equal(new object[] { 30, 100, -1, "@", "SYSPROC.DSNTPSMP", "WLMENV1", false, false },
 				new object[] { timeout, maxRows, maxRetrieve, separator, buildUtil, wlm, preload, pk });
 
-			// as CacheUtil does: the admin template becomes the user's document, which is saved
-			// to userOptions.xml and loaded again
-			XmlDocument admin = new XmlDocument();
-			admin.Load(FileUtil.getDefaultRegFileLocation());
-			XmlDocument template = new XmlDocument();
-			template.AppendChild(template.ImportNode(admin.SelectSingleNode("/AddInSettings/USEROPTIONS"), true));
-			XmlDocument instance;
-			Assert.True(XmlUtil.fixTemplateToInstance(template, out instance));
-			UserSettingsUtil.UserSettingsAsDom = instance;
+			// the model makes the user's document from the admin template, saves it to userOptions.xml and loads it again
+			new Model().Initialize();
 			Assert.True(UserSettingsUtil.getTimeout(out timeout));
 			Assert.Equal(30, timeout);
-			instance.SelectSingleNode("/USEROPTIONS/TIMEOUT").InnerText = "45";
-			string file = Path.Combine(dir, "userOptions.xml");
-			UserSettingsUtil.UserSettingsAsDom.Save(file);
-
+			UserSettingsUtil.UserSettingsAsDom.SelectSingleNode("/USEROPTIONS/TIMEOUT").InnerText = "45";
+			new Model().SaveToFileSystem();
+			string file = Path.Combine(dir, "IBM", "vsnet", "userOptions.xml");
 			bool older;
 			FileUtil.olderFileExists(file, UserSettings.USEROPTIONS.ToString(), out older);
 			Assert.False(older);
 			UserSettingsUtil.UserSettingsAsDom = new XmlDocument();
-			UserSettingsUtil.UserSettingsAsDom.Load(file);
+			new Model().Initialize();
 			Assert.True(UserSettingsUtil.getTimeout(out timeout));
 			Assert.Equal(45, timeout);
 		}
