@@ -1327,7 +1327,7 @@ public class IBMDB2CodeGenTable : IBMDB2CodeGenCore
     XmlNode [] tmpParams1 =
      { vsCodeBridge.CreateASimpleParameterNode("Table",
       IBMVSCodeBridge.EXP_STR_CODE_TYPE,null),
-    vsCodeBridge.CreateASimpleParameterNode("Table",
+    vsCodeBridge.CreateASimpleParameterNode(tmpN,
     IBMVSCodeBridge.EXP_STR_CODE_TYPE,null),tmpCreateNode };
 
     XmlNode tmpCreateNode1 = vsCodeBridge.CreateAnInitilizerParamNode(
