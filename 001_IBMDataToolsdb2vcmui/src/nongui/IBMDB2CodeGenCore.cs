@@ -540,8 +540,6 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				// Code generation: build the parameter nodes for a new DB2Parameter
 				// and add it to the command's Parameters collection.
 				string tmpName = colPref1 + colName + colPref2;
-				tmpName = Utilities.getQuotedNameForObject (tmpName);				
-				colName = Utilities.getQuotedNameForObject (colName);
 				string dB2StrVal = IBMDB2DataType.GetIBMDataDB2EquivalentDtype(typeName);
 				string rowVersion = "DataRowVersion.Current";
 				if ((colPref1 != null)&&(colPref1.Equals("Original_")))
