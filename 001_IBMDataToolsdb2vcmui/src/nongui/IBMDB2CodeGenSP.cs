@@ -170,17 +170,19 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				m_paramList = m_paramList.Substring(0, m_paramList.Length - 2);
 			}
 		}
-		private void _DoGenerateSimulatedCode(IBMVSCodeBridge vsCodeBridge)
+		private void _DoGenerateSimulatedCode(IBMVSCodeBridge vsCodeBridge, XmlNodeList columnNodes)
 		{
-			// Emits the declaration, the initializer and then the CommandText, Connection and
-			// CommandType setters, in that order.
+			// Emits the declaration, the initializer, the parameters and then the CommandText,
+			// Connection and CommandType setters, in that order: the UDF's text is built from the
+			// parameter list.
 			string commt = "\r\n" + GetAComment("CODEGEN_SETUP_VARIABLES_SP", CNLS.loadString(MessageNameID), SPCommandVarName, DBConnectionName);
 			vsCodeBridge.AddVariableDeclStmnt(SPCommandVarName, "IBM.Data.DB2.DB2Command", commt, EnvDTE.vsCMAccess.vsCMAccessPrivate.ToString());
 			commt = "\r\n" + GetAComment("CODEGEN_INITIALIZERS_SP", CNLS.loadString(MessageNameID), SPCommandVarName, DBConnectionName);
 			vsCodeBridge.AddInitializerStatement(vsCodeBridge.LocalVarPrefix + SPCommandVarName, "IBM.Data.DB2.DB2Command", commt, null);
-			string[] param1 = new String[]{ProcName, IBMVSCodeBridge.IBMVSAssignType.EXPRESSION.ToString()};
+			GenerateTheProcParameters(vsCodeBridge, columnNodes);
+			string[] param1 = new String[]{SPUDFCommandtext, IBMVSCodeBridge.IBMVSAssignType.EXPRESSION.ToString()};
 			string[] param2 = new String[]{vsCodeBridge.LocalVarPrefix + CodeGenConnectionObj.Name, IBMVSCodeBridge.IBMVSAssignType.VAR_REFERENCE.ToString()};
-			string[] param3 = new String[]{"System.Data.CommandType.StoredProcedure",IBMVSCodeBridge.IBMVSAssignType.VAR_REFERENCE.ToString()};
+			string[] param3 = new String[]{"System.Data.CommandType." + CommandType,IBMVSCodeBridge.IBMVSAssignType.VAR_REFERENCE.ToString()};
 			vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + SPCommandVarName, "CommandText", null, param1, IBMVSCodeBridge.IBMVSAssignType.EXPRESSION.ToString());
 			vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + SPCommandVarName, "Connection", null, param2, IBMVSCodeBridge.IBMVSAssignType.VAR_REFERENCE.ToString());
 			vsCodeBridge.AddSetterStatement(vsCodeBridge.LocalVarPrefix + SPCommandVarName, "CommandType", null, param3, IBMVSCodeBridge.IBMVSAssignType.VAR_REFERENCE.ToString());
@@ -203,8 +205,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				if (!LiveObjectCreation)
 				{
 					WriteTheXMLElementHeader();
-					_DoGenerateSimulatedCode(vsCodeBridge);
-					GenerateTheProcParameters(vsCodeBridge, columnNodes);
+					_DoGenerateSimulatedCode(vsCodeBridge, columnNodes);
 					vsCodeBridge.CodeGenerator();
 				}
 				else
