@@ -60,9 +60,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				connection.LiveObjectCreation = generator.LiveObjectCreation;
 				connection.ObjectDescription = objDesc;
 				connection.ConnectionString = null;
-				int number;
 				connection.Name = generator.LiveObjectCreation ? connection.DefaultFixedName
-					: bridge.CreateAUniqueID("db2", connection.DefaultFixedName, out number);
+					: bridge.ConnectionVariable(connection.DefaultFixedName, connection.ConnectionString);
 				generator.CodeGenConnectionObj = connection;
 			}
 			generator.DoGenerateCode(bridge, objDesc);

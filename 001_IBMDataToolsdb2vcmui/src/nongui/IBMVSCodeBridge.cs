@@ -217,6 +217,26 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			return baseName + number;
 		}
 
+		/// <summary>
+		/// The connection variable of the form whose ConnectionString the code sets to connString, so
+		/// one connection serves a database as on the tray; else a new unique name.
+		/// </summary>
+		public string ConnectionVariable(string baseName, string connString)
+		{
+			int number;
+			string name = CreateAUniqueID("db2", baseName, out number);
+			for (int i = 1; i < number; i++)
+			{
+				CodeStatementCollection set = new CodeStatementCollection();
+				set.Add(new CodeAssignStatement(new CodeSnippetExpression(LocalVarPrefix + baseName + i + ".ConnectionString"), new CodePrimitiveExpression(connString)));
+				EditPoint find = ClassContext.GetStartPoint(vsCMPart.vsCMPartWhole).CreateEditPoint(), end = null;
+				TextRanges tags = null;
+				if (find.FindPattern(Render(set).Trim(), (int)vsFindOptions.vsFindOptionsMatchCase, ref end, ref tags))
+					return baseName + i;
+			}
+			return name;
+		}
+
 		private XmlElement Node(string name, params string[] attributes)
 		{
 			XmlElement node = m_codeTree.CreateElement(name);
