@@ -118,6 +118,11 @@ namespace BackEnd.Tests
 				Assert.Equal(2, w.SelectedIndex);
 				w.GoNext();
 				Assert.Equal(3, w.SelectedIndex);
+				// a cleared statement has no markers to check: Next goes on
+				Call(wiz, "SelectClearBtn_Click", null, EventArgs.Empty);
+				w.GoNext();
+				Assert.Equal(4, w.SelectedIndex);
+				w.GoBack();
 				Get<SQLISenseCtrl>(wiz, "SelectEditBox").Text = select;
 				w.GoNext();
 				foreach (string page in new[] { "Insert", "Update", "Delete" })

@@ -21,7 +21,8 @@ namespace IBM.Data.DB2
          Connection = connection;
       }
 
-      public override string CommandText { get; set; } = "";
+      private string text;
+      public override string CommandText { get => text ?? ""; set => text = value; }
       public override int CommandTimeout { get; set; } = 30;
       public override CommandType CommandType { get; set; } = CommandType.Text;
       public override bool DesignTimeVisible { get; set; } = true;
