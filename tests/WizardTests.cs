@@ -115,11 +115,21 @@ namespace BackEnd.Tests
 		public void UdfReturnsTheTypesTheDatabaseReports()
 		{
 			TaskDatabase.Execute("DROP SCHEMA IF EXISTS wiztests CASCADE; CREATE SCHEMA wiztests;"
-				+ "CREATE TABLE wiztests.staff (id integer, name varchar(20), hired date)");
+				+ "CREATE TABLE wiztests.staff (id integer, name varchar(20), hired date, pay decimal(9,2))");
 			try
 			{
 				string scalar = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "DATE('2024-01-31')").Manager.GetCode(false);
 				Assert.Matches(@"CREATE FUNCTION WIZTESTS.UDF\d+\s*\(\s*\)\s+RETURNS DATE\b", scalar);
+
+				// a return type typed into the type widget's boxes
+				UDFWizard wizard = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "SELECT MAX(PAY) FROM WIZTESTS.STAFF");
+				IBMDB2DataTypeWidget type = Get<IBMDB2DataTypeWidget>(wizard, "UDFReturnType");
+				Get<NumericUpDown>(type, "ParamPrecisionNumbericUpDown").Text = "9";
+				Get<NumericUpDown>(type, "ParamScaleNumericUpDown").Text = "2";
+				Assert.Contains("RETURNS DECIMAL(9,2)", wizard.Manager.GetCode(false));
+				wizard = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "SELECT NAME FROM WIZTESTS.STAFF");
+				Get<NumericUpDown>(Get<IBMDB2DataTypeWidget>(wizard, "UDFReturnType"), "ParamLengthNumericUpDown").Text = "30";
+				Assert.Contains("RETURNS VARCHAR(30)", wizard.Manager.GetCode(false));
 
 				string table = ToReturnTypePage("WIS_UDF_OUT_TABLE_TYPE", "SELECT ID, NAME, HIRED FROM WIZTESTS.STAFF").Manager.GetCode(false);
 				Assert.Matches(@"RETURNS TABLE\s*\(\s*ID\s+INTEGER,\s*NAME\s+VARCHAR\(\d+\),\s*HIRED\s+DATE\s*\)", table);

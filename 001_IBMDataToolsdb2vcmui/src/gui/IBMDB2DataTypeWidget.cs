@@ -224,7 +224,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 			0,
 			0});
 			this.ParamLengthNumericUpDown.Visible = false;
-			this.ParamLengthNumericUpDown.MouseUp += new System.Windows.Forms.MouseEventHandler(this.ParamLengthNumericUpDown_MouseUp);
+			this.ParamLengthNumericUpDown.TextChanged += new System.EventHandler(this.ParamLengthNumericUpDown_TextChanged);
 			this.ParamLengthNumericUpDown.KeyUp += new System.Windows.Forms.KeyEventHandler(this.ParamLengthNumericUpDown_KeyUp);
 			// 
 			// ParamLengthLabel 
@@ -756,7 +756,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 			validateLengthNumericUpDownControl();
 		}
 
-		private void ParamLengthNumericUpDown_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void ParamLengthNumericUpDown_TextChanged(object sender, System.EventArgs e)
 		{
 			validateLengthNumericUpDownControl();
 		}
@@ -770,9 +770,10 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 		/// </summary>
 		private void validateLengthNumericUpDownControl()
 		{
-			if ( m_currentType == null )
+			int number;
+			// The text as typed or spun: Mono's box can keep its old Value for a typed one.
+			if ( m_currentType == null || !int.TryParse(ParamLengthNumericUpDown.Text, out number))
 				return;
-		   	int number = decimal.ToInt32(ParamLengthNumericUpDown.Value);
 			m_currentType.paramLength = number;
 			if (number == m_currentType.paramLength)
 				return;
@@ -810,10 +811,9 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 		/// </summary>
 		private void ParamPrecisionNumbericUpDown_TextChanged(object sender, System.EventArgs e)
 		{
-			if ( m_currentType == null )
-				return;
-
-			m_currentType.paramPrecision = decimal.ToInt32(ParamPrecisionNumbericUpDown.Value);
+			int precision;
+			if ( m_currentType != null && int.TryParse(ParamPrecisionNumbericUpDown.Text, out precision))
+				m_currentType.paramPrecision = precision;
 		}
 
 		private void validateThePrecisionValue()
@@ -860,19 +860,11 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 				ParamScaleNumericUpDown.Value = ParamPrecisionNumbericUpDown.Value;
 			}
 		}
-		 // WARNING : TextChanged event does not work as in C# with regard
-		 //           to decimal values. Instead returns the integer value 
-		 //           before the decimal point. Changed it to KeyUp so works
-		 //           as expected. Visual Studio uses the old Version 6.xx 
-		 //           IDispatch interface to communicate with the Win Controls
-		 //           You would need Version 7.xx IDispatch interface to make
-		 //           TextChanged work.
 		 private void ParamScaleNumericUpDown_TextChanged(object sender, System.EventArgs e)
 		{
-			if ( m_currentType == null )
-				return;
-
-			m_currentType.paramScale = decimal.ToInt32(ParamScaleNumericUpDown.Value);
+			int scale;
+			if ( m_currentType != null && int.TryParse(ParamScaleNumericUpDown.Text, out scale))
+				m_currentType.paramScale = scale;
 		}
 
 		private void CCSIDNumericUpDown_Leave(object sender, System.EventArgs e)
