@@ -208,26 +208,30 @@ namespace BackEnd.Tests
 		}
 
 		// C4: the command dialog writes the edited text and its parameters back to the command; a
-		// named marker becomes a '?' bound to a parameter of that name.
+		// named marker becomes a '?' bound to a parameter of that name, of the type entered for it.
 		[Fact]
 		public void CommandDialogWritesTextAndParametersBack()
 		{
-			DB2Command cmd = new DB2Command("SELECT QTY FROM P1F_ITEM", new DB2Connection { ConnectionString = TaskDatabase.ConnString });
+			DB2Command cmd = new DB2Command("SELECT NAME FROM P1F_ITEM", new DB2Connection { ConnectionString = TaskDatabase.ConnString });
 			NoMessage(() =>
 			{
 				DB2CommandInputDialog dlg = new DB2CommandInputDialog(cmd);
 				nmpCmdTxtEditorWidget editor = Get<nmpCmdTxtEditorWidget>(dlg, "m_DB2CmdTextEditorWidget");
-				Assert.Equal("SELECT QTY FROM P1F_ITEM", editor.SQLCommandText);
-				editor.SQLCommandText = "SELECT QTY FROM P1F_ITEM WHERE NAME = :NAME";
+				Assert.Equal("SELECT NAME FROM P1F_ITEM", editor.SQLCommandText);
+				editor.SQLCommandText = "SELECT NAME FROM P1F_ITEM WHERE QTY = :QTY";
 				Call(editor, "CommandParamPage_Enter", null, EventArgs.Empty);
+				IBMDB2DataTypeWidget type = Get<IBMDB2DataTypeWidget>(Get<DB2ParameterWidget>(editor, "m_db2ParameterWidget"), "ParameterType");
+				Get<ComboBox>(type, "ParamSQLTypeComboBox").SelectedItem = "DECIMAL";
+				Get<NumericUpDown>(type, "ParamPrecisionNumbericUpDown").Text = "9";
+				Get<NumericUpDown>(type, "ParamScaleNumericUpDown").Text = "2";
 				Call(dlg, "OKBtn_Click", null, EventArgs.Empty);
 			});
-			Assert.Equal("SELECT QTY FROM P1F_ITEM WHERE NAME = ?", cmd.CommandText);
+			Assert.Equal("SELECT NAME FROM P1F_ITEM WHERE QTY = ?", cmd.CommandText);
 			DB2Parameter p = Assert.Single(cmd.Parameters.Cast<DB2Parameter>());
-			Assert.Equal("NAME", p.ParameterName);
-			p.Value = "BOLT";
+			Assert.Equal(new object[] { "QTY", DB2Type.Decimal, (byte)9, (byte)2 }, new object[] { p.ParameterName, p.DB2Type, p.Precision, p.Scale });
+			p.Value = 10m;
 			cmd.Connection.Open();
-			Assert.Equal(10, Convert.ToInt32(cmd.ExecuteScalar()));
+			Assert.Equal("BOLT", cmd.ExecuteScalar());
 			cmd.Connection.Close();
 		}
 

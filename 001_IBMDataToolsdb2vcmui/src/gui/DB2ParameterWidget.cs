@@ -781,11 +781,11 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
 				var lIsNullable= lParam.IsNullable;
 
-				// For DECIMAL and FLOAT, paramLength carries the precision and size goes out as 0.
-				// DECIMAL with length 10 and scale 2 becomes size 0, precision 10, scale 2.
+				// For DECIMAL and FLOAT the precision goes out and size as 0. DECIMAL with
+				// precision 10 and scale 2 becomes size 0, precision 10, scale 2.
 				if (lWType.Equals(IBMDB2DataType.SQL_TYPE_DECIMAL) || lWType.Equals(IBMDB2DataType.SQL_TYPE_FLOAT))
 				{
-					lPrecision = lParam.paramLength;
+					lPrecision = lParam.paramPrecision;
 					size = 0;
 				}
 				else
