@@ -279,7 +279,12 @@ namespace BackEnd.Tests
 				da.TableMappings.Add(new DataTableMapping("Table", "P1F_ITEM", new[] {
 					new DataColumnMapping("ID", "ID"), new DataColumnMapping("NAME", "NAME"), new DataColumnMapping("QTY", "QTY") }));
 				host.DesignerHost.Container.Add(da, "db2DataAdapter1");
+				// a second adapter on the form: its table is listed, unchecked
+				DB2DataAdapter other = new DB2DataAdapter();
+				other.TableMappings.Add("Table", "OTHER");
+				host.DesignerHost.Container.Add(other, "db2DataAdapter2");
 				DB2DataSetGenForm form = new DB2DataSetGenForm(da);
+				Assert.Equal(new[] { "OTHER(db2DataAdapter2)", "P1F_ITEM(db2DataAdapter1)" }, form.DataSetTableList.Keys.Cast<string>());
 				Assert.Equal("DB2DataSet1", form.NewDataSetNameTextField.Text);
 				Assert.Equal(new[] { "P1F_ITEM(db2DataAdapter1)" }, form.SelectedTableList.Keys.Cast<string>());
 				NoMessage(() => Call(form, "OKBtn_Click", null, EventArgs.Empty));

@@ -309,7 +309,7 @@ public class DB2DataSetGenForm : System.Windows.Forms.Form
   
   private void TableNameCheckedListBox_SelectedIndexChanged(object sender, System.EventArgs e)
   {
-     if(DataSetTableList.Count == 0)
+     if(DataSetTableList.Count == 0 || TableNameCheckedListBox.SelectedIndex < 0)
      {
         return;
      }
