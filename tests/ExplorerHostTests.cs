@@ -164,14 +164,19 @@ namespace BackEnd.Tests
 		public void SelectConnectionReturnsTheConnectXmlOfTheChosenConnection()
 		{
 			AddConnection();
+			string[] listed = null;
 			WhenShown("DB2ConnPropEditorForm", editor =>
 			{
-				((ComboBox)editor.Controls.Find("ConnectionComboBox", true)[0]).SelectedItem = ConnName;
+				// the editor lists the explorer's connections and takes the fields of the one picked
+				ComboBox names = (ComboBox)editor.Controls.Find("ConnectionComboBox", true)[0];
+				listed = names.Items.Cast<string>().ToArray();
+				names.SelectedItem = ConnName;
 				Click(editor, "OkButton");
 			});
 			string xml;
 			Assert.True(Connect.SelectConnection("", false, out xml));
-			Assert.StartsWith("<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"" + ConnName + "\" USERNAME=\"db2inst1\"", xml);
+			Assert.Equal(new[] { ConnName }, listed);
+			Assert.StartsWith("<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"" + ConnName + "\" USERNAME=\"db2inst1\" PASSWORD=\"db2inst1\" CONNSTR=\"database=SAMPLE;user Id=db2inst1;password=db2inst1", xml);
 		}
 
 		[Fact]

@@ -31,26 +31,6 @@ namespace BackEnd.Tests
 		public void Dispose() { TaskDatabase.Execute("DROP TABLE db2inst1.p1f_item"); }
 	}
 
-	/// <summary>The add-in as the forms reach it through AddinHelper: its connections and its code generation manager.</summary>
-	public class Part001Addin : AddinHelper
-	{
-		public string Connections;
-		public DB2CodeGenManager CodegenManager { get; set; }
-		public string getAllConnections() { return Connections; }
-
-		public override object GetAddinObjectInstance() { return this; }
-		public override void ShowExplorer() { }
-		public override void ShowDevCenter() { }
-		public override void ShowControlCenter() { }
-		public override void ShowReplicationCenter() { }
-		public override void ShowCommandCenter() { }
-		public override void ShowTaskCenter() { }
-		public override void ShowHealthCenter() { }
-		public override void ShowJournalCenter() { }
-		public override void ShowInfoCenter() { }
-		public override void SelectConnection(string xmlIn, bool requireSelection, out string xmlOut) { xmlOut = null; }
-	}
-
 	// The forms of part 001 (C1 to C4), created under Xvfb and driven through their page methods and
 	// handlers, never shown modally. The add-in registry is process-wide: these run alone.
 	[CollectionDefinition("Part001Forms", DisableParallelization = true)]
@@ -63,7 +43,7 @@ namespace BackEnd.Tests
 		/// Runs a step of a form; a message box it shows (an error the form reports) is closed
 		/// from inside its modal loop, and the step fails with its text.
 		/// </summary>
-		static void NoMessage(Action step)
+		internal static void NoMessage(Action step)
 		{
 			string shown = null;
 			Timer timer = new Timer { Interval = 300 };
@@ -106,7 +86,7 @@ namespace BackEnd.Tests
 			{
 				DB2DAWizard wiz = new DB2DAWizard(da);
 				Wizard w = wiz.Wizard;
-				w.GoNext();
+				Press(w, "m_next");
 				Assert.Equal(1, w.SelectedIndex);
 				Assert.False(w.NextButtonEnabled);
 				DB2ConStringEditorWidget con = Get<DB2ConStringEditorWidget>(wiz, "m_DB2ConnectionWidget");
@@ -114,24 +94,24 @@ namespace BackEnd.Tests
 				con.UserID = "db2inst1";
 				con.Passwsord = "db2inst1";
 				Assert.True(w.NextButtonEnabled);
-				w.GoNext();
+				Press(w, "m_next");
 				Assert.Equal(2, w.SelectedIndex);
-				w.GoNext();
+				Press(w, "m_next");
 				Assert.Equal(3, w.SelectedIndex);
 				// a cleared statement has no markers to check: Next goes on
 				Call(wiz, "SelectClearBtn_Click", null, EventArgs.Empty);
-				w.GoNext();
+				Press(w, "m_next");
 				Assert.Equal(4, w.SelectedIndex);
-				w.GoBack();
+				Press(w, "m_back");
 				Get<SQLISenseCtrl>(wiz, "SelectEditBox").Text = select;
-				w.GoNext();
+				Press(w, "m_next");
 				foreach (string page in new[] { "Insert", "Update", "Delete" })
 				{
 					Assert.Equal(CNLS.loadString("NMP_DAWIZARD_" + page.ToUpper() + "PAGE_CAPTION"), w.SelectedPage.PageCaption);
 					Call(wiz, page + "AutoGenerateBtn_Click", null, EventArgs.Empty);
 					DB2Command cmd = (DB2Command)wiz.GetType().GetProperty("DB2" + page + "Command").GetValue(wiz);
 					EditParameters(wiz, cmd, page + "EditBox");
-					w.GoNext();
+					Press(w, "m_next");
 				}
 				Assert.Equal(7, w.SelectedIndex);
 				Assert.Equal(4, Get<ListView>(wiz, "SummaryListView").Items.Count);
@@ -234,74 +214,69 @@ namespace BackEnd.Tests
 			Assert.Equal("BOLT", cmd.ExecuteScalar());
 			cmd.Connection.Close();
 		}
+	}
 
-		// G3/G4: the connection editor lists the explorer's connections, as the model's cache
-		// holds them, and takes the fields of the one picked.
-		[Fact]
-		public void ConnectionEditorListsTheExplorersConnections()
+	/// <summary>C2 in its host: the typed data set dialog over the form being designed, with the add-in started by the host stand-in.</summary>
+	[Collection("Explorer")]
+	public class DataSetGenerationTests : ExplorerHostBase
+	{
+		public DataSetGenerationTests() : base(appData =>
 		{
-			XmlDocument cache = new XmlDocument();
-			cache.LoadXml("<" + CacheElem.CACHE + "/>");
-			XmlNode node = cache.DocumentElement.AppendChild(cache.CreateElement(CacheElem.DATACONN.ToString()));
-			XmlObjectUtil.setNodeFromModelConn(cache, new ModelConn("P1FCONN", "SAMPLE", "db2inst1", "db2inst1", "DB2INST1", true), ref node);
-			AddinHelper.SetGlobalAddinHelper(new Part001Addin { Connections = cache.OuterXml });
-			try
-			{
-				DB2Connection conn = new DB2Connection();
-				DB2ConnPropEditorForm form = new DB2ConnPropEditorForm(conn);
-				DB2ConStringEditorWidget widget = Get<DB2ConStringEditorWidget>(form, "m_dB2ConStringEditorWidget");
-				ComboBox names = Get<ComboBox>(widget, "ConnectionComboBox");
-				Assert.Equal("P1FCONN", Assert.Single(names.Items.Cast<string>()));
-				NoMessage(() => names.SelectedIndex = 0);
-				Assert.Equal("SAMPLE", widget.DBAlias);
-				Assert.Equal("db2inst1", widget.UserID);
-				Assert.True(Get<Button>(form, "OkButton").Enabled);
-				Call(form, "OKButton_Click", null, EventArgs.Empty);
-				Assert.Equal("P1FCONN", form.GetSelectedConnName());
-				Assert.StartsWith("database=SAMPLE;user Id=db2inst1;password=db2inst1", conn.ConnectionString);
-			}
-			finally { AddinHelper.SetGlobalAddinHelper(null); }
+			string code = Path.Combine(appData, "Form1.cs");
+			File.WriteAllText(code, "public class Form1 : System.Windows.Forms.Form\n{\n}\n");
+			return code;
+		}) { }
+
+		DB2DataAdapter Adapter(string table, string name)
+		{
+			DB2DataAdapter da = new DB2DataAdapter();
+			da.SelectCommand = new DB2Command("SELECT * FROM " + table, new DB2Connection { ConnectionString = TaskDatabase.ConnString });
+			da.TableMappings.Add("Table", table);
+			host.Designer.DesignerHost.Container.Add(da, name);
+			return da;
 		}
 
-		// C2: the typed data set dialog over a form being designed, with the adapter on its tray.
+		// Two adapters on the form: the one the dialog is opened for starts checked, the other is checked as a user does.
 		[Fact]
-		public void DataSetGenerationWritesTheTablesSchema()
+		public void DataSetGenerationWritesTheSchemaOfTheCheckedTablesAndRefreshesAnExistingSet()
 		{
-			TempFolder dir = new TempFolder();
-			string code = Path.Combine(dir, "Form1.cs");
-			File.WriteAllText(code, "public class Form1 : System.Windows.Forms.Form\n{\n}\n");
-			Host host = new Host(code, true);
-			AddinHelper.SetGlobalAddinHelper(new Part001Addin { CodegenManager = new DB2CodeGenManager(host.Dte, null) });
-			try
-			{
-				DB2DataAdapter da = new DB2DataAdapter();
-				da.SelectCommand = new DB2Command("SELECT ID, NAME, QTY FROM P1F_ITEM", new DB2Connection { ConnectionString = TaskDatabase.ConnString });
-				da.TableMappings.Add(new DataTableMapping("Table", "P1F_ITEM", new[] {
-					new DataColumnMapping("ID", "ID"), new DataColumnMapping("NAME", "NAME"), new DataColumnMapping("QTY", "QTY") }));
-				host.DesignerHost.Container.Add(da, "db2DataAdapter1");
-				// a second adapter on the form: its table is listed, unchecked
-				DB2DataAdapter other = new DB2DataAdapter();
-				other.TableMappings.Add("Table", "OTHER");
-				host.DesignerHost.Container.Add(other, "db2DataAdapter2");
-				DB2DataSetGenForm form = new DB2DataSetGenForm(da);
-				Assert.Equal(new[] { "OTHER(db2DataAdapter2)", "P1F_ITEM(db2DataAdapter1)" }, form.DataSetTableList.Keys.Cast<string>());
-				Assert.Equal("DB2DataSet1", form.NewDataSetNameTextField.Text);
-				Assert.Equal(new[] { "P1F_ITEM(db2DataAdapter1)" }, form.SelectedTableList.Keys.Cast<string>());
-				NoMessage(() => Call(form, "OKBtn_Click", null, EventArgs.Empty));
+			TaskDatabase.Execute("DROP TABLE IF EXISTS CG_LINES; DROP TABLE IF EXISTS CG_ORDERS;"
+				+ "CREATE TABLE CG_ORDERS (ID INTEGER NOT NULL PRIMARY KEY, CUSTOMER VARCHAR(30));"
+				+ "CREATE TABLE CG_LINES (ORDER_ID INTEGER NOT NULL, LINE SMALLINT NOT NULL, AMOUNT DECIMAL(9,2), PRIMARY KEY (ORDER_ID, LINE))");
+			DB2DataAdapter first = Adapter("CG_ORDERS", "db2DataAdapter1");
+			Adapter("CG_LINES", "db2DataAdapter2");
+			DB2DataSetGenForm form = new DB2DataSetGenForm(first);
+			Assert.Equal(new[] { "CG_LINES(db2DataAdapter2)", "CG_ORDERS(db2DataAdapter1)" }, form.DataSetTableList.Keys.Cast<string>());
+			Assert.Equal("DB2DataSet1", form.NewDataSetNameTextField.Text);
+			Assert.Equal(new[] { "CG_ORDERS(db2DataAdapter1)" }, form.SelectedTableList.Keys.Cast<string>());
+			CheckedListBox tables = Get<CheckedListBox>(form, "TableNameCheckedListBox");
+			tables.SetItemChecked(0, true);
+			tables.SelectedIndex = 0;
+			Part001FormsTests.NoMessage(() => Call(form, "OKBtn_Click", null, EventArgs.Empty));
 
-				DataSet schema = new DataSet();
-				schema.ReadXmlSchema(Path.Combine(dir, "DB2DataSet1.xsd"));
-				Assert.Equal("DB2DataSet1", schema.DataSetName);
-				DataTable table = schema.Tables["P1F_ITEM"];
-				Assert.Equal(new[] { "ID", "NAME", "QTY" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName.ToUpper()));
-				Assert.Equal(typeof(int), table.Columns[0].DataType);
-				Assert.Equal(table.Columns[0], Assert.Single(table.PrimaryKey));
-			}
-			finally
-			{
-				AddinHelper.SetGlobalAddinHelper(null);
-				dir.Dispose();
-			}
+			DataSet schema = new DataSet();
+			schema.ReadXmlSchema(Path.Combine(appData, "DB2DataSet1.xsd"));
+			Assert.Equal(new[] { "DB2DataSet1", "http://www.tempuri.org/DB2DataSet1.xsd" }, new[] { schema.DataSetName, schema.Namespace });
+			DataTable orders = schema.Tables["CG_ORDERS"], lines = schema.Tables["CG_LINES"];
+			Assert.Equal(new[] { "ID", "CUSTOMER" }, orders.Columns.Cast<DataColumn>().Select(c => c.ColumnName.ToUpper()));
+			Assert.Equal(typeof(int), orders.Columns[0].DataType);
+			Assert.Equal(orders.Columns[0], Assert.Single(orders.PrimaryKey));
+			Assert.Equal(new[] { "ORDER_ID", "LINE", "AMOUNT" }, lines.Columns.Cast<DataColumn>().Select(c => c.ColumnName.ToUpper()));
+			Assert.Equal(new[] { "ORDER_ID", "LINE" }, lines.PrimaryKey.Select(c => c.ColumnName.ToUpper()));
+			Assert.Equal(typeof(decimal), lines.Columns[2].DataType);
+
+			// An existing data set keeps its namespace and its relation between the refreshed tables.
+			DataSet existing = new DataSet("Orders");
+			existing.Namespace = "http://example.org/Orders.xsd";
+			existing.Tables.Add("CG_ORDERS").Columns.Add("ID", typeof(int));
+			existing.Tables.Add("CG_LINES").Columns.Add("ORDER_ID", typeof(int));
+			existing.Relations.Add("OrderLines", existing.Tables[0].Columns[0], existing.Tables[1].Columns[0]);
+			form.DoGenerateDataSet("Orders", existing, false);
+			DataSet read = new DataSet();
+			read.ReadXmlSchema(Path.Combine(appData, "Orders.xsd"));
+			Assert.Equal("http://example.org/Orders.xsd", read.Namespace);
+			Assert.Equal(new[] { "ORDER_ID", "LINE", "AMOUNT" }, read.Tables["CG_LINES"].Columns.Cast<DataColumn>().Select(c => c.ColumnName.ToUpper()));
+			Assert.Equal("CG_LINES", read.Relations["OrderLines"].ChildTable.TableName);
 		}
 	}
 }

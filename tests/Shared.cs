@@ -83,5 +83,7 @@ namespace BackEnd.Tests
 
 		internal static void Set(Form form, string control, string text) { form.Controls.Find(control, true)[0].Text = text; }
 		internal static void Click(Form form, string button) { ((Button)form.Controls.Find(button, true)[0]).PerformClick(); }
+		// a button of the wizard stand-in (m_back, m_next), pressed as a click does, with the wizard not shown
+		internal static void Press(Control wizard, string button) { Call(Get<Button>(wizard, button), "OnClick", EventArgs.Empty); }
 	}
 }

@@ -39,13 +39,23 @@ namespace BackEnd.Tests
 	[Collection("Wizards")]
 	public class WizardTests : IDisposable
 	{
-		const string Db = TaskDatabase.ConnString;
-		// the connection as the connection editor hands it to a wizard (DB2ConnPropEditorForm.GetConnXML)
-		const string ConnXml = "<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"SAMPLE\" USERNAME=\"db2inst1\" PASSWORD=\"db2inst1\""
-			+ " CONNSTR=\"" + Db + "\" PLATFORM=\"UDB_LUW\" DBVERSION=\"DB2_VERSION_8_0\" DEFAULTOWNER=\"WIZTESTS\"/>";
+		// the connection as the connection editor hands it to a wizard: the fields a user types, then OK
+		static readonly string ConnXml = EditorConnXml();
 		readonly TempFolder dir = new TempFolder();
 
 		public void Dispose() { dir.Dispose(); }
+
+		static string EditorConnXml()
+		{
+			DB2ConnPropEditorForm editor = new DB2ConnPropEditorForm(new DB2Connection());
+			DB2ConStringEditorWidget widget = Get<DB2ConStringEditorWidget>(editor, "m_dB2ConStringEditorWidget");
+			widget.DBAlias = "SAMPLE";
+			widget.UserID = "db2inst1";
+			widget.Passwsord = "db2inst1";
+			Get<DB2ConnOptionsPageWidget>(editor, "m_dB2ConStringOptionsWidget").DefaultOwner = "WIZTESTS";
+			Call(editor, "OKButton_Click", null, EventArgs.Empty);
+			return editor.GetConnXML();
+		}
 
 		static VSSPParam Param(VSSPManager manager, string name, string type, string mode, int position)
 		{
@@ -103,10 +113,10 @@ namespace BackEnd.Tests
 		{
 			UDFWizard wizard = new UDFWizard(ConnXml);
 			wizard.OutputType.SelectedItem = CNLS.loadString(outputType);
-			wizard.Wizard.GoNext();
-			wizard.Wizard.GoNext();
+			Press(wizard.Wizard, "m_next");
+			Press(wizard.Wizard, "m_next");
 			wizard.Statement.Text = sql;
-			wizard.Wizard.GoNext();
+			Press(wizard.Wizard, "m_next");
 			Assert.Equal(3, wizard.Wizard.SelectedIndex);
 			return wizard;
 		}

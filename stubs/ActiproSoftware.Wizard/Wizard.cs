@@ -234,7 +234,7 @@ namespace ActiproSoftware.Wizard
         }
 
         /// <summary>Presses Back: the events, then the move unless a handler cancelled it.</summary>
-        public void GoBack()
+        private void GoBack()
         {
             WizardPageCancelEventArgs e = new WizardPageCancelEventArgs();
             if (BackButtonClick != null)
@@ -246,7 +246,7 @@ namespace ActiproSoftware.Wizard
         }
 
         /// <summary>Presses Next: the events, then the move unless a handler cancelled it.</summary>
-        public void GoNext()
+        private void GoNext()
         {
             if (!m_next.Enabled)
                 return;
