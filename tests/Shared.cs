@@ -43,9 +43,9 @@ namespace BackEnd.Tests
 			return (T)o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 		}
 
-		internal static void Call(object o, string method, params object[] args)
+		internal static object Call(object o, string method, params object[] args)
 		{
-			o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+			return o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
 		}
 
 		/// <summary>
