@@ -96,12 +96,6 @@ namespace IBM.Data.DB2
    {
       private readonly List<DB2Parameter> items = new List<DB2Parameter>();
 
-      public DB2Parameter Add(DB2Parameter parameter)
-      {
-         items.Add(parameter);
-         return parameter;
-      }
-
       public new DB2Parameter this[int index] => items[index];
 
       public override int Count => items.Count;
