@@ -67,11 +67,11 @@ namespace IBM.Data.DB2
       protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior)
       {
          // As on DB2, a failing statement undoes its own work only, not the transaction it runs in.
-         NpgsqlTransaction transaction = Transaction?.Inner;
+         NpgsqlTransaction transaction = Transaction == null ? null : Transaction.Inner;
          bool saved = false;
          try {
             if (transaction != null) { transaction.Save("db2statement"); saved = true; }
-            NpgsqlCommand command = Build();
+            NpgsqlCommand command = Build(transaction);
             NpgsqlDataReader reader = command.ExecuteReader(behavior);
             bool callWithOutput = CommandType == CommandType.StoredProcedure && ReadOutput(reader);
             return new DB2DataReader(reader, callWithOutput);
@@ -86,13 +86,13 @@ namespace IBM.Data.DB2
       /// the connection (it lasts for the session, as on DB2); the `?` markers are bound to the parameters in
       /// order.
       /// </summary>
-      private NpgsqlCommand Build()
+      private NpgsqlCommand Build(NpgsqlTransaction transaction)
       {
-         NpgsqlConnection connection = Connection?.Inner;
+         NpgsqlConnection connection = Connection == null ? null : Connection.Inner;
          if (connection == null || connection.State != ConnectionState.Open)
             throw new InvalidOperationException("The connection is not open.");
          var command = new NpgsqlCommand { Connection = connection, CommandTimeout = CommandTimeout,
-                                           Transaction = Transaction?.Inner };
+                                           Transaction = transaction };
          string sql;
          int markers;
          if (CommandType == CommandType.StoredProcedure) {
@@ -108,7 +108,7 @@ namespace IBM.Data.DB2
                   sql = setPath;
                   command.Parameters.Add(path);
                } else {
-                  using (var set = new NpgsqlCommand(setPath, connection, Transaction?.Inner)) {
+                  using (var set = new NpgsqlCommand(setPath, connection, transaction)) {
                      set.Parameters.Add(path);
                      set.ExecuteNonQuery();
                   }

@@ -18,10 +18,10 @@ namespace IBM.Data.DB2
       /// <summary>Seconds to wait for the server; settable, unlike IDbConnection's.</summary>
       public new int ConnectionTimeout { get; set; } = 15;
 
-      public override string Database => Inner?.Database;
-      public override string DataSource => Inner?.DataSource;
-      public override string ServerVersion => Inner?.ServerVersion;
-      public override ConnectionState State => Inner?.State ?? ConnectionState.Closed;
+      public override string Database => Inner == null ? null : Inner.Database;
+      public override string DataSource => Inner == null ? null : Inner.DataSource;
+      public override string ServerVersion => Inner == null ? null : Inner.ServerVersion;
+      public override ConnectionState State => Inner == null ? ConnectionState.Closed : Inner.State;
 
       /// <summary>
       /// database, user id (user Id, user, uid), password (pwd) and persist security info come from the DB2
@@ -58,7 +58,7 @@ namespace IBM.Data.DB2
       {
          if (State == ConnectionState.Open) return;
          try {
-            Inner?.Dispose();
+            if (Inner != null) Inner.Dispose();
             Inner = new NpgsqlConnection(ToNpgsql(ConnectionString, ConnectionTimeout));
             Inner.Open();
          } catch (Exception e) when (!(e is DB2Exception)) {
@@ -66,7 +66,7 @@ namespace IBM.Data.DB2
          }
       }
 
-      public override void Close() { Inner?.Close(); }
+      public override void Close() { if (Inner != null) Inner.Close(); }
 
       public override void ChangeDatabase(string databaseName) { Inner.ChangeDatabase(databaseName.ToLowerInvariant()); }
 
@@ -85,7 +85,7 @@ namespace IBM.Data.DB2
 
       protected override void Dispose(bool disposing)
       {
-         if (disposing) { Inner?.Dispose(); Inner = null; }
+         if (disposing && Inner != null) { Inner.Dispose(); Inner = null; }
          base.Dispose(disposing);
       }
    }
