@@ -24,7 +24,7 @@ namespace IBM.Data.DB2
       public override ConnectionState State => Inner == null ? ConnectionState.Closed : Inner.State;
 
       /// <summary>
-      /// database, user id (user Id, user, uid), password (pwd) and persist security info come from the DB2
+      /// database, user id (user Id, user), password and persist security info come from the DB2
       /// string; database and user name are folded to lower case, as PostgreSQL keeps them. Host and port
       /// come from the settings DB2STUB_HOST and DB2STUB_PORT (localhost and 5432 when unset).
       /// </summary>
@@ -38,9 +38,9 @@ namespace IBM.Data.DB2
          foreach (string key in src.Keys) {
             string value = Convert.ToString(src[key]);
             switch (key.Replace(" ", "").ToLowerInvariant()) {
-               case "database": case "db": dst.Database = value.ToLowerInvariant(); break;
-               case "userid": case "user": case "uid": dst.Username = value.ToLowerInvariant(); break;
-               case "password": case "pwd": dst.Password = value; break;
+               case "database": dst.Database = value.ToLowerInvariant(); break;
+               case "userid": case "user": dst.Username = value.ToLowerInvariant(); break;
+               case "password": dst.Password = value; break;
                case "persistsecurityinfo": dst.PersistSecurityInfo = bool.Parse(value); break;
             }
          }
