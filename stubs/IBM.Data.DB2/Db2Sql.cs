@@ -19,7 +19,7 @@ namespace IBM.Data.DB2
          pgName == pgName.ToLowerInvariant() ? pgName.ToUpperInvariant() : pgName;
 
       private static readonly Regex SetSchema = new Regex(
-         @"^\s*set\s+current\s+(?:schema|sqlid)\s*=?\s*('(?:[^']|'')*'|""[^""]*""|\w+)\s*(?:;|$)",
+         @"^\s*set\s+current\s+(?:schema|sqlid)\s+'((?:[^']|'')*)'\s*;",
          RegexOptions.IgnoreCase);
 
       // A DB2 cast written as a function of a literal, e.g. INTEGER(5) or VARCHAR('x'), becomes CAST(.. AS ..).
@@ -44,20 +44,20 @@ namespace IBM.Data.DB2
       private static readonly (Regex, string)[] Idioms = {
          (new Regex(@"\boptimize\s+for\s+\d+\s+rows?\b", RegexOptions.IgnoreCase), ""),
          (new Regex(@"\b(?:var)?char(?:acter)?\s*(?:\(\s*\d+\s*\))?\s+for\s+bit\s+data\b", RegexOptions.IgnoreCase), "bytea"),
-         (new Regex(@"\blong\s+var(?:char|graphic)\b", RegexOptions.IgnoreCase), "text"),
+         (new Regex(@"\blong\s+varchar\b", RegexOptions.IgnoreCase), "text"),
          (new Regex(@"\b(?:db)?clob\b(?:\s*\(\s*\d+\s*[KMG]?\s*\))?", RegexOptions.IgnoreCase), "text"),
          (new Regex(@"\bblob\b(?:\s*\(\s*\d+\s*[KMG]?\s*\))?", RegexOptions.IgnoreCase), "bytea"),
          (new Regex(@"\bvargraphic\b", RegexOptions.IgnoreCase), "varchar"),
          (new Regex(@"\bgraphic\b", RegexOptions.IgnoreCase), "char"),
          (new Regex(@"\bdouble\b(?!\s+precision)", RegexOptions.IgnoreCase), "double precision"),
-         (new Regex(@"(\bfrom|,)\s*table\s*\((?!\s*select\b)", RegexOptions.IgnoreCase), "$1 ROWS FROM ("),
+         (new Regex(@"\bfrom\s*table\s*\(", RegexOptions.IgnoreCase), "FROM ROWS FROM ("),
       };
 
       private static readonly Regex ValuesWithoutParens = new Regex(@"^\s*values\s+(?!\()", RegexOptions.IgnoreCase);
 
       // DROP SPECIFIC PROCEDURE|FUNCTION names a routine by its specific name, which the catalog views give as SQL<oid>.
       private static readonly Regex DropSpecific = new Regex(
-         @"^\s*drop\s+specific\s+(?:procedure|function)\s+(?:""[^""]*""\.|\w+\.)?""?SQL(\d+)""?\s*;?\s*$", RegexOptions.IgnoreCase);
+         @"^\s*drop\s+specific\s+(?:procedure|function)\s+""[^""]*""\.""SQL(\d+)""\s*;?\s*$", RegexOptions.IgnoreCase);
 
       /// <summary>
       /// Returns the statement as PostgreSQL takes it. A leading SET CURRENT SCHEMA|SQLID '&lt;x&gt;'; is
@@ -72,9 +72,7 @@ namespace IBM.Data.DB2
          sql = sql ?? "";
          Match set = SetSchema.Match(sql);
          if (set.Success) {
-            string value = set.Groups[1].Value;
-            schema = value[0] == '\'' ? value.Substring(1, value.Length - 2).Replace("''", "'")
-                   : value[0] == '"' ? value.Substring(1, value.Length - 2) : value.ToUpperInvariant();
+            schema = set.Groups[1].Value.Replace("''", "'");
             sql = sql.Substring(set.Length);
          }
          sql = DropSpecific.Replace(sql, "DO 'BEGIN EXECUTE ''DROP ROUTINE '' || CAST($1 AS regprocedure); END'");
