@@ -51,7 +51,6 @@ CREATE VIEW sysibm.sysdummy1 AS SELECT CAST('Y' AS char(1)) AS ibmreqd;
 -- TYPE: T table, V view, S materialized query table, N nickname (foreign table).
 CREATE VIEW syscat.tables AS
 SELECT sysibm.db2name(n.nspname) AS tabschema, sysibm.db2name(c.relname) AS tabname,
-       sysibm.db2name(pg_get_userbyid(c.relowner)) AS definer,
        CAST(CASE c.relkind WHEN 'v' THEN 'V' WHEN 'm' THEN 'S' WHEN 'f' THEN 'N' ELSE 'T' END AS char(1)) AS type,
        CASE WHEN c.relkind IN ('r', 'p', 'm') THEN sysibm.db2name(coalesce(ts.spcname,
           (SELECT d.spcname FROM pg_tablespace d JOIN pg_database db ON db.dattablespace = d.oid
@@ -91,8 +90,7 @@ WHERE a.attnum > 0 AND NOT a.attisdropped AND c.relkind IN ('r', 'p', 'v', 'm', 
 -- User-defined (distinct) types are PostgreSQL's domains, sourced from their base type.
 CREATE VIEW syscat.datatypes AS
 SELECT sysibm.db2name(n.nspname) AS typeschema, sysibm.db2name(y.typname) AS typename,
-       sysibm.db2typename(y.typbasetype) AS sourcename,
-       sysibm.db2length(y.oid, -1) AS length, sysibm.db2scale(y.oid, -1) AS scale
+       sysibm.db2typename(y.typbasetype) AS sourcename
 FROM pg_type y JOIN pg_namespace n ON n.oid = y.typnamespace
 WHERE y.typtype = 'd' AND sysibm.usernsp(n.nspname);
 
@@ -130,8 +128,7 @@ SELECT routineschema AS funcschema, routinename AS funcname, specificname, defin
        CAST('N' AS char(1)) AS method, fenced, nullcall, contains_sql, language,
        CAST(NULL AS varchar) AS class, CAST(NULL AS varchar) AS jar_id,
        CAST(CASE language WHEN 'C' THEN 'DB2SQL' ELSE 'SQL' END AS varchar) AS parm_style,
-       CAST(CASE WHEN functiontype = 'T' THEN greatest(out_count, 1) ELSE 1 END AS smallint) AS result_cols,
-       parm_count, remarks
+       CAST(CASE WHEN functiontype = 'T' THEN greatest(out_count, 1) ELSE 1 END AS smallint) AS result_cols, remarks
 FROM syscat.routines WHERE routinetype = 'F';
 
 CREATE VIEW syscat.procedures AS
@@ -180,9 +177,9 @@ SELECT sysibm.db2name(n.nspname) AS trigschema, sysibm.db2name(t.tgname) AS trig
 FROM pg_trigger t JOIN pg_class c ON c.oid = t.tgrelid JOIN pg_namespace n ON n.oid = c.relnamespace
 WHERE NOT t.tgisinternal AND sysibm.usernsp(n.nspname);
 
--- What a view depends on (DTYPE V; BTYPE T table, V view). PostgreSQL has no packages, so no BTYPE K rows.
+-- What a view depends on (BTYPE T table, V view). PostgreSQL has no packages, so no BTYPE K rows.
 CREATE VIEW sysibm.sysdependencies AS
-SELECT DISTINCT sysibm.db2name(dn.nspname) AS dschema, sysibm.db2name(dc.relname) AS dname, CAST('V' AS char(1)) AS dtype,
+SELECT DISTINCT sysibm.db2name(dn.nspname) AS dschema, sysibm.db2name(dc.relname) AS dname,
        sysibm.db2name(bc.relname) AS bname,
        CAST(CASE bc.relkind WHEN 'v' THEN 'V' ELSE 'T' END AS char(1)) AS btype
 FROM pg_rewrite w JOIN pg_depend d ON d.classid = 'pg_rewrite'::regclass AND d.objid = w.oid
