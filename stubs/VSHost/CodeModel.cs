@@ -97,14 +97,14 @@ namespace VSHost
 			{
 				int i = m.IndexOfAny(new[] { '{', ';', '}' }, pos, to - pos);
 				if (i < 0) break;
-				string header = m.Substring(pos, i - pos).Trim();
-				int start = pos + m.Substring(pos, i - pos).Length - m.Substring(pos, i - pos).TrimStart().Length;
+				string raw = m.Substring(pos, i - pos), header = raw.Trim();
+				int start = i - raw.TrimStart().Length;
 				pos = i + 1;
 				if (m[i] == ';')
 				{
 					Match f = CsField.Match(header);
 					if (parent != null && parent.Kind == vsCMElement.vsCMElementClass && f.Success)
-						list.Add(new Element(this, vsCMElement.vsCMElementVariable, f.Groups[1].Value, parent, start, start, i + 1, i + 1));
+						list.Add(new Element(this, vsCMElement.vsCMElementVariable, f.Groups[1].Value, parent, start, start, i + 1));
 					continue;
 				}
 				if (m[i] == '}') continue;
@@ -118,14 +118,14 @@ namespace VSHost
 				Match ns = CsNamespace.Match(header), cls = CsClass.Match(header), fn = CsFunction.Match(header);
 				Element e = null;
 				if (ns.Success && (parent == null || parent.Kind == vsCMElement.vsCMElementNamespace))
-					e = new Element(this, vsCMElement.vsCMElementNamespace, ns.Groups[1].Value, parent, start, i + 1, close, close + 1);
+					e = new Element(this, vsCMElement.vsCMElementNamespace, ns.Groups[1].Value, parent, start, i + 1, close);
 				else if (cls.Success)
 				{
-					e = new Element(this, vsCMElement.vsCMElementClass, cls.Groups[1].Value, parent, start, i + 1, close, close + 1);
+					e = new Element(this, vsCMElement.vsCMElementClass, cls.Groups[1].Value, parent, start, i + 1, close);
 					if (cls.Groups[2].Success) e.BaseNames.AddRange(cls.Groups[2].Value.Split(',').Select(s => s.Trim()));
 				}
 				else if (fn.Success && parent != null && parent.Kind == vsCMElement.vsCMElementClass && !CsKeywords.Contains(fn.Groups[1].Value))
-					e = new Element(this, vsCMElement.vsCMElementFunction, fn.Groups[1].Value, parent, start, i + 1, close, close + 1);
+					e = new Element(this, vsCMElement.vsCMElementFunction, fn.Groups[1].Value, parent, start, i + 1, close);
 				if (e == null) continue;
 				list.Add(e);
 				if (e.Kind != vsCMElement.vsCMElementFunction) e.Children.AddRange(ParseCSharp(m, i + 1, close, e));
@@ -154,21 +154,20 @@ namespace VSHost
 				{
 					open.Pop();
 					parent.BodyEnd = ls;
-					parent.End = le;
 				}
 				else if (b.Success && !line.StartsWith("Declare", StringComparison.OrdinalIgnoreCase) && line.IndexOf("MustOverride", StringComparison.OrdinalIgnoreCase) < 0)
 				{
 					string kind = b.Groups[1].Value.ToLowerInvariant();
 					vsCMElement k = kind == "namespace" ? vsCMElement.vsCMElementNamespace : kind == "sub" || kind == "function" ? vsCMElement.vsCMElementFunction
 						: kind == "property" ? vsCMElement.vsCMElementProperty : vsCMElement.vsCMElementClass;
-					Element e = new Element(this, k, b.Groups[2].Value, parent, ls, Math.Min(le + 1, m.Length), le, le);
+					Element e = new Element(this, k, b.Groups[2].Value, parent, ls, Math.Min(le + 1, m.Length), le);
 					(parent == null ? top : parent.Children).Add(e);
 					open.Push(e);
 				}
 				else if (inh.Success && parent != null && parent.Kind == vsCMElement.vsCMElementClass)
 					parent.BaseNames.Add(inh.Groups[1].Value);
 				else if (f.Success && parent != null && parent.Kind == vsCMElement.vsCMElementClass)
-					parent.Children.Add(new Element(this, vsCMElement.vsCMElementVariable, f.Groups[1].Value, parent, ls, ls, le, le));
+					parent.Children.Add(new Element(this, vsCMElement.vsCMElementVariable, f.Groups[1].Value, parent, ls, ls, le));
 			}
 			return top;
 		}
@@ -183,20 +182,20 @@ namespace VSHost
 		public string FullName { get; }
 		public readonly List<Element> Children = new List<Element>();
 		public readonly List<string> BaseNames = new List<string>();
-		public int Start, BodyStart, BodyEnd, End;
+		public int Start, BodyStart, BodyEnd;
 
-		public Element(CodeFile file, vsCMElement kind, string name, Element parent, int start, int bodyStart, int bodyEnd, int end)
+		public Element(CodeFile file, vsCMElement kind, string name, Element parent, int start, int bodyStart, int bodyEnd)
 		{
 			m_file = file; Kind = kind; Name = name;
 			FullName = parent == null ? name : parent.FullName + "." + name;
-			Start = start; BodyStart = bodyStart; BodyEnd = bodyEnd; End = end;
+			Start = start; BodyStart = bodyStart; BodyEnd = bodyEnd;
 		}
 
 		/// <summary>This element as the text stands now (the text may have changed since it was read).</summary>
 		Element Now { get { return m_file == null ? this : m_file.Find(Kind, FullName) ?? this; } }
 
 		public Elements Members { get { return new Elements(Now.Children); } }
-		public Elements Bases { get { return new Elements(Now.BaseNames.Select(n => new Element(null, vsCMElement.vsCMElementClass, n, null, 0, 0, 0, 0))); } }
+		public Elements Bases { get { return new Elements(Now.BaseNames.Select(n => new Element(null, vsCMElement.vsCMElementClass, n, null, 0, 0, 0))); } }
 
 		public Point GetStartPoint(vsCMPart part)
 		{
@@ -204,10 +203,10 @@ namespace VSHost
 			return new Point(m_file, part == vsCMPart.vsCMPartBody ? LineAfter(e.BodyStart) : e.Start);
 		}
 
+		/// <summary>The end of the body, the only part the add-in asks the end of.</summary>
 		public Point GetEndPoint(vsCMPart part)
 		{
 			Element e = Now;
-			if (part != vsCMPart.vsCMPartBody) return new Point(m_file, e.End);
 			int lineStart = m_file.Text.LastIndexOf('\n', Math.Max(e.BodyEnd - 1, 0)) + 1;
 			return new Point(m_file, m_file.Text.Substring(lineStart, e.BodyEnd - lineStart).Trim().Length == 0 ? lineStart : e.BodyEnd);
 		}
@@ -241,17 +240,16 @@ namespace VSHost
 		}
 	}
 
-	/// <summary>A list of elements (CodeElements): enumerated, or an item by name or 1-based index.</summary>
+	/// <summary>A list of elements (CodeElements): enumerated, or an item by name.</summary>
 	public class Elements : IEnumerable
 	{
 		readonly List<Element> m_list;
 		public Elements(IEnumerable<Element> list) { m_list = list.ToList(); }
-		public int Count { get { return m_list.Count; } }
 		public IEnumerator GetEnumerator() { return m_list.Select(e => Automation.Wrap<CodeElement>(e)).GetEnumerator(); }
 
 		public Element Item(object index)
 		{
-			Element e = index is int ? m_list.ElementAtOrDefault((int)index - 1) : m_list.FirstOrDefault(x => x.Name == (string)index);
+			Element e = m_list.FirstOrDefault(x => x.Name == (string)index);
 			if (e == null) throw new ArgumentException("No code element " + index);
 			return e;
 		}
@@ -283,8 +281,7 @@ namespace VSHost
 		/// </summary>
 		public bool FindPattern(string pattern, int options, ref EditPoint endPoint, ref TextRanges tags)
 		{
-			string regex = (options & (int)vsFindOptions.vsFindOptionsWildcards) != 0 ? Regex.Escape(pattern).Replace(@"\*", @"[^\n]*?").Replace(@"\?", ".")
-				: Regex.Escape(pattern);
+			string regex = (options & (int)vsFindOptions.vsFindOptionsWildcards) != 0 ? Regex.Escape(pattern).Replace(@"\*", @"[^\n]*?") : Regex.Escape(pattern);
 			Match m = new Regex(regex, (options & (int)vsFindOptions.vsFindOptionsMatchCase) != 0 ? RegexOptions.None : RegexOptions.IgnoreCase).Match(m_file.Text, Offset);
 			if (!m.Success) return false;
 			Offset = m.Index;
