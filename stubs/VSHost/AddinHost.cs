@@ -7,9 +7,9 @@
 // OnBeginShutdown and OnDisconnection. A code file given as argument opens in the form designer (Host), with the
 // component tray below the form, and a second time as its code.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -157,7 +157,7 @@ namespace VSHost
 	{
 		readonly AddinHost m_host;
 		public readonly HostWindow Main;
-		readonly System.Collections.Generic.List<HostWindow> m_windows = new System.Collections.Generic.List<HostWindow>();
+		readonly List<HostWindow> m_windows = new List<HostWindow>();
 
 		public HostWindows(AddinHost host)
 		{
@@ -277,13 +277,12 @@ namespace VSHost
 		readonly AddinHost m_host;
 		public ItemOperationsObject(AddinHost host) { m_host = host; }
 
-		public HostWindow OpenFile(string fileName, string viewKind)
+		public void OpenFile(string fileName, string viewKind)
 		{
-			if (m_host.MainForm.InvokeRequired) return (HostWindow)m_host.MainForm.Invoke(new Func<string, string, HostWindow>(OpenFile), fileName, viewKind);
+			if (m_host.MainForm.InvokeRequired) { m_host.MainForm.Invoke(new Action<string, string>(OpenFile), fileName, viewKind); return; }
 			TextBox text = OutputWindowObject.AddTextTab(m_host.Documents, Path.GetFileName(fileName));
 			text.Text = File.ReadAllText(fileName);
 			m_host.Documents.SelectedTab = (TabPage)text.Parent;
-			return new HostWindow(m_host, text.Parent, fileName, text);
 		}
 	}
 }

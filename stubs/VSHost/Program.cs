@@ -5,6 +5,7 @@
 // a RealProxy (Automation below); the code model over the file's text is in CodeModel.cs.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using System.IO;
@@ -117,11 +118,11 @@ namespace VSHost
 	class ProjectObject
 	{
 		readonly string m_dir;
-		readonly ArrayList m_items = new ArrayList();
+		readonly List<ProjectItemObject> m_items = new List<ProjectItemObject>();
 		public ProjectObject(string dir) { m_dir = dir; }
 		public string FullName { get { return Path.Combine(m_dir, Path.GetFileName(m_dir) + ".proj"); } }
 		public ProjectObject ProjectItems { get { return this; } }
-		public IEnumerator GetEnumerator() { return m_items.Cast<object>().Select(i => Automation.Wrap<ProjectItem>(i)).GetEnumerator(); }
+		public IEnumerator GetEnumerator() { return m_items.Select(i => Automation.Wrap<ProjectItem>(i)).GetEnumerator(); }
 		public ProjectItemObject AddFromFile(string file)
 		{
 			ProjectItemObject item = new ProjectItemObject(this, Path.GetFullPath(file));
