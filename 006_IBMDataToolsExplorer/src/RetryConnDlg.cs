@@ -14,13 +14,16 @@ namespace IBM.Data.Tools.db2vcutl
         private Label labelMessage = new Label();
         private Label labelUserID = new Label();
         private Label labelPassword = new Label();
-        private TextBox textUserID = new TextBox { Name = "userID" };
-        private TextBox textPassword = new TextBox { Name = "password" };
-        private Button okButton = new Button { Name = "okButton" };
+        private TextBox textUserID = new TextBox();
+        private TextBox textPassword = new TextBox();
+        private Button okButton = new Button();
         private Button cancelButton = new Button();
 
         public RetryConnDlg()
         {
+            textUserID.Name = "userID";
+            textPassword.Name = "password";
+            okButton.Name = "okButton";
             labelMessage.SetBounds(12, 12, 300, 20);
             labelUserID.SetBounds(12, 44, 100, 20);
             textUserID.SetBounds(116, 42, 196, 20);
