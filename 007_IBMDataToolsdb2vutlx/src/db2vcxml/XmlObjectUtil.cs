@@ -48,7 +48,7 @@ namespace IBM.Data.Tools.db2vcxml
 		// null when the node is not a connection
 		public static ModelConn setModelConnFromNode(XmlNode node)
 		{
-			if (node == null || !isConnNode(node))
+			if (!isConnNode(node))
 				return null;
 			if (node.Name == CacheElem.CONNECT.ToString())
 				return new ModelConn(attr(node, CacheAttr.CONNECTIONNAME), attr(node, CacheAttr.DATABASE),
