@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Microsoft.Office.Core;
