@@ -17,7 +17,6 @@ namespace BackEnd.Tests
 	{
 		readonly TempFolder dir = new TempFolder();
 
-
 		public void Dispose()
 		{
 			Environment.SetEnvironmentVariable("DB2VUTIL_TRACE", null);

@@ -19,7 +19,6 @@ namespace BackEnd.Tests
 	{
 		readonly TempFolder dir = new TempFolder(true);
 
-
 		public void Dispose()
 		{
 			UserSettingsUtil.UserSettingsAsDom = new XmlDocument();
