@@ -1,10 +1,12 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vmdlx;
 using IBM.Data.Tools.db2vshm;
+using IBM.Data.Tools.db2vtask;
 using IBM.Data.Tools.Explorer;
 using Microsoft.Office.Core;
 using VSHost;
@@ -34,6 +36,20 @@ namespace BackEnd.Tests
 			host = new AddinHost(AddinHost.ExplorerAddin, prepare(appData));
 			host.MainForm.Show();
 			host.Start();
+		}
+
+		/// <summary>
+		/// Sets the master model and the task manager, which keep the listeners of whoever made them first,
+		/// and gives back the ones they had: a test starts them anew, as a new host process would, and puts back the ones it found.
+		/// </summary>
+		static object[] Singletons(params object[] values)
+		{
+			FieldInfo[] fields = { typeof(Model).GetField("masterInstance", BindingFlags.NonPublic | BindingFlags.Static),
+				typeof(TaskManager).GetField("taskManagerInstance", BindingFlags.NonPublic | BindingFlags.Static) };
+			object[] old = fields.Select(f => f.GetValue(null)).ToArray();
+			for (int i = 0; i < fields.Length; i++)
+				fields[i].SetValue(null, values.Length > i ? values[i] : null);
+			return old;
 		}
 
 		public virtual void Dispose()

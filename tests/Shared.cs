@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using IBM.Data.Tools.db2vmdlx;
-using IBM.Data.Tools.db2vtask;
 
 namespace BackEnd.Tests
 {
@@ -46,20 +44,6 @@ namespace BackEnd.Tests
 		internal static object Call(object o, string method, params object[] args)
 		{
 			return o.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
-		}
-
-		/// <summary>
-		/// Sets the master model and the task manager, which keep the listeners of whoever made them first,
-		/// and gives back the ones they had: a test starts them anew, as a new host process would, and puts back the ones it found.
-		/// </summary>
-		internal static object[] Singletons(params object[] values)
-		{
-			FieldInfo[] fields = { typeof(Model).GetField("masterInstance", BindingFlags.NonPublic | BindingFlags.Static),
-				typeof(TaskManager).GetField("taskManagerInstance", BindingFlags.NonPublic | BindingFlags.Static) };
-			object[] old = fields.Select(f => f.GetValue(null)).ToArray();
-			for (int i = 0; i < fields.Length; i++)
-				fields[i].SetValue(null, values.Length > i ? values[i] : null);
-			return old;
 		}
 
 		/// <summary>Runs answer on the first shown form of that type (MessageBoxForm: a message box) once it is up, from a timer on this thread.</summary>
