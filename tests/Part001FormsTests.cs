@@ -59,21 +59,6 @@ namespace BackEnd.Tests
 			Assert.Null(shown);
 		}
 
-		static int Markers(string sql) { return sql.Split('?').Length - 1; }
-
-		/// <summary>
-		/// The parameters button of a statement page (e.g. InsertParamBTN_Click) without the modal
-		/// loop: the command dialog on the page's command, its parameters read from the text as
-		/// leaving the text does, OK, then the page's box refreshed from the command.
-		/// </summary>
-		static void EditParameters(DB2DAWizard wiz, DB2Command cmd, string box)
-		{
-			DB2CommandInputDialog dlg = new DB2CommandInputDialog(cmd);
-			Call(Get<nmpCmdTxtEditorWidget>(dlg, "m_DB2CmdTextEditorWidget"), "CommandParamPage_Enter", null, EventArgs.Empty);
-			Call(dlg, "OKBtn_Click", null, EventArgs.Empty);
-			Get<SQLISenseCtrl>(wiz, box).Text = cmd.CommandText;
-		}
-
 		// C1: Welcome, Connection, SQL options, SELECT, INSERT, UPDATE, DELETE, Summary, Finish.
 		[Fact]
 		public void AdapterWizardEndsWithTheTablesCommandsAndMapping()
@@ -107,8 +92,13 @@ namespace BackEnd.Tests
 				{
 					Assert.Equal(CNLS.loadString("NMP_DAWIZARD_" + page.ToUpper() + "PAGE_CAPTION"), w.SelectedPage.PageCaption);
 					Call(wiz, page + "AutoGenerateBtn_Click", null, EventArgs.Empty);
+					// the parameters button (e.g. InsertParamBTN_Click) without the modal loop: the command dialog on the
+					// page's command, its parameters read from the text as leaving the text does, OK, then the page's box refreshed
 					DB2Command cmd = (DB2Command)wiz.GetType().GetProperty("DB2" + page + "Command").GetValue(wiz);
-					EditParameters(wiz, cmd, page + "EditBox");
+					DB2CommandInputDialog dlg = new DB2CommandInputDialog(cmd);
+					Call(Get<nmpCmdTxtEditorWidget>(dlg, "m_DB2CmdTextEditorWidget"), "CommandParamPage_Enter", null, EventArgs.Empty);
+					Call(dlg, "OKBtn_Click", null, EventArgs.Empty);
+					Get<SQLISenseCtrl>(wiz, page + "EditBox").Text = cmd.CommandText;
 					Press(w, "m_next");
 				}
 				Assert.Equal(7, w.SelectedIndex);
@@ -123,7 +113,7 @@ namespace BackEnd.Tests
 			Assert.Matches("^DELETE FROM .*\"P1F_ITEM\" WHERE", da.DeleteCommand.CommandText);
 			foreach (DB2Command cmd in new[] { da.InsertCommand, da.UpdateCommand, da.DeleteCommand })
 			{
-				Assert.Equal(Markers(cmd.CommandText), cmd.Parameters.Count);
+				Assert.Equal(cmd.CommandText.Split('?').Length - 1, cmd.Parameters.Count);
 				Assert.Same(da.SelectCommand.Connection, cmd.Connection);
 			}
 			DataTableMapping map = Assert.Single(da.TableMappings.Cast<DataTableMapping>());
