@@ -37,20 +37,16 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void TracingOnWritesEntryTextAndExitOfOneRoutine()
+		public void TracingOnWritesEntryTextAndExitOfOneRoutineAndOffNothing()
 		{
+			Assert.Empty(RunTracedCall("0"));
+
 			string[] lines = RunTracedCall("1");
 			string entry = lines.Single(l => l.StartsWith("ENTRY ") && l.EndsWith("UtilityTests.Traced"));
 			string id = entry.Split(' ')[1];
 			Assert.NotEqual("0", id);
 			Assert.Contains(lines, l => l.StartsWith("TEXT " + id + " ") && l.EndsWith("hello trace"));
 			Assert.Contains(lines, l => l.StartsWith("EXIT " + id + " "));
-		}
-
-		[Fact]
-		public void TracingOffWritesNothing()
-		{
-			Assert.Empty(RunTracedCall("0"));
 		}
 
 		[Fact]
