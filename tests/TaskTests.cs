@@ -218,7 +218,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void AFailingStatementReportsTheServersErrorAndRollsTheScriptBack()
+		public void AFailingStatementReportsTheServersErrorAndRollsTheScriptBackOrWithErrorsOffTheScriptGoesOn()
 		{
 			var messages = new List<string>();
 			Task task = server.createTaskExecuteScript("INSERT INTO TT_SCRIPT VALUES ('LOST')@SELECT * FROM TT_MISSING@", "", requestor, manager, db.Conn);
@@ -226,12 +226,8 @@ namespace BackEnd.Tests
 			string error = messages.Single(m => m.Contains("tt_missing"));
 			Assert.Contains("does not exist: -1: IBM.Data.DB2: 42P01", error);
 			Assert.Equal(0L, TaskDatabase.Execute("SELECT COUNT(*) FROM tasktests.tt_script WHERE note = 'LOST'"));
-		}
 
-		[Fact]
-		public void WithErrorsOffAFailingStatementIsReportedAndTheScriptGoesOn()
-		{
-			var messages = new List<string>();
+			messages = new List<string>();
 			string script = "-- <ScriptOptions errors=\"off\"/>\nSELECT * FROM TT_MISSING@INSERT INTO TT_SCRIPT VALUES ('AFTER')@";
 			Assert.Equal(Task.TASK_FINISHED_OKAY, requestor.Run(server.createTaskExecuteScript(script, "", requestor, manager, db.Conn), messages));
 			Assert.Contains(messages, m => m.Contains("42P01"));
