@@ -117,7 +117,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void AddListRenameModifyAndDeleteAConnection()
+		public void AddListRenameModifyShowPropertiesAndDeleteAConnection()
 		{
 			string added = AddConnection();
 			Assert.Contains("DBCONNNAME=\"" + ConnName + "\"", added);
@@ -139,6 +139,13 @@ namespace BackEnd.Tests
 			Assert.Equal("RENAMED", ((ConnectionProperties)host.Properties.SelectedObject).Name);
 			Assert.Contains("DBCONNNAME=\"RENAMED\"", Connect.getAllConnections());
 			Assert.DoesNotContain(ConnName, Connect.getAllConnections());
+
+			// its properties leave out its password
+			Menu(node, "Properties");
+			ConnectionProperties properties = (ConnectionProperties)host.Properties.SelectedObject;
+			Assert.Equal("RENAMED", properties.Name);
+			Assert.Contains("database=SAMPLE", properties.ConnectionString);
+			Assert.DoesNotContain("password", properties.ConnectionString);
 
 			Menu(node, "Delete");
 			Assert.Null(Node("RENAMED"));
@@ -163,17 +170,6 @@ namespace BackEnd.Tests
 			Assert.True(retried);
 			Assert.Equal("db2inst1", node.Conn.Password);
 			Assert.Equal(ConnName, node.Text);
-		}
-
-		[Fact]
-		public void PropertiesOfAConnectionLeaveOutItsPassword()
-		{
-			AddConnection();
-			Menu(Node(ConnName), "Properties");
-			ConnectionProperties properties = (ConnectionProperties)host.Properties.SelectedObject;
-			Assert.Equal(ConnName, properties.Name);
-			Assert.Contains("database=SAMPLE", properties.ConnectionString);
-			Assert.DoesNotContain("password", properties.ConnectionString);
 		}
 
 		[Fact]
