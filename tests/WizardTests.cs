@@ -20,22 +20,6 @@ namespace BackEnd.Tests
 	[CollectionDefinition("Wizards", DisableParallelization = true)]
 	public class WizardCollection { }
 
-	/// <summary>The stored procedure wizard, with its manager in the test's reach.</summary>
-	class SPWizard : VSStoredProcWizard
-	{
-		public SPWizard(string connXML, string xmlFile, string codeFile) : base(connXML, xmlFile, codeFile) { }
-		public VSSPManager Manager { get { return m_spManager; } }
-	}
-
-	class UDFWizard : VSUDFWizard
-	{
-		// as a host that knows the platform opens it
-		public UDFWizard(string connXML) : base(connXML, null, null, "LUW") { }
-		public VSSPManager Manager { get { return m_spManager; } }
-		public SQLISenseCtrl Statement { get { return SQLStatementField; } }
-		public ComboBox OutputType { get { return UDFOutPutTypeComboBox; } }
-	}
-
 	[Collection("Wizards")]
 	public class WizardTests : IDisposable
 	{
@@ -97,9 +81,9 @@ namespace BackEnd.Tests
 			Assert.Contains("COMMENT ON SPECIFIC PROCEDURE WIZTESTS.EMP_BY_DEPT_1 IS 'Employees of a department'", script);
 			Assert.Contains("GRANT EXECUTE ON SPECIFIC PROCEDURE WIZTESTS.EMP_BY_DEPT_1 TO PUBLIC", script);
 
-			SPWizard reopened = new SPWizard(null, null, codeFile);
+			VSStoredProcWizard reopened = new VSStoredProcWizard(null, null, codeFile);
 			reopened.SetUpTheWizard(xmlFile, true);
-			Assert.Equal(manager.ToXML(true), reopened.Manager.ToXML(true));
+			Assert.Equal(manager.ToXML(true), Get<VSSPManager>(reopened, "m_spManager").ToXML(true));
 
 			manager.GenerateDropStmnt = false;
 			manager.GenerateGrantPermissionStmnt = false;
@@ -109,17 +93,21 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>The UDF wizard from its first page to the return type page, as a user goes.</summary>
-		static UDFWizard ToReturnTypePage(string outputType, string sql)
+		static VSUDFWizard ToReturnTypePage(string outputType, string sql)
 		{
-			UDFWizard wizard = new UDFWizard(ConnXml);
-			wizard.OutputType.SelectedItem = CNLS.loadString(outputType);
+			// as a host that knows the platform opens it
+			VSUDFWizard wizard = new VSUDFWizard(ConnXml, null, null, "LUW");
+			Get<ComboBox>(wizard, "UDFOutPutTypeComboBox").SelectedItem = CNLS.loadString(outputType);
 			Press(wizard.Wizard, "m_next");
 			Press(wizard.Wizard, "m_next");
-			wizard.Statement.Text = sql;
+			Get<SQLISenseCtrl>(wizard, "SQLStatementField").Text = sql;
 			Press(wizard.Wizard, "m_next");
 			Assert.Equal(3, wizard.Wizard.SelectedIndex);
 			return wizard;
 		}
+
+		// the script of the wizard's manager
+		static string Code(VSUDFWizard wizard) { return Get<VSSPManager>(wizard, "m_spManager").GetCode(false); }
 
 		[Fact]
 		public void UdfReturnsTheTypesTheDatabaseReports()
@@ -128,20 +116,20 @@ namespace BackEnd.Tests
 				+ "CREATE TABLE wiztests.staff (id integer, name varchar(20), hired date, pay decimal(9,2))");
 			try
 			{
-				string scalar = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "DATE('2024-01-31')").Manager.GetCode(false);
+				string scalar = Code(ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "DATE('2024-01-31')"));
 				Assert.Matches(@"CREATE FUNCTION WIZTESTS.UDF\d+\s*\(\s*\)\s+RETURNS DATE\b", scalar);
 
 				// a return type typed into the type widget's boxes
-				UDFWizard wizard = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "SELECT MAX(PAY) FROM WIZTESTS.STAFF");
+				VSUDFWizard wizard = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "SELECT MAX(PAY) FROM WIZTESTS.STAFF");
 				IBMDB2DataTypeWidget type = Get<IBMDB2DataTypeWidget>(wizard, "UDFReturnType");
 				Get<NumericUpDown>(type, "ParamPrecisionNumbericUpDown").Text = "9";
 				Get<NumericUpDown>(type, "ParamScaleNumericUpDown").Text = "2";
-				Assert.Contains("RETURNS DECIMAL(9,2)", wizard.Manager.GetCode(false));
+				Assert.Contains("RETURNS DECIMAL(9,2)", Code(wizard));
 				wizard = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "SELECT NAME FROM WIZTESTS.STAFF");
 				Get<NumericUpDown>(Get<IBMDB2DataTypeWidget>(wizard, "UDFReturnType"), "ParamLengthNumericUpDown").Text = "30";
-				Assert.Contains("RETURNS VARCHAR(30)", wizard.Manager.GetCode(false));
+				Assert.Contains("RETURNS VARCHAR(30)", Code(wizard));
 
-				string table = ToReturnTypePage("WIS_UDF_OUT_TABLE_TYPE", "SELECT ID, NAME, HIRED FROM WIZTESTS.STAFF").Manager.GetCode(false);
+				string table = Code(ToReturnTypePage("WIS_UDF_OUT_TABLE_TYPE", "SELECT ID, NAME, HIRED FROM WIZTESTS.STAFF"));
 				Assert.Matches(@"RETURNS TABLE\s*\(\s*ID\s+INTEGER,\s*NAME\s+VARCHAR\(\d+\),\s*HIRED\s+DATE\s*\)", table);
 			}
 			finally
