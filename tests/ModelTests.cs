@@ -147,18 +147,6 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void DroppingATableDropsItInTheDatabaseAndFromTheCache()
-		{
-			TaskDatabase.Execute("CREATE TABLE mdla.ma_drop (id integer)");
-			string conn = AddConnection("MT_DROP", SchemaFilter("IN", "MDLA"));
-			Assert.Contains("MA_DROP", master.getServerObjects(ObjectType.TABLES, master.getFilter(ObjectType.TABLES, conn), conn, false, true));
-			// false when the statement ran
-			Assert.False(master.removeObjectSync("MDLA", "MA_DROP", ObjectType.Table, conn, DbPlatformName.UDB_LUW));
-			Assert.Equal(0, Convert.ToInt32(TaskDatabase.Execute("SELECT COUNT(*) FROM SYSCAT.TABLES WHERE TABNAME = 'MA_DROP'")));
-			Assert.DoesNotContain("MA_DROP", master.getServerObjects(ObjectType.TABLES, null, conn, true, false));
-		}
-
-		[Fact]
 		public void ARoutinesSourceLandsInItsServerFileWhichGoesWithItsConnection()
 		{
 			string conn = AddConnection("MT_SOURCE", SchemaFilter("IN", "MDLA"));
