@@ -9,8 +9,6 @@ using System.Windows.Forms.Design;
 using ActiproSoftware.Wizard;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.gui;
-using IBM.Data.Tools.db2vcxml;
-using VSHost;
 using Xunit;
 using static BackEnd.Tests.Shared;
 
