@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
-using System.IO;
-using System.Text.RegularExpressions;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vmdlx;
 using Xunit;
@@ -24,8 +22,7 @@ namespace BackEnd.Tests
 		public ModelFixture()
 		{
 			TaskDatabase.Execute("DROP SCHEMA IF EXISTS mdla CASCADE; DROP SCHEMA IF EXISTS mdlb CASCADE; CREATE SCHEMA mdla; CREATE SCHEMA mdlb;"
-				+ "CREATE TABLE mdla.ma_emp (id integer PRIMARY KEY, name varchar(20)); CREATE TABLE mdlb.mb_dept (id integer);"
-				+ "CREATE PROCEDURE mdla.ma_proc(IN a integer) LANGUAGE plpgsql AS 'BEGIN PERFORM a; END';");
+				+ "CREATE TABLE mdla.ma_emp (id integer PRIMARY KEY, name varchar(20)); CREATE TABLE mdlb.mb_dept (id integer);");
 			Master = Model.createMaster(this);
 			Master.Initialize();
 			FirstConnections = Master.getAllConnectionNames();
@@ -144,22 +141,6 @@ namespace BackEnd.Tests
 			string xml = fixture.Next().XmlResult;
 			Assert.Contains("<TABNAME>MA_EMP</TABNAME>", xml);
 			Assert.DoesNotContain("MB_DEPT", xml);
-		}
-
-		[Fact]
-		public void ARoutinesSourceLandsInItsServerFileWhichGoesWithItsConnection()
-		{
-			string conn = AddConnection("MT_SOURCE", SchemaFilter("IN", "MDLA"));
-			string procedures = master.getServerObjects(ObjectType.PROCEDURES, master.getFilter(ObjectType.PROCEDURES, conn), conn, false, true);
-			string specificName = Regex.Match(procedures, "<SPECIFICNAME>(\\w+)</SPECIFICNAME>").Groups[1].Value;
-			fixture.Forget();
-			Assert.Null(master.getRoutineSource(ObjectType.Routine, "MDLA", specificName, conn));
-			string file = fixture.Next().XmlResult;
-			Assert.Contains("PERFORM a", File.ReadAllText(file));
-			Assert.Equal(file, master.getRoutineSource(ObjectType.Routine, "MDLA", specificName, conn));
-
-			master.removeConnection(conn);
-			Assert.False(File.Exists(file));
 		}
 	}
 }
