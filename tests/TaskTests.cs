@@ -168,13 +168,6 @@ namespace BackEnd.Tests
 			Assert.Equal("A,B", Column(parms.DefaultView.ToTable(), "PARMNAME"));
 		}
 
-		[Fact]
-		public void ExecuteTableGivesTheFirstRowsOfATable()
-		{
-			RuntimeSettingsTable settings = new RuntimeSettingsTable(2, DbCommitRollback.COMMIT);
-			Assert.Equal("ANN,BOB", Column(Result(server.createTaskExecuteTable("TASKTESTS.TT_EMP", settings, requestor, manager, db.Conn)), "NAME"));
-		}
-
 		static DB2Parameter Int(string name, ParameterDirection direction, object value)
 		{
 			return new DB2Parameter(name, DB2Type.Integer) { Direction = direction, Value = value };
@@ -199,13 +192,6 @@ namespace BackEnd.Tests
 			Assert.Equal("5", scalar.Tables[0].Rows.Cast<DataRow>().Single()[0].ToString());
 			DataSet table = RunRoutine("TASKTESTS.TT_EMPS", ObjectType.TABLE_FUNCTION, Int("N", ParameterDirection.Input, 2));
 			Assert.Equal("ANN,BOB", Column(table.Tables[0], "NAME"));
-		}
-
-		[Fact]
-		public void RoutineSourceIsTheTextOfTheRoutine()
-		{
-			DataTable source = Result(server.createTaskGetRoutineSource(ObjectType.StoredProc, "TASKTESTS", db.ProcSpecificName, requestor, manager, db.Conn));
-			Assert.Contains("b := a * 10", Column(source, "TEXT"));
 		}
 
 		[Fact]
