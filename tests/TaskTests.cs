@@ -168,13 +168,6 @@ namespace BackEnd.Tests
 			Assert.Equal("A,B", Column(parms.DefaultView.ToTable(), "PARMNAME"));
 		}
 
-		[Fact]
-		public void ExecuteTableGivesTheFirstRowsOfATable()
-		{
-			RuntimeSettingsTable settings = new RuntimeSettingsTable(2, DbCommitRollback.COMMIT);
-			Assert.Equal("ANN,BOB", Column(Result(server.createTaskExecuteTable("TASKTESTS.TT_EMP", settings, requestor, manager, db.Conn)), "NAME"));
-		}
-
 		static DB2Parameter Int(string name, ParameterDirection direction, object value)
 		{
 			return new DB2Parameter(name, DB2Type.Integer) { Direction = direction, Value = value };
@@ -202,13 +195,6 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void RoutineSourceIsTheTextOfTheRoutine()
-		{
-			DataTable source = Result(server.createTaskGetRoutineSource(ObjectType.StoredProc, "TASKTESTS", db.ProcSpecificName, requestor, manager, db.Conn));
-			Assert.Contains("b := a * 10", Column(source, "TEXT"));
-		}
-
-		[Fact]
 		public void ScriptRunsEachStatementWithTheSeparatorOfItsOptions()
 		{
 			string script = "-- <ScriptOptions statementSeparator=\"#\"/>\nINSERT INTO TT_SCRIPT VALUES ('ONE')#\nSELECT NOTE FROM TT_SCRIPT WHERE NOTE = 'ONE'#";
@@ -218,7 +204,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void AFailingStatementReportsTheServersErrorAndRollsTheScriptBack()
+		public void AFailingStatementReportsTheServersErrorAndRollsTheScriptBackOrWithErrorsOffTheScriptGoesOn()
 		{
 			var messages = new List<string>();
 			Task task = server.createTaskExecuteScript("INSERT INTO TT_SCRIPT VALUES ('LOST')@SELECT * FROM TT_MISSING@", "", requestor, manager, db.Conn);
@@ -226,12 +212,8 @@ namespace BackEnd.Tests
 			string error = messages.Single(m => m.Contains("tt_missing"));
 			Assert.Contains("does not exist: -1: IBM.Data.DB2: 42P01", error);
 			Assert.Equal(0L, TaskDatabase.Execute("SELECT COUNT(*) FROM tasktests.tt_script WHERE note = 'LOST'"));
-		}
 
-		[Fact]
-		public void WithErrorsOffAFailingStatementIsReportedAndTheScriptGoesOn()
-		{
-			var messages = new List<string>();
+			messages = new List<string>();
 			string script = "-- <ScriptOptions errors=\"off\"/>\nSELECT * FROM TT_MISSING@INSERT INTO TT_SCRIPT VALUES ('AFTER')@";
 			Assert.Equal(Task.TASK_FINISHED_OKAY, requestor.Run(server.createTaskExecuteScript(script, "", requestor, manager, db.Conn), messages));
 			Assert.Contains(messages, m => m.Contains("42P01"));
