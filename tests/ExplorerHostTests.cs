@@ -157,6 +157,9 @@ namespace BackEnd.Tests
 		{
 			AddConnection();
 			ConnTreeNode node = (ConnTreeNode)Node(ConnName);
+			Menu(node, "Rename");
+			Explorer.TreeView.Controls.OfType<TextBox>().Single(t => t.Visible).Text = "RENAMED";
+			node.EndEdit(false);
 			bool retried = false;
 			WhenShown("AddConnDlg", dlg => { Set(dlg, "password", "wrong"); Click(dlg, "okButton"); });
 			WhenShown("RetryConnDlg", retry =>
@@ -169,7 +172,10 @@ namespace BackEnd.Tests
 			Menu(node, "ModifyWindow");
 			Assert.True(retried);
 			Assert.Equal("db2inst1", node.Conn.Password);
+			// the retry names the connection after alias and user: the tree, its connection and the model alike
 			Assert.Equal(ConnName, node.Text);
+			Assert.Equal(ConnName, node.Conn.ConnName);
+			Assert.Contains("DBCONNNAME=\"" + ConnName + "\"", Connect.getAllConnections());
 		}
 
 		[Fact]

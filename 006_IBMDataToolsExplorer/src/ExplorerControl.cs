@@ -697,8 +697,8 @@ namespace IBM.Data.Tools.Explorer
 					expTreeNode.Conn = modObj;
 				}
 
-				//fix the name
-				expTreeNode.Text = addConnDlg.ConnName;
+				//fix the name: the one the model took, which the retry path rebuilds from alias and user
+				expTreeNode.Text = expTreeNode.Conn.ConnName;
 
 				//display the error in properties page
 				setPropertiesBrowser(expTreeNode);
