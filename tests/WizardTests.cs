@@ -92,8 +92,8 @@ namespace BackEnd.Tests
 			Assert.DoesNotContain("GRANT", script);
 		}
 
-		/// <summary>The UDF wizard from its first page to the return type page, as a user goes.</summary>
-		static VSUDFWizard ToReturnTypePage(string outputType, string sql)
+		/// <summary>The UDF wizard from its first page to the return type page (or the SQL page it stays on), as a user goes.</summary>
+		static VSUDFWizard ToReturnTypePage(string outputType, string sql, int page = 3)
 		{
 			// as a host that knows the platform opens it
 			VSUDFWizard wizard = new VSUDFWizard(ConnXml, null, null, "LUW");
@@ -102,7 +102,7 @@ namespace BackEnd.Tests
 			Press(wizard.Wizard, "m_next");
 			Get<SQLISenseCtrl>(wizard, "SQLStatementField").Text = sql;
 			Press(wizard.Wizard, "m_next");
-			Assert.Equal(3, wizard.Wizard.SelectedIndex);
+			Assert.Equal(page, wizard.Wizard.SelectedIndex);
 			return wizard;
 		}
 
@@ -125,6 +125,14 @@ namespace BackEnd.Tests
 				Get<NumericUpDown>(type, "ParamPrecisionNumbericUpDown").Text = "9";
 				Get<NumericUpDown>(type, "ParamScaleNumericUpDown").Text = "2";
 				Assert.Contains("RETURNS DECIMAL(9,2)", Code(wizard));
+				// a statement the server refuses gives the wizard's invalid SQL message with the server's text
+				string message = null;
+				using (WhenShown("MessageBoxForm", box => { message = MessageOf(box); box.Close(); }))
+					ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "SELECT MAX(NOSUCHCOL) FROM WIZTESTS.NOSUCHTABLE", 2);
+				Assert.StartsWith(CNLS.loadString("ERR_INVALID_SQL") + "\r\n", message);
+				Assert.Contains("nosuchtable", message);
+				Assert.EndsWith("|" + CNLS.loadString("ERR_INVALID_SQL_TITLE"), message);
+
 				wizard = ToReturnTypePage("WIS_UDF_OUT_SCALAR_TYPE", "SELECT NAME FROM WIZTESTS.STAFF");
 				Get<NumericUpDown>(Get<IBMDB2DataTypeWidget>(wizard, "UDFReturnType"), "ParamLengthNumericUpDown").Text = "30";
 				Assert.Contains("RETURNS VARCHAR(30)", Code(wizard));

@@ -100,31 +100,43 @@ namespace IBM.Data.Tools.db2vcxml
 				MessageBox.Show(CNLS.loadString("TestConnectionFailed") + "\n" + label, CNLS.loadString("TestConnection"));
 		}
 
-		/// <summary>The names and DB2 type names of the columns of a query's result.</summary>
+		/// <summary>
+		/// The names and DB2 type names of the columns of a query's result: false when the connection
+		/// does not open; throws what the server reported when it refuses the statement.
+		/// </summary>
 		public static bool getColumnDataType(ModelConn modelConn, string sql, out ArrayList names, out ArrayList db2TypeNames)
 		{
 			string errorMsg;
-			return describe(getConnString(modelConn), sql, out names, out db2TypeNames, out errorMsg);
+			return describe(getConnString(modelConn), sql, out names, out db2TypeNames, out errorMsg, true);
 		}
 
 		public static bool GetColumnMetaDataInfo(string dbAlias, string user, string pwd, string sql,
 			out ArrayList colNames, out ArrayList colTypes, out string errorMsg)
 		{
 			return describe(getConnString(new ModelConn(dbAlias, dbAlias, user, pwd, null, true)), sql,
-				out colNames, out colTypes, out errorMsg);
+				out colNames, out colTypes, out errorMsg, false);
 		}
 
-		private static bool describe(string connString, string sql, out ArrayList names, out ArrayList types, out string errorMsg)
+		private static bool describe(string connString, string sql, out ArrayList names, out ArrayList types, out string errorMsg,
+			bool throwRefusal)
 		{
 			names = new ArrayList();
 			types = new ArrayList();
 			errorMsg = null;
-			try
+			using (DB2Connection conn = new DB2Connection())
 			{
-				using (DB2Connection conn = new DB2Connection())
+				try
 				{
 					conn.ConnectionString = connString;
 					conn.Open();
+				}
+				catch (Exception e)
+				{
+					errorMsg = e.Message;
+					return false;
+				}
+				try
+				{
 					using (DB2Command cmd = new DB2Command(sql, conn))
 					using (IDataReader reader = cmd.ExecuteReader())
 					{
@@ -135,13 +147,15 @@ namespace IBM.Data.Tools.db2vcxml
 						}
 					}
 				}
-				return true;
+				catch (Exception e)
+				{
+					if (throwRefusal)
+						throw;
+					errorMsg = e.Message;
+					return false;
+				}
 			}
-			catch (Exception e)
-			{
-				errorMsg = e.Message;
-				return false;
-			}
+			return true;
 		}
 
 		// doubles the single quotes of a value that goes between '...' in SQL
