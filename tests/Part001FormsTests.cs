@@ -125,6 +125,40 @@ namespace BackEnd.Tests
 			Assert.Equal("BOLT", ds.Tables["P1F_ITEM"].Rows[0][1]);
 		}
 
+		/// <summary>
+		/// C1, B14: the SQL fields under Mono's RichTextBox. Configure Data Adapter puts the SELECT into its field before
+		/// the page is first shown; typed at and deleted back across its coloured words, then hidden by Next, the field is
+		/// still drawn.
+		/// </summary>
+		[Fact]
+		public void SqlFieldIsStillDrawnAfterEditsAcrossItsColouredWords()
+		{
+			DB2DataAdapter da = new DB2DataAdapter();
+			da.SelectCommand = new DB2Command("SELECT \"ID\", \"NAME\" FROM \"P1F_ITEM\"", new DB2Connection());
+			da.SelectCommand.Connection.ConnectionString = "database=SAMPLE;user id=db2inst1;password=db2inst1";
+			DB2DAWizard wiz = new DB2DAWizard(da);
+			SQLISenseCtrl box = Get<SQLISenseCtrl>(wiz, "SelectEditBox");
+			Action draw = () => box.DrawToBitmap(new System.Drawing.Bitmap(box.Width, box.Height), box.ClientRectangle);
+			NoMessage(() =>
+			{
+				wiz.Show();
+				for (int i = 0; i < 3; i++)
+					Press(wiz.Wizard, "m_next");
+				Assert.Single(box.Lines);
+				box.Select(0, 6);
+				Assert.Equal(System.Drawing.Color.Blue, box.SelectionColor);
+				box.Select(box.TextLength, 0);
+				// typed as the keyboard does (WM_CHAR), then two backspaces: the marker, then the space before it
+				foreach (char c in " WHERE \"ID\" = ?\b\b")
+					Call(box, "WndProc", Message.Create(box.Handle, 0x0102, (IntPtr)c, IntPtr.Zero));
+				draw();
+				Press(wiz.Wizard, "m_next");
+				draw();
+				wiz.Close();
+			});
+			Assert.Equal("SELECT \"ID\", \"NAME\" FROM \"P1F_ITEM\" WHERE \"ID\" =", wiz.DB2SelectCommand.CommandText);
+		}
+
 		/// <summary>The property grid's side of a modal type editor: the dialog is handed to a step instead of shown.</summary>
 		class EditorService : IWindowsFormsEditorService, IServiceProvider, ITypeDescriptorContext
 		{

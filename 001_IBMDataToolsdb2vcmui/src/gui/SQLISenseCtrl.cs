@@ -32,6 +32,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
         private string[] m_grayedOutCode;
         private bool m_ColorfullStartPos;
         private string[] m_userDefinedKeyWords;
+        private bool m_settingTextAgain;
 
         private static string[] m_sqlKeyWords = {
                                                     "ALL","AND","AS","ASC",
@@ -209,6 +210,29 @@ namespace IBM.Data.Tools.db2vcmui.gui
             RefreshTheTokenColors();
         }
 
+        /// <summary>
+        /// For Mono's RichTextBox: text set before the handle exists is wrapped, colour runs and
+        /// all, at the box's default width when the handle comes, which loses its colours and
+        /// leaves runs that the next re-wrap cannot draw. The text is put in again at the box's own
+        /// width, with no TextChanged since it is the same text, and coloured anew.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            string text = Text;
+            m_settingTextAgain = true;
+            Text = null;
+            Text = text;
+            m_settingTextAgain = false;
+            RefreshTheTokenColors();
+        }
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (!m_settingTextAgain)
+                base.OnTextChanged(e);
+        }
+
         public void RefreshTheTokenColors()
         {
             if (!MakeITColorfull)
@@ -216,6 +240,19 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 return;
             }
             Detect();
+            // For Mono's RichTextBox: deleting the last character, when it starts a colour run of
+            // its own, leaves the empty run after the text unshifted unless both runs have the same
+            // colour, and the box can no longer be drawn. So that empty run is not set black (typed
+            // text takes the colour before it until its word is coloured): the last token's
+            // colouring reaches it, and trailing whitespace, which no token covers, is coloured
+            // black with it.
+            if (TextLength > 0 && Char.IsWhiteSpace(Text[TextLength - 1]))
+            {
+                int caret = SelectionStart;
+                Select(TextLength - 1, 1);
+                SelectionColor = Color.Black;
+                Select(caret, 0);
+            }
         }
 
         public bool MakeItColorfulFromTheCurrentPosition
@@ -368,9 +405,6 @@ namespace IBM.Data.Tools.db2vcmui.gui
                     SelectionStart = Text.Length;
                     SelectionLength = 0;
                 }
-                // Leaving SelectionColor black at the restored caret keeps newly typed text from
-                // inheriting the last token's colour.
-                SelectionColor = Color.Black;
                 SelectionStart = curSelStart;
                 SelectionLength = 0;
 
