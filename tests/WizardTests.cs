@@ -125,6 +125,7 @@ namespace BackEnd.Tests
 				Get<NumericUpDown>(type, "ParamPrecisionNumbericUpDown").Text = "9";
 				Get<NumericUpDown>(type, "ParamScaleNumericUpDown").Text = "2";
 				Assert.Contains("RETURNS DECIMAL(9,2)", Code(wizard));
+
 				// a statement the server refuses gives the wizard's invalid SQL message with the server's text
 				string message = null;
 				using (WhenShown("MessageBoxForm", box => { message = MessageOf(box); box.Close(); }))

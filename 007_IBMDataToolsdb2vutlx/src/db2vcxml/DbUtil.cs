@@ -107,18 +107,27 @@ namespace IBM.Data.Tools.db2vcxml
 		public static bool getColumnDataType(ModelConn modelConn, string sql, out ArrayList names, out ArrayList db2TypeNames)
 		{
 			string errorMsg;
-			return describe(getConnString(modelConn), sql, out names, out db2TypeNames, out errorMsg, true);
+			return describe(getConnString(modelConn), sql, out names, out db2TypeNames, out errorMsg);
 		}
 
+		// errorMsg is what the server reported, a refused statement's message included
 		public static bool GetColumnMetaDataInfo(string dbAlias, string user, string pwd, string sql,
 			out ArrayList colNames, out ArrayList colTypes, out string errorMsg)
 		{
-			return describe(getConnString(new ModelConn(dbAlias, dbAlias, user, pwd, null, true)), sql,
-				out colNames, out colTypes, out errorMsg, false);
+			colNames = colTypes = null;
+			try
+			{
+				return describe(getConnString(new ModelConn(dbAlias, dbAlias, user, pwd, null, true)), sql,
+					out colNames, out colTypes, out errorMsg);
+			}
+			catch (Exception e)
+			{
+				errorMsg = e.Message;
+				return false;
+			}
 		}
 
-		private static bool describe(string connString, string sql, out ArrayList names, out ArrayList types, out string errorMsg,
-			bool throwRefusal)
+		private static bool describe(string connString, string sql, out ArrayList names, out ArrayList types, out string errorMsg)
 		{
 			names = new ArrayList();
 			types = new ArrayList();
@@ -135,24 +144,14 @@ namespace IBM.Data.Tools.db2vcxml
 					errorMsg = e.Message;
 					return false;
 				}
-				try
+				using (DB2Command cmd = new DB2Command(sql, conn))
+				using (IDataReader reader = cmd.ExecuteReader())
 				{
-					using (DB2Command cmd = new DB2Command(sql, conn))
-					using (IDataReader reader = cmd.ExecuteReader())
+					for (int i = 0; i < reader.FieldCount; i++)
 					{
-						for (int i = 0; i < reader.FieldCount; i++)
-						{
-							names.Add(reader.GetName(i));
-							types.Add(reader.GetDataTypeName(i));
-						}
+						names.Add(reader.GetName(i));
+						types.Add(reader.GetDataTypeName(i));
 					}
-				}
-				catch (Exception e)
-				{
-					if (throwRefusal)
-						throw;
-					errorMsg = e.Message;
-					return false;
 				}
 			}
 			return true;
