@@ -161,8 +161,8 @@ namespace IBM.Data.Tools.db2vcmui
 						catch(Exception)
 						{
 							// A single relation that cannot be rebuilt, such as one with
-							// mismatched column types, makes the whole result null.
-							return null;
+							// mismatched column types, is skipped.
+							continue;
 						}
 					}
 					else
@@ -214,8 +214,7 @@ namespace IBM.Data.Tools.db2vcmui
 			IEnumerator myEnumerator = m_tblDataSetList.Keys.GetEnumerator(); 
 			DbDataAdapter        adpt;
             string               key;    
-			// Sized for all entries, so slots for non-adapter entries stay null and are passed
-			// along as they are.
+			// Sized for all entries; only the filled slots are passed along.
 			DataSet[] schemas = new DataSet[m_tblDataSetList.Count];
 			int       count  = 0;
 
@@ -231,6 +230,7 @@ namespace IBM.Data.Tools.db2vcmui
 				}
 			}
 
+			Array.Resize(ref schemas, count);
 			DataSetInstance = GetTheDASchema(schemas);
 
 			// Add the target name space definition...
