@@ -189,6 +189,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		{
 			if (m_DB2CmdTextEditorWidget.UpdateTheDB2CommandInstance(m_cmd))
 			{
+				this.DialogResult = System.Windows.Forms.DialogResult.OK;
 				Close();
 			}
 		}
