@@ -1123,7 +1123,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
                     // A single table uses "Table", the source name Fill gives its first result by
                     // default.
                     if (tblArr.Count > 1)
-                        strMapTypeName = "Table_" + i + 1;
+                        strMapTypeName = "Table_" + (i + 1);
                     else
                         strMapTypeName = "Table";
 
@@ -1201,7 +1201,7 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         /// <summary>
         /// Skips spaces and commas from startChar, then takes the token up to the next space or
-        /// comma, keeping any quote characters. It returns the index just past the token. For sql "
+        /// comma outside double quotes, keeping any quote characters. It returns the index just past the token. For sql "
         /// A, B", startChar 0 gives "A" and 2; a call from 3 gives "B" and 5.
         /// </summary>
         int _getTheTableName( string sql, int startChar, out string tblName )
@@ -1252,10 +1252,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
                 }
                 else // isDblQuotes == true
                 {
-                    if ( c == QUOTE )
+                    if ( c == QUOTE && i > 0 )
                         isDblQuotes = false;
-                    else if ( c == SPACE || c == COMMA )
-                        break;
                     i++;
                 }
             }
