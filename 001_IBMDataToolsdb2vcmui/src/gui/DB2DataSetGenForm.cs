@@ -200,6 +200,7 @@ public class DB2DataSetGenForm : System.Windows.Forms.Form
     this.TableNameCheckedListBox.Sorted = true;
     this.TableNameCheckedListBox.TabIndex = 2;
     this.TableNameCheckedListBox.SelectedIndexChanged += new System.EventHandler(this.TableNameCheckedListBox_SelectedIndexChanged);
+    this.TableNameCheckedListBox.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.TableNameCheckedListBox_ItemCheck);
     // 
     // ExistingDataSetCheckBox
     // 
@@ -337,6 +338,26 @@ public class DB2DataSetGenForm : System.Windows.Forms.Form
         }
      } 
     
+  }
+
+  private void TableNameCheckedListBox_ItemCheck(object sender, ItemCheckEventArgs e)
+  {
+     if(DataSetTableList.Count == 0 || m_ignoreSelectItemChangedEvent)
+     {
+        return;
+     }
+     object item = TableNameCheckedListBox.Items[e.Index];
+     if(e.NewValue == CheckState.Checked)
+     {
+        if(!SelectedTableList.Contains(item))
+        {
+           SelectedTableList.Add(item, DataSetTableList[item]);
+        }
+     }
+     else if(SelectedTableList.Contains(item))
+     {
+        SelectedTableList.Remove(item);
+     }
   }
 
   private void CancelBtn_Click(object sender, EventArgs e)
@@ -657,9 +678,9 @@ public class DB2DataSetGenForm : System.Windows.Forms.Form
      ExistingDataSetComboBox.Items.Clear();
      ExistingDataSetComboBox.Sorted = true;
      string val = null;
-     m_ExistingDsetFullNames = m_vsCodeBridge.GetClassOfType("System.Data.DataSet");
+     m_ExistingDsetFullNames = (m_vsCodeBridge == null) ? new ArrayList() : m_vsCodeBridge.GetClassOfType("System.Data.DataSet");
      DataSet tmp;            
-     ArrayList arrayList = m_vsCodeBridge.GetNumberOfAlikeComponents(typeof(DataSet));
+     ArrayList arrayList = (m_vsCodeBridge == null) ? new ArrayList() : m_vsCodeBridge.GetNumberOfAlikeComponents(typeof(DataSet));
      for(int i=0; i<m_ExistingDsetFullNames.Count; i++)
      {
        val = (string)m_ExistingDsetFullNames[i];
