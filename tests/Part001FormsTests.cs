@@ -9,6 +9,7 @@ using System.Windows.Forms.Design;
 using ActiproSoftware.Wizard;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.db2vcmui.nongui;
 using Xunit;
 using static BackEnd.Tests.Shared;
 
@@ -233,6 +234,19 @@ namespace BackEnd.Tests
 			cmd.Connection.Open();
 			Assert.Equal("BOLT", cmd.ExecuteScalar());
 			cmd.Connection.Close();
+		}
+
+		[Fact]
+		public void OnOs390AClobTakesNoForBitDataSubtype()
+		{
+			// the parameter type box as the stored procedure wizard sets it up for an OS390 connection
+			IBMDB2DataTypeWidget type = new IBMDB2DataTypeWidget { OS390 = true, IBMDB2DataTypeObject = null };
+			type.AdjustForOS390();
+			ComboBox sqlType = Get<ComboBox>(type, "ParamSQLTypeComboBox"), subType = Get<ComboBox>(type, "CharacterSubTypeComboBox");
+			sqlType.Text = IBMDB2DataType.SQL_TYPE_CHARACTER;
+			subType.SelectedItem = IBMDB2DataType.CHAR_FOR_BIT_DATA;
+			sqlType.Text = IBMDB2DataType.SQL_TYPE_CLOB;
+			Assert.DoesNotContain(IBMDB2DataType.CHAR_FOR_BIT_DATA, subType.Items.Cast<object>());
 		}
 	}
 

@@ -465,7 +465,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 		       	        	// FOR BIT DATA hides the encoding choice;
 		       	        	// CharacterSubTypeComboBox_SelectedValueChanged applies the same rule
 		       	        	// when the subtype changes.
-		       	        	if (!this.CharacterSubTypeComboBox.SelectedItem.Equals(IBMDB2DataType.CHAR_FOR_BIT_DATA))
+		       	        	if (!IBMDB2DataType.CHAR_FOR_BIT_DATA.Equals(this.CharacterSubTypeComboBox.SelectedItem))
 					{
 						EncodingSchemaLabel.Visible = true;
 				            	EncodingSchemaComboBox.Visible = true;
@@ -887,7 +887,6 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 			int number = decimal.ToInt32(CCSIDNumericUpDown.Value);
 			if (m_currentType.CCSIDLength == number)
 				return;
-			m_currentType.CCSIDLength = number;
 
 			// Min value.
 			if(CCSIDNumericUpDown.Value < IBMDB2DataType.MIN_CCSID_LENGTH)
@@ -903,7 +902,9 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 				CCSIDNumericUpDown.Value = m_currentType.CCSIDLength;
 				MessageBox.Show(IBM.Data.DB2.CNLS.loadString("ERR_MAX_CCSID_LENGTH_REACHED"),
 					IBM.Data.DB2.CNLS.loadString("ERR_CCSID_INVALID_LENGTH"));
+				return;
 			}
+			m_currentType.CCSIDLength = number;
 		}
 
 		private void EncodingSchemaComboBox_SelectedValueChanged(object sender, System.EventArgs e)
@@ -918,8 +919,9 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 		private void CharacterSubTypeComboBox_SelectedValueChanged(object sender, System.EventArgs e)
 		{
 			// As with the encoding, reselecting the stored subtype returns here, so visibility and
-			// the stored subtype change only on a different choice.
-			if (this.CharacterSubTypeComboBox.SelectedItem.Equals(m_currentType.CharSubType))
+			// the stored subtype change only on a different choice. Removing the selected subtype
+			// from the list (FOR BIT DATA for CLOB on OS390) leaves no choice and changes nothing.
+			if (this.CharacterSubTypeComboBox.SelectedItem == null || this.CharacterSubTypeComboBox.SelectedItem.Equals(m_currentType.CharSubType))
 				return;
 			if (OS390) 
 			{
@@ -1053,7 +1055,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 					makeSQLTypeWidgetsInvisible();
 					return;
 				}
-				ParamSQLTypeComboBox.SelectedValue = value.Trim();
+				ParamSQLTypeComboBox.Text = value.Trim();
 			}
 		}
 
