@@ -572,7 +572,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 
         private void m_IBMVSListBox_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e) {
             // KeyData equality matches Delete only with no modifier keys.
-            if(System.Windows.Forms.Keys.Delete.Equals(e.KeyData)){
+            if(System.Windows.Forms.Keys.Delete.Equals(e.KeyData) && m_IBMVSListBox.SelectedIndex != -1){
                 ListBoxItemRemoverButton_Click(sender,EventArgs.Empty);
             }
         }
@@ -581,7 +581,7 @@ namespace IBM.Data.Tools.db2vcmui.gui {
 
         private void IBMVSNetListBox_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e) {
             // Delete on the control itself is handled as well as Delete on the inner list box.
-            if (System.Windows.Forms.Keys.Delete.Equals(e.KeyData)) {
+            if (System.Windows.Forms.Keys.Delete.Equals(e.KeyData) && m_IBMVSListBox.SelectedIndex != -1) {
                 ListBoxItemRemoverButton_Click(sender, EventArgs.Empty);
             }
         }
