@@ -1100,12 +1100,13 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		}
 
 		/// <summary>
-		/// Nothing happens until a build utility is stored. A blank combo gets the stored name
+		/// Nothing happens while both the stored build utility and the combo are blank. A blank combo gets the stored name
 		/// back; any other entry is trimmed and upper-cased.
 		/// </summary>
 		private void BuildUtilityComboBox_Leave(object sender, System.EventArgs e)
 		{
-			if(m_os390Setting.OS390BuildUtility==null || m_os390Setting.OS390BuildUtility=="")
+			if((m_os390Setting.OS390BuildUtility==null || m_os390Setting.OS390BuildUtility=="")
+				&& (this.BuildUtilityComboBox.Text==null || this.BuildUtilityComboBox.Text.Trim()==""))
 				return;
 			
 			if(this.BuildUtilityComboBox.Text==null || this.BuildUtilityComboBox.Text=="")
