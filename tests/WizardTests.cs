@@ -84,6 +84,7 @@ namespace BackEnd.Tests
 			VSStoredProcWizard reopened = new VSStoredProcWizard(null, null, codeFile);
 			reopened.SetUpTheWizard(xmlFile, true);
 			Assert.Equal(manager.ToXML(true), Get<VSSPManager>(reopened, "m_spManager").ToXML(true));
+			Assert.Equal(CNLS.loadString("PARAM_TYPE_OUT"), ((VSSPParam)Get<VSSPManager>(reopened, "m_spManager").ParametersList["HOW_MANY"]).paramMode);
 
 			manager.GenerateDropStmnt = false;
 			manager.GenerateGrantPermissionStmnt = false;

@@ -323,14 +323,15 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				modeStr = modeStr.Trim();
 				ParamXMLMode = modeStr;
 				// Only m_mode is set here, not the paramMode setter, so ParamXMLMode keeps the
-				// exact stored text. Any value other than IN shows as the in-out text.
+				// exact stored text. OUT shows as the out text; any other value than IN or OUT
+				// shows as the in-out text.
 				if (ParamXMLMode.Equals(PARAM_MODE_IN))
 				{
 					m_mode = CNLS.loadString("PARAM_TYPE_IN");
 				} 
 				else if (ParamXMLMode.Equals(PARAM_MODE_OUT))
 				{					
-					m_mode = CNLS.loadString("PARAM_TYPE_IN_OUT");
+					m_mode = CNLS.loadString("PARAM_TYPE_OUT");
 				}
 				else
 				{
