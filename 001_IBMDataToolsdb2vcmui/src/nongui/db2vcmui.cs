@@ -65,7 +65,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui {
       m_utilityList = new SortedList();
       // The list is keyed by utility name and the value is the same name. Saving writes only the
       // keys.
-      m_utilityList.Add(DEFAULT_BUILT_UTILITY, DEFAULT_BUILT_UTILITY);
+      if (DEFAULT_BUILT_UTILITY != null) {
+        m_utilityList.Add(DEFAULT_BUILT_UTILITY, DEFAULT_BUILT_UTILITY);
+      }
       m_preCompileOptions = DEFAULT_PRECOMPILE_OPTIONS;
       m_bindOptions =DEFAULT_BIND_OPTIONS;
 
@@ -138,6 +140,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui {
       output.OS390PreLinkOptions = OS390PreLinkOptions; 
       output.OS390LinkOptions = OS390LinkOptions; 
       output.OS390BindOptions = OS390BindOptions; 
+      output.OS390ColID = OS390ColID;
       output.OS390BuildUtilityList = (SortedList) OS390BuildUtilityList.Clone();
       //Set the build utility last
       output.OS390BuildUtility = OS390BuildUtility;
@@ -498,11 +501,12 @@ namespace IBM.Data.Tools.db2vcmui.nongui.utilities {
       StringWriter strWriter = new StringWriter(builder);
     
       try {
-        FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
-        StreamReader reader = new StreamReader(fileStream);
-        String line = null;
-        while ((line = reader.ReadLine()) != null) {
-          strWriter.WriteLine(line);
+        using (FileStream fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read))
+        using (StreamReader reader = new StreamReader(fileStream)) {
+          String line = null;
+          while ((line = reader.ReadLine()) != null) {
+            strWriter.WriteLine(line);
+          }
         }
         output = builder.ToString();
       }
