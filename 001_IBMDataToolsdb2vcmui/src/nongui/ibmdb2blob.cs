@@ -73,11 +73,16 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		
 		///Override the base function for unicode encoding convertion.
 		public override string ConvertToString(DB2Parameter db2Param){
-			// A null or DBNull parameter value gives null rather than a string; any other value is
-			// assumed to be a byte array.
+			// A null or DBNull parameter value gives null rather than a string; a string, as the CLOB
+			// and DBCLOB conversions give, comes back as it is; any other value is assumed to be a
+			// byte array.
 			if(db2Param.Value==null || (db2Param.Value).Equals(System.DBNull.Value)){
 				return null;
-			}			return System.Text.Encoding.UTF8.GetString((byte[])db2Param.Value);
+			}
+			if(db2Param.Value is string){
+				return (string)db2Param.Value;
+			}
+			return System.Text.Encoding.UTF8.GetString((byte[])db2Param.Value);
 		}
 
 

@@ -38,9 +38,8 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		/// <returns></returns>
 		public override object ConvertValue(string val){
 			try{
-				// Input is kept as the string, not converted to bytes as in IBMDB2Blob, so the
-				// byte-decoding ConvertToString inherited from IBMDB2Blob does not mirror this
-				// conversion.
+				// Input is kept as the string, not converted to bytes as in IBMDB2Blob; the
+				// ConvertToString inherited from IBMDB2Blob gives such a string back as it is.
 				return val;				
 			}catch(Exception){
 				return null;
