@@ -144,15 +144,19 @@ namespace IBM.Data.Tools.db2vdbax
 
 
       /// <summary>
-      /// commit, rollback and AdoTrans rely on beginTransaction having run first; adoTrans is never
-      /// cleared here, so later commands keep joining the last transaction.
+      /// commit, rollback and AdoTrans rely on beginTransaction having run first; commit and
+      /// rollback clear adoTrans, so later commands run outside the finished transaction.
       /// </summary>
       public void commit() {
          adoTrans.Commit();
+         adoTrans = null;
+         if ( command != null ) { command.Transaction = null; }
       }
 
       public void rollback() {
          adoTrans.Rollback();
+         adoTrans = null;
+         if ( command != null ) { command.Transaction = null; }
       }
 
       public void beginTransaction() {
@@ -209,6 +213,8 @@ namespace IBM.Data.Tools.db2vdbax
               sqlstr = sql;
            }
            command.CommandText = sqlstr;
+           command.CommandType = CommandType.Text;
+           command.Parameters.Clear();
            traceDBConn.sql(15,sqlstr);
            command.Connection = adoConn;
            // The timeout starts at 30 seconds; the user setting then supplies the value through
@@ -349,6 +355,8 @@ namespace IBM.Data.Tools.db2vdbax
               sqlstr = sql;
            }
            command.CommandText = sqlstr;
+           command.CommandType = CommandType.Text;
+           command.Parameters.Clear();
            traceDBConn.sql(35,sqlstr);
            command.Connection = adoConn;
            int timeout = 30;
