@@ -145,6 +145,9 @@ namespace BackEnd.Tests
 			{
 				Assert.Equal(names, Column(Result(server.createTaskGetServerObjects(type, filter, requestor, manager, db.Conn)), column));
 			}
+			// elements joined by OR still meet the type test as a whole: the view is no table
+			Filter either = NewFilter(FilterMode.OR, Element(FilterType.NAME, "IN", "TT_EMP_V"), Element(FilterType.NAME, "IN", "TT_EMP"));
+			Assert.Equal("TT_EMP", Column(Result(server.createTaskGetServerObjects(ObjectType.Table, either, requestor, manager, db.Conn)), "TABNAME"));
 		}
 
 		[Fact]
@@ -237,8 +240,8 @@ namespace BackEnd.Tests
 			Filter filter = NewFilter(FilterMode.AND, Element(FilterType.SCHEMA, "NOT IN", "SYSIBM", "SYSCAT"),
 				Element(FilterType.NAME, "IN", "EMP", "DEPT"), Element(FilterType.SCHEMA, "startswith", "DB2"),
 				Element(FilterType.NAME, "contains", "MP", "EP"));
-			const string where = "where TABSCHEMA NOT IN ('SYSIBM','SYSCAT') AND TABNAME IN ('EMP','DEPT')"
-				+ " AND ( TABSCHEMA like 'DB2%') AND ( TABNAME like '%MP%' OR TABNAME like '%EP%') AND TYPE IN (";
+			const string where = "where ( TABSCHEMA NOT IN ('SYSIBM','SYSCAT') AND TABNAME IN ('EMP','DEPT')"
+				+ " AND ( TABSCHEMA like 'DB2%') AND ( TABNAME like '%MP%' OR TABNAME like '%EP%')) AND TYPE IN (";
 			foreach (DbConn dialect in new DbConn[] { new DbConnUW(db.Conn), new DbConn390(db.Conn), new DbConnAS400(db.Conn) })
 				Assert.Contains(where, Regex.Replace(dialect.getObjectsSQL(ObjectType.TABLE, filter), @"\s+", " "));
 		}

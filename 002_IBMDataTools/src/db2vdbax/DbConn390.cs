@@ -634,13 +634,13 @@ namespace IBM.Data.Tools.db2vdbax
 					if (aFilter == null || aFilter.Length == 0)
 					{
 						// With no user filter, the type test must supply the WHERE keyword itself.
-						// Otherwise it is ANDed onto the clause, which already starts with
-						// "where".
+						// Otherwise the clause, which already starts with "where", has its
+						// conditions parenthesized and ANDed with the type test.
 						typeToGet = " WHERE TYPE IN ('T', 'G', 'X', 'N') ";
 					}
 					else
 					{
-						typeToGet = aFilter + " AND TYPE IN ('T', 'G', 'X', 'N') ";
+						typeToGet = "where (" + aFilter.Substring("where".Length) + ") AND TYPE IN ('T', 'G', 'X', 'N') ";
 					}
 					
 					// The inner select renames CREATOR and NAME to TABSCHEMA and TABNAME, so the
@@ -660,7 +660,7 @@ namespace IBM.Data.Tools.db2vdbax
 					}
 					else
 					{
-						typeToGet = aFilter + " AND TYPE IN ('V') ";
+						typeToGet = "where (" + aFilter.Substring("where".Length) + ") AND TYPE IN ('V') ";
 					}
 					sqlString = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, REMARKS FROM (SELECT CREATOR AS TABSCHEMA, NAME AS TABNAME, TYPE, TSNAME AS TBSPACE, REMARKS FROM SYSIBM.SYSTABLES) AS TEMP ";
 					sqlString += typeToGet;

@@ -205,7 +205,7 @@ namespace IBM.Data.Tools.db2vdbax
 					if (filterString == null || filterString.Length == 0) {
 						whereString = " WHERE TYPE IN ('T', 'N') ";
 					} else {
-						whereString = filterString + " AND TYPE IN ('T', 'N') ";
+						whereString = "where (" + filterString.Substring("where".Length) + ") AND TYPE IN ('T', 'N') ";
 					}
 					objsSQLString = "SELECT TABSCHEMA, TABNAME, TYPE, REMARKS FROM " +
 					"(SELECT TABLE_OWNER AS TABSCHEMA, TABLE_NAME AS TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES) AS TEMP ";
@@ -216,7 +216,7 @@ namespace IBM.Data.Tools.db2vdbax
 					if (filterString == null || filterString.Length == 0) {
 						whereString = " WHERE TYPE IN ('V') ";
 					} else {
-						whereString = filterString + " AND TYPE IN ('V') ";
+						whereString = "where (" + filterString.Substring("where".Length) + ") AND TYPE IN ('V') ";
 					}
 					objsSQLString = "SELECT TABSCHEMA, TABNAME, TYPE, REMARKS FROM " +
 					"(SELECT TABLE_OWNER AS TABSCHEMA, TABLE_NAME AS TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES) AS TEMP ";
