@@ -237,7 +237,8 @@ namespace BackEnd.Tests
 		[Fact]
 		public void FilterCriteriaBecomeTheWhereClauseOfEachDialect()
 		{
-			Filter filter = NewFilter(FilterMode.AND, Element(FilterType.SCHEMA, "NOT IN", "SYSIBM", "SYSCAT"),
+			// the first element, with no criteria picked, is left out
+			Filter filter = NewFilter(FilterMode.AND, Element(FilterType.NAME, null, "X"), Element(FilterType.SCHEMA, "NOT IN", "SYSIBM", "SYSCAT"),
 				Element(FilterType.NAME, "IN", "EMP", "DEPT"), Element(FilterType.SCHEMA, "startswith", "DB2"),
 				Element(FilterType.NAME, "contains", "MP", "EP"));
 			const string where = "where ( TABSCHEMA NOT IN ('SYSIBM','SYSCAT') AND TABNAME IN ('EMP','DEPT')"

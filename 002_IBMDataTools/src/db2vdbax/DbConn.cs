@@ -821,6 +821,18 @@ namespace IBM.Data.Tools.db2vdbax
         }
 
         /// <summary>
+        /// Whether the platforms build a filter element with this criteria: IN, NOT IN, contains,
+        /// endswith or startswith. An element with null or other criteria is skipped before its
+        /// connector is added, so no dangling "where" or mode word is left behind.
+        /// </summary>
+        protected static bool isKnownCriteria(string criteria, bool ignoreCase)
+        {
+           foreach (string known in new string[] {"IN", "NOT IN", "contains", "endswith", "startswith"})
+              if (String.Compare(known, criteria, ignoreCase) == 0) return true;
+           return false;
+        }
+
+        /// <summary>
         /// The SQL builders return null here and are meant to be overridden per platform;
         /// processSql would run a null command text otherwise.
         /// </summary>

@@ -79,6 +79,8 @@ namespace IBM.Data.Tools.db2vdbax
 			//write the first WHERE or FILTER
 			foreach (FilterElement fe in filterObj.FilterElements)
 			{
+				if (!isKnownCriteria(fe.Criteria, false))
+					continue;
 				// Only the first element writes "where". Callers append this text straight after
 				// "AS TEMP ", so it must open the clause by itself.
 				if (!writeOperator)
@@ -363,7 +365,7 @@ namespace IBM.Data.Tools.db2vdbax
 				// Language elements are dropped entirely, with no joining operator written for
 				// them. The procedure and function detail queries expose no LANGUAGE column to
 				// filter on.
-				if (fe.FilterType != FilterType.LANGUAGE)
+				if (fe.FilterType != FilterType.LANGUAGE && isKnownCriteria(fe.Criteria, false))
 				{
 					if (!writeOperator)
 					{

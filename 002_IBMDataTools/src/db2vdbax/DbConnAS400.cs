@@ -69,9 +69,12 @@ namespace IBM.Data.Tools.db2vdbax
 			filterString = null;
 			bool firstFilterElement = false;
 		
-			// Each element gets its connector before its criteria are checked, so an element with
-			// null or unrecognised criteria still leaves a dangling "where" or mode word behind.
+			// An element with null or unrecognised criteria is skipped before its connector is
+			// added, so no dangling "where" or mode word is left behind.
 			foreach(FilterElement filterElement in filterObj.FilterElements) {
+				if(!isKnownCriteria(filterElement.Criteria, false)) {
+					continue;
+				}
 				if (!firstFilterElement) {
 					firstFilterElement = true;
 					filterString = "where";

@@ -84,6 +84,9 @@ namespace IBM.Data.Tools.db2vdbax
 			// element's own Mode. Example: Name IN a,b, then Owner startswith x, with a Mode named
 			// AND gives "where TABNAME IN ('A','B') AND  ( TABSCHEMA like 'X%')".
 			foreach (FilterElement filterElement in filterObj.FilterElements)  {
+				if (!isKnownCriteria(filterElement.Criteria, true))  {
+					continue;
+				}
 
 				// set the and, or rule
 				if (!haveFilter)  {
@@ -371,7 +374,7 @@ namespace IBM.Data.Tools.db2vdbax
 			// The Language check wraps the whole body. A skipped element therefore adds neither a
 			// predicate nor a Mode separator, and the first kept element still opens with "where".
 			foreach (FilterElement filterElement in filterObj.FilterElements)
-				if (filterElement.FilterType != FilterType.Language) {
+				if (filterElement.FilterType != FilterType.Language && isKnownCriteria(filterElement.Criteria, true)) {
 				// set the and, or rule
 				if (!haveFilter)  {
 					filterStatement = "where";
