@@ -144,7 +144,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
@@ -192,7 +192,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
@@ -245,7 +245,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
@@ -290,7 +290,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
@@ -423,7 +423,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
@@ -466,7 +466,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
@@ -515,7 +515,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
@@ -559,7 +559,7 @@ namespace IBM.Data.Tools.db2vdbax
 						singleFilterValue = fv;
 						// Remove the wrapping double quotes that DB2 uses for delimited option
 						// for case-sensitive column names ("string as number" INT)
-						firstChar = singleFilterValue[0];
+						firstChar = singleFilterValue.Length > 0 ? singleFilterValue[0] : ' ';
 						if (firstChar.Equals('"'))  {
 							lastChar = singleFilterValue[singleFilterValue.Length - 1];
 							if (lastChar.Equals('"'))  {
