@@ -200,7 +200,8 @@ namespace BackEnd.Tests
 		[Fact]
 		public void ScriptRunsEachStatementWithTheSeparatorOfItsOptions()
 		{
-			string script = "-- <ScriptOptions statementSeparator=\"#\"/>\nINSERT INTO TT_SCRIPT VALUES ('ONE')#\nSELECT NOTE FROM TT_SCRIPT WHERE NOTE = 'ONE'#";
+			// the second statement after an empty comment line
+			string script = "-- <ScriptOptions statementSeparator=\"#\"/>\nINSERT INTO TT_SCRIPT VALUES ('ONE')#\n--\nSELECT NOTE FROM TT_SCRIPT WHERE NOTE = 'ONE'#";
 			Assert.Equal(Task.TASK_FINISHED_OKAY, requestor.Run(server.createTaskExecuteScript(script, "", requestor, manager, db.Conn)));
 			Assert.Equal("1", Column(requestor.Results[0].Tables[0], SqlStatement.SQLROWSAFFECTED.ToString()));
 			Assert.Equal("ONE", Column(requestor.Results[1].Tables[0], "NOTE"));

@@ -297,14 +297,14 @@ namespace IBM.Data.Tools.db2vdbtk
 						// script options given in a comment line
 						if (parseStmt != null && parseStmt.Length != 0)
 						{
-							parseStmt = parseStmt.Trim();
+							string optionLine = parseStmt.Trim();
 							string test = "<" + SqlStatement.ScriptOptions.ToString();
-							if (parseStmt.StartsWith(test))
+							if (optionLine.StartsWith(test))
 							{
-								int n = parseStmt.IndexOf("/>");
+								int n = optionLine.IndexOf("/>");
 								if (n > 0)
 								{
-									String all = parseStmt.Substring(0,n+2);
+									String all = optionLine.Substring(0,n+2);
 									if (all != null || all.Length != 0)
 									{
 										String dummyString = "";
@@ -315,7 +315,7 @@ namespace IBM.Data.Tools.db2vdbtk
 						}
 
 						int idx = parseStmt.IndexOf("\n");
-						if (idx > 0)
+						if (idx >= 0)
 						{
 							parseStmt = parseStmt.Substring(idx);
 						}
