@@ -333,9 +333,9 @@ namespace IBM.Data.Tools.db2vdbtk
 						case DB2Type.Decimal:
 						case DB2Type.Double:
 						{
-							// Numeric values are written unquoted; a null Value throws here and
+							// Numeric values are written unquoted; a null Value gives an empty cast and
 							// fails the whole task.
-							sql += parmType + "(" + parm.Value.ToString() + ")";
+							sql += parmType + "(" + Convert.ToString(parm.Value, System.Globalization.CultureInfo.InvariantCulture) + ")";
 							break;
 						}
 						default:
