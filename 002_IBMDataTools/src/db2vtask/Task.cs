@@ -255,6 +255,14 @@ namespace IBM.Data.Tools.db2vtask
 		private void TaskAsyncCallback(IAsyncResult ar)
 		{
 			Task currentTask = (Task) ar.AsyncState;
+			try
+			{
+				RunTask.EndInvoke(ar);
+			}
+			catch(Exception ex)
+			{
+				this.AddMessage(ex.Message);
+			}
 			// Runs on the worker thread, so completion handlers are called off the caller's thread
 			// and must marshal to the UI themselves.
 			this.NotifyCompleted(this.CompletionCode);
