@@ -56,7 +56,7 @@ namespace IBM.Data.Tools.db2vtask
 			if (listener != null) 
 			{
 				// Listeners are tracked only through these events, never in the listener list, so
-				// RemoveListener does not detach them.
+				// RemoveListener detaches them from the events.
 				AddTaskEvent += new AddTaskHandler(listener.TaskAdded);
 				RemoveTaskEvent += new RemoveTaskHandler(listener.TaskRemoved);
 			}
@@ -65,6 +65,11 @@ namespace IBM.Data.Tools.db2vtask
     public void RemoveListener(TaskListener oldListener) 
 		{
 			myListeners.Remove(oldListener);
+			if (oldListener != null)
+			{
+				AddTaskEvent -= new AddTaskHandler(oldListener.TaskAdded);
+				RemoveTaskEvent -= new RemoveTaskHandler(oldListener.TaskRemoved);
+			}
 		}
     // ---------------------------
     public void AddServer(TaskServer newServer) 
@@ -94,17 +99,21 @@ namespace IBM.Data.Tools.db2vtask
     // ----------------------------
     public void AddTask(Task newTask) 
 		{
-			// The task is stored before listeners hear of it.
-			myTasks.Add(newTask);
+			// The task is stored before listeners hear of it. Tasks end on worker threads, so the
+			// list is locked while it changes.
+			lock (myTasks)
+				myTasks.Add(newTask);
 			AddRemoveTaskEventArgs eventData = new AddRemoveTaskEventArgs(newTask);
 			OnAddTask(eventData);
 		}
     // ----------------------------
     public bool RemoveTask(Task oldTask) 
 		{
-			// Always returns true, and the task is never taken out of the task list; only
-			// listeners are told.
+			// Always returns true; the task is taken out of the task list and listeners are
+			// told.
 			bool bContinue = true;
+			lock (myTasks)
+				myTasks.Remove(oldTask);
 
 			AddRemoveTaskEventArgs eventData = new AddRemoveTaskEventArgs(oldTask);
 			OnRemoveTask(eventData);
