@@ -866,9 +866,10 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 
 			catch(System.Exception e)
 			{
-				// If creating the session itself failed, m_objRegSession may still be null here
-				// and this call throws.
-				m_objRegSession.RevertTransaction();
+				// If creating the session itself failed, m_objRegSession may still be null here,
+				// so there is nothing to revert.
+				if(m_objRegSession != null)
+					m_objRegSession.RevertTransaction();
 				Errors = CNLS.loadString("ERR_REG_FAILED")+HelpLogFullFileName+"\r\n" +e.Message;
 			}
 		}
