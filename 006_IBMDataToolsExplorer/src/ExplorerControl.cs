@@ -1137,15 +1137,15 @@ namespace IBM.Data.Tools.Explorer
 
 								dcpInOut.paramName = rdTrn.Text;
 								dcpInOut.Type = rdTrn.typeName;
-								if(rdTrn.length != null)
+								if(rdTrn.length != null && rdTrn.length.Trim().Length != 0)
 								{
 									dcpInOut.paramLength = System.Convert.ToInt32(rdTrn.length.Trim());
 								}
-								if(rdTrn.precision != null)
+								if(rdTrn.precision != null && rdTrn.precision.Trim().Length != 0)
 								{
 									dcpInOut.paramPrecision = System.Convert.ToInt32(rdTrn.precision.Trim());
 								}
-								if(rdTrn.scale != null)
+								if(rdTrn.scale != null && rdTrn.scale.Trim().Length != 0)
 								{
 									dcpInOut.paramScale = System.Convert.ToInt32(rdTrn.scale.Trim());
 								}
@@ -1229,6 +1229,10 @@ namespace IBM.Data.Tools.Explorer
 								alParamListWithValues = dB2ParamList;
 								bParamValueEntered = true;
 							}
+						}
+						else
+						{
+							alParamListWithValues = dB2ParamList;
 						}
 					}
 				
