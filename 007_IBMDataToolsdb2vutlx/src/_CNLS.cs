@@ -108,7 +108,7 @@ namespace IBM.Data.Tools.db2vutlx
 				if (tmpNode == null  || tmpNode.InnerText == null || tmpNode.InnerText.Trim().Length == 0) 
 				{
 					// missing node! or node value is empty
-					diffList.Add(node.Name , MISSING_ID );
+					diffList[node.Name] = MISSING_ID ;
 				}
 				else
 				{
@@ -134,8 +134,7 @@ namespace IBM.Data.Tools.db2vutlx
 					}
 				}
 			} // for each node of master document 
-			// If a name is missing and also repeated in doc1 with checkForDup false, the second
-			// Add throws ArgumentException.
+			// If a name is missing and also repeated in doc1, it is recorded once as missing.
 			return diffList ;
 		}// end of NLSFileDiffs
 
