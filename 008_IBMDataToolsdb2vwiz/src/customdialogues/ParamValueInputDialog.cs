@@ -293,7 +293,7 @@ namespace IBM.Data.Tools.db2vwiz.customdialogues
                     string str = param.paramValue.Trim();
                     // Removes one pair of surrounding single quotes, so "'abc'" becomes "abc".
                     // Only the outer pair goes; "''x''" becomes "'x'".
-                    if ( str.StartsWith("'") && str.EndsWith("'") )
+                    if ( str.Length >= 2 && str.StartsWith("'") && str.EndsWith("'") )
                         str = str.Substring(1, str.Length-2);
                     
                     param.paramValue = str;
