@@ -364,6 +364,7 @@ namespace IBM.Data.Tools.db2vwiz.cutomdialogues
 			}
 			set
 			{
+				m_connXML = value;
 				m_metaDataparser = new VSSPMetaDataParser ( value, null );
 				m_modelConn = m_metaDataparser.ModelConnInstance;
 				if ( m_modelConn != null )
