@@ -631,9 +631,9 @@ namespace IBM.Data.Tools.db2vwiz.sp.nongui
             {
                 // Only SELECT statements get cursors; any unrecognised return type is generated as
                 // CLIENT.
-                if (SQLRtrnType.Equals(SQL_NON_RTRN_TYPE))
+                if (SQL_NON_RTRN_TYPE.Equals(SQLRtrnType))
                     declareNonRtrnTypeCursors();
-                else if (SQLRtrnType.Equals(SQL_CALLER_RTRN_TYPE))
+                else if (SQL_CALLER_RTRN_TYPE.Equals(SQLRtrnType))
                     declareCallerRtrnTypeCursors();
                 else
                     declareClientRtrnTypeCursors();
