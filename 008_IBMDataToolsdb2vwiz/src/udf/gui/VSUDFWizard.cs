@@ -588,11 +588,12 @@ namespace IBM.Data.Tools.db2vwiz.udf.gui
 
 
             String fieldValue = SQLStatementField.Text;
-			// If no result-set types come back but the user typed SQL, the wizard stays on the SQL
-			// page with no message of its own. Empty SQL falls through.
+			// If no result-set types come back but the user typed SQL or the output is scalar, the
+			// wizard stays on the SQL page with no message of its own. Empty SQL for table output
+			// falls through.
 			if ( returnedCols == null || returnedCols[0] == null)
 			{
-                if (fieldValue != null && fieldValue.Trim() != "")
+                if ((fieldValue != null && fieldValue.Trim() != "") || m_spManager.OutPutTypeXML.Equals(VSSPManager.UDFOutPutType.SCALAR))
                 {
 				    e.Cancel = true;
 				    Wizard.SelectedIndex = 2;
