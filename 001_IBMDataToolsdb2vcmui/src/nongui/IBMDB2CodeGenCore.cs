@@ -48,11 +48,10 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		public delegate void CodeGenStatusReportEvent(object sender, IBMVSNetEventArgs arg);
 
 		/// <summary>
-		/// Invocation lists for the two events below; k feeds status notifications and l feeds
-		/// component tray notifications.
+		/// Invocation lists for the two events below.
 		/// </summary>
-		private CodeGenStatusReportEvent k=null;
-		private CodeGenStatusReportEvent l=null;
+		private CodeGenStatusReportEvent m_statusNotificationHandlers=null;
+		private CodeGenStatusReportEvent m_compTrayAddHandlers=null;
 		public event CodeGenStatusReportEvent CodeGenStatusNotificationEvent
 		{
 			add
@@ -61,14 +60,14 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				// other's handlers.
 				lock(this)
 				{
-					k += value;
+					m_statusNotificationHandlers += value;
 				}
 			}
 			remove
 			{
 				lock(this)
 				{
-					k -= value;
+					m_statusNotificationHandlers -= value;
 				}
 			}
 		}
@@ -79,14 +78,14 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			{
 				lock (this)
 				{
-					l += value;
+					m_compTrayAddHandlers += value;
 				}
 			}
 			remove
 			{
 				lock (this)
 				{
-					l -= value;
+					m_compTrayAddHandlers -= value;
 				}
 
 			}
@@ -271,12 +270,12 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		{
 			// Listeners receive the component and its name; a null component is read by the
 			// manager as a removal.
-			if (l != null)
+			if (m_compTrayAddHandlers != null)
 			{
 				IBMVSNetEventArgs d = new IBMVSNetEventArgs(o);
 				d.StringData = name;
 
-				l(this, d);
+				m_compTrayAddHandlers(this, d);
 			}
 		}
 
@@ -620,7 +619,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
 		protected Enum NotifyTheClient(Enum status, string msg, XmlNode objDocNode)
 		{
-			if (k == null)
+			if (m_statusNotificationHandlers == null)
 			{
 				return status;
 			}
@@ -628,7 +627,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			args.EventDataArguments = new Object[2];
 			args.EventDataArguments[0] = msg;
 			args.EventDataArguments[1] = objDocNode;
-			k (this, args);
+			m_statusNotificationHandlers (this, args);
 			return status;
 		}
 		/// <summary>
