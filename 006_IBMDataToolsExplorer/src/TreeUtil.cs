@@ -309,18 +309,18 @@ namespace IBM.Data.Tools.Explorer
                     if (string.Equals(node.Name, CacheElem.COLUMNS.ToString()))
                     {
                         String objectName = "";
-                        String objectType = "";
-                        String detailsId = "";
-                        String unique = "";
-                        String isOwner = "";
-                        String languaje = "";
-                        String specific = "";
-                        String paraCnt = "";
-                        String paraStyle = "";
-                        for (XmlNode node2 = node.FirstChild; node2 != null; node2 = node2.NextSibling)
+                        String typeName = "";
+                        String paramDirection = "";
+                        String primaryKey = "";
+                        String allowNulls = "";
+                        String typeSchema = "";
+                        String identity = "";
+                        String length = "";
+                        String scale = "";
+                        for (XmlNode rowNode = node.FirstChild; rowNode != null; rowNode = rowNode.NextSibling)
                         {
                             ObjectDetTreeNode objDetNode = null;
-                            for (XmlNode node3 = node2.FirstChild; node3 != null; node3 = node3.NextSibling)
+                            for (XmlNode fieldNode = rowNode.FirstChild; fieldNode != null; fieldNode = fieldNode.NextSibling)
                             {
                                 // The object type comes from the parent folder, because
                                 // clickedNode is an object under a folder. The cast throws if the
@@ -330,53 +330,51 @@ namespace IBM.Data.Tools.Explorer
                                     case ObjectType.TABLE:
                                     case ObjectType.VIEW:
 
-                                        if (string.Equals(node3.Name, "COLNAME"))
-                                            objectName = node3.InnerText;
-                                        if (string.Equals(node3.Name, "NULLS"))
-                                            isOwner = node3.InnerText;
+                                        if (string.Equals(fieldNode.Name, "COLNAME"))
+                                            objectName = fieldNode.InnerText;
+                                        if (string.Equals(fieldNode.Name, "NULLS"))
+                                            allowNulls = fieldNode.InnerText;
 
                                         break;
 
                                     case ObjectType.STOREDPROCEDURE:
-                                        if (string.Equals(node3.Name, "PARMNAME"))
-                                            objectName = node3.InnerText;
+                                        if (string.Equals(fieldNode.Name, "PARMNAME"))
+                                            objectName = fieldNode.InnerText;
 
-                                        if (node3.Name.Equals("PARM_MODE"))
-                                            detailsId = node3.InnerText;
+                                        if (fieldNode.Name.Equals("PARM_MODE"))
+                                            paramDirection = fieldNode.InnerText;
                                         break;
                                     case ObjectType.FUNCTION:
-                                        if (string.Equals(node3.Name, "PARMNAME"))
-                                            objectName = node3.InnerText;
+                                        if (string.Equals(fieldNode.Name, "PARMNAME"))
+                                            objectName = fieldNode.InnerText;
 
                                         // a function's result (ROWTYPE other than P) is its return value
-                                        if (node3.Name.Equals("ROWTYPE"))
-                                            detailsId = node3.InnerText == "P" ? "IN" : "OUT(WIS)";
+                                        if (fieldNode.Name.Equals("ROWTYPE"))
+                                            paramDirection = fieldNode.InnerText == "P" ? "IN" : "OUT(WIS)";
                                         break;
                                 }
-                                // LENGTH is kept in paraCnt and SCALE in paraStyle, the type's
-                                // schema in languaje, KEYSEQ in unique and IDENTITY in specific.
-                                if (string.Equals(node3.Name, CacheElem.LENGTH.ToString()))
-                                    paraCnt = node3.InnerText;
-                                if (string.Equals(node3.Name, CacheElem.SCALE.ToString()))
-                                    paraStyle = node3.InnerText;
+                                if (string.Equals(fieldNode.Name, CacheElem.LENGTH.ToString()))
+                                    length = fieldNode.InnerText;
+                                if (string.Equals(fieldNode.Name, CacheElem.SCALE.ToString()))
+                                    scale = fieldNode.InnerText;
 
-                                if (string.Equals(node3.Name, CacheElem.TYPENAME.ToString()))
-                                    objectType = node3.InnerText;
+                                if (string.Equals(fieldNode.Name, CacheElem.TYPENAME.ToString()))
+                                    typeName = fieldNode.InnerText;
 
-                                if (string.Equals(node3.Name, "KEYSEQ"))
-                                    unique = node3.InnerText;
+                                if (string.Equals(fieldNode.Name, "KEYSEQ"))
+                                    primaryKey = fieldNode.InnerText;
 
-                                if (string.Equals(node3.Name, "UDSCHEMA"))
-                                    languaje = node3.InnerText;
+                                if (string.Equals(fieldNode.Name, "UDSCHEMA"))
+                                    typeSchema = fieldNode.InnerText;
 
-                                if (string.Equals(node3.Name, "IDENTITY"))
-                                    specific = node3.InnerText;
+                                if (string.Equals(fieldNode.Name, "IDENTITY"))
+                                    identity = fieldNode.InnerText;
                             }
                             switch (((ExpTreeNode)clickedNode.Parent).objectType)
                             {
                                 case ObjectType.TABLE:
                                 case ObjectType.VIEW:
-                                    objDetNode = new TableDetTreeNode(objectName, ObjectType.DatabaseRoot, objectType, languaje, paraCnt, paraStyle, unique, specific, isOwner, xml);
+                                    objDetNode = new TableDetTreeNode(objectName, ObjectType.DatabaseRoot, typeName, typeSchema, length, scale, primaryKey, identity, allowNulls, xml);
                                     break;
                                 case ObjectType.STOREDPROCEDURE:
                                 case ObjectType.FUNCTION:
@@ -387,7 +385,7 @@ namespace IBM.Data.Tools.Explorer
                                     {
                                         objectName = " ";
                                     }
-                                    objDetNode = new RoutineDetTreeNode(objectName, ObjectType.DatabaseRoot, objectType, languaje, paraCnt, paraStyle, detailsId, xml);
+                                    objDetNode = new RoutineDetTreeNode(objectName, ObjectType.DatabaseRoot, typeName, typeSchema, length, scale, paramDirection, xml);
                                     break;
                             }
 
@@ -397,13 +395,13 @@ namespace IBM.Data.Tools.Explorer
                             // Clears the per-row values listed here so that a later row lacking
                             // one of these elements does not inherit them from the previous row.
                             objectName = "";
-                            objectType = "";
-                            unique = "";
-                            isOwner = "";
-                            specific = "";
-                            paraCnt = "";
-                            detailsId = "";
-                            languaje = "";
+                            typeName = "";
+                            primaryKey = "";
+                            allowNulls = "";
+                            identity = "";
+                            length = "";
+                            paramDirection = "";
+                            typeSchema = "";
                         }
                     }
                 }
