@@ -470,9 +470,9 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 		protected virtual void GenAddParamCode (IBMVSCodeBridge vsCodeBridge, XmlNode col, string colName, string commandVarName, 
 			string colPref1, string colPref2, string commentTbl, 
 			string pDir,
-			DB2Command db2O)
+			DB2Command command)
 		{
-			string tmpO = null;
+			string precisionStr = null;
 			string typeName = 
 				col.SelectSingleNode ("TYPENAME").InnerText;
 			// Length and scale come back as strings; the live branch parses them with int.Parse,
@@ -501,12 +501,12 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 			if (typeName.Equals(IBMDB2DataType.SQL_TYPE_DECIMAL) ||
 				typeName.Equals(IBMDB2DataType.SQL_TYPE_FLOAT))
 			{
-				tmpO = strLen;
+				precisionStr = strLen;
 				strLen = "0";
 			}
 			else
 			{
-				tmpO = "0";
+				precisionStr = "0";
 			}
 
 			string completeName = colPref1 + colName + colPref2;
@@ -520,18 +520,18 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				{
 					dRSVersion = DataRowVersion.Original;
 				}
-				DB2Type dT = IBMDB2DataType.GetIBMDataDB2EquivalentDtypeEnum (typeName);						
+				DB2Type db2Type = IBMDB2DataType.GetIBMDataDB2EquivalentDtypeEnum (typeName);						
 				// The (Byte) casts are unchecked, so precision or scale above 255 wraps around.
 				// For example, 300 becomes 44.
-				DB2Parameter dPTr = new DB2Parameter (completeName, 
-					dT, 
+				DB2Parameter parameter = new DB2Parameter (completeName, 
+					db2Type, 
 					int.Parse(strLen), getParamDir(pDir), 
 					bool.Parse(lsNulls), 
-					(Byte)int.Parse(tmpO), 
+					(Byte)int.Parse(precisionStr), 
 					(Byte)int.Parse(strScale),
 					colName, 
 					dRSVersion, null);
-				db2O.Parameters.Add (dPTr);				
+				command.Parameters.Add (parameter);				
 			}
 			else
 			
@@ -553,7 +553,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 				paramNodes[2] = vsCodeBridge.CreateASimpleParameterNode (strLen, IBMVSCodeBridge.EXP_INT_CODE_TYPE, null);
 				paramNodes[3] = vsCodeBridge.CreateASimpleParameterNode ("ParameterDirection." + pDir, IBMVSCodeBridge.EXP_VAR_REF_CODE_TYPE, null);
 				paramNodes[4] = vsCodeBridge.CreateASimpleParameterNode (lsNulls, IBMVSCodeBridge.EXP_BOOL_CODE_TYPE, null);
-				paramNodes[5] = vsCodeBridge.CreateASimpleParameterNode (tmpO, IBMVSCodeBridge.EXP_INT_CODE_TYPE, "System.Byte");
+				paramNodes[5] = vsCodeBridge.CreateASimpleParameterNode (precisionStr, IBMVSCodeBridge.EXP_INT_CODE_TYPE, "System.Byte");
 				paramNodes[6] = vsCodeBridge.CreateASimpleParameterNode (strScale, IBMVSCodeBridge.EXP_INT_CODE_TYPE, "System.Byte");
 				paramNodes[7] = vsCodeBridge.CreateASimpleParameterNode (colName, IBMVSCodeBridge.EXP_STR_CODE_TYPE, null);
 				paramNodes[8] = vsCodeBridge.CreateASimpleParameterNode (rowVersion, IBMVSCodeBridge.EXP_VAR_REF_CODE_TYPE, null);
