@@ -15,20 +15,20 @@ namespace MSHelpControls
         public IHxIndexViewEvents_ItemClickEventHandler m_ItemClickDelegate;
         public int m_dwCookie;
 
-        public void ItemSelect(int a)
+        public void ItemSelect(int iItem)
         {
             if (m_ItemSelectDelegate != null)
             {
-                m_ItemSelectDelegate(a);
+                m_ItemSelectDelegate(iItem);
                 return;
             }
         }
 
-        public void ItemClick(int a)
+        public void ItemClick(int iItem)
         {
             if (m_ItemClickDelegate != null)
             {
-                m_ItemClickDelegate(a);
+                m_ItemClickDelegate(iItem);
                 return;
             }
         }
@@ -51,22 +51,20 @@ namespace MSHelpControls
         public IHxTreeViewEvents_NodeClickEventHandler m_NodeClickDelegate;
         public int m_dwCookie;
 
-        public void NodeRightClick(int a, int b, int c)
+        public void NodeRightClick(int hNode, int x, int y)
         {
             if (m_NodeRightClickDelegate != null)
             {
-                // Arguments are passed through in order, so a, b and c arrive as the handler's
-                // hNode, x and y.
-                m_NodeRightClickDelegate(a, b, c);
+                m_NodeRightClickDelegate(hNode, x, y);
                 return;
             }
         }
 
-        public void NodeClick(int a)
+        public void NodeClick(int hNode)
         {
             if (m_NodeClickDelegate != null)
             {
-                m_NodeClickDelegate(a);
+                m_NodeClickDelegate(hNode);
                 return;
             }
         }
