@@ -45,8 +45,8 @@ namespace IBM.Data.Tools.Explorer
             {
                 // Only the ref argument required by the click handler signature; its value is
                 // ignored.
-                bool someBool = false;
-                connectInstance.devctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.devctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>
@@ -56,8 +56,8 @@ namespace IBM.Data.Tools.Explorer
         {
             if (connectInstance != null)
             {
-                bool someBool = false;
-                connectInstance.ctlctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.ctlctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>
@@ -67,8 +67,8 @@ namespace IBM.Data.Tools.Explorer
         {
             if (connectInstance != null)
             {
-                bool someBool = false;
-                connectInstance.replctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.replctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>
@@ -78,8 +78,8 @@ namespace IBM.Data.Tools.Explorer
         {
             if (connectInstance != null)
             {
-                bool someBool = false;
-                connectInstance.cmdctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.cmdctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>
@@ -89,8 +89,8 @@ namespace IBM.Data.Tools.Explorer
         {
             if (connectInstance != null)
             {
-                bool someBool = false;
-                connectInstance.taskctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.taskctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>
@@ -100,8 +100,8 @@ namespace IBM.Data.Tools.Explorer
         {
             if (connectInstance != null)
             {
-                bool someBool = false;
-                connectInstance.hlthctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.hlthctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>
@@ -111,8 +111,8 @@ namespace IBM.Data.Tools.Explorer
         {
             if (connectInstance != null)
             {
-                bool someBool = false;
-                connectInstance.jrnlctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.jrnlctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>
@@ -122,8 +122,8 @@ namespace IBM.Data.Tools.Explorer
         {
             if (connectInstance != null)
             {
-                bool someBool = false;
-                connectInstance.infoctr_Click(null, ref someBool);
+                bool cancelDefault = false;
+                connectInstance.infoctr_Click(null, ref cancelDefault);
             }
         }
         /// <summary>

@@ -342,7 +342,7 @@ namespace IBM.Data.Tools.Explorer
 
         //---------------------------DEVCENTER, CTLCENTER---------------------------
         public void devctr_Click(CommandBarButton barButton, 
-            ref bool someBool)
+            ref bool cancelDefault)
         {
 
             try
@@ -371,7 +371,7 @@ namespace IBM.Data.Tools.Explorer
         /// <summary>
         /// Same pattern as devctr_Click, with no arguments. It also blocks until the process exits.
         /// </summary>
-        public void ctlctr_Click(CommandBarButton barButton, ref bool someBool)
+        public void ctlctr_Click(CommandBarButton barButton, ref bool cancelDefault)
         {
             try
             {                
@@ -397,7 +397,7 @@ namespace IBM.Data.Tools.Explorer
         /// <summary>
         /// Same launch pattern; it also blocks until the batch file exits.
         /// </summary>
-        public void replctr_Click(CommandBarButton barButton, ref bool someBool)
+        public void replctr_Click(CommandBarButton barButton, ref bool cancelDefault)
         {
             try
             {
@@ -423,7 +423,7 @@ namespace IBM.Data.Tools.Explorer
         /// <summary>
         /// Same launch pattern; it also blocks until the batch file exits.
         /// </summary>
-        public void cmdctr_Click(CommandBarButton barButton, ref bool someBool)
+        public void cmdctr_Click(CommandBarButton barButton, ref bool cancelDefault)
         {
             try
             {
@@ -449,7 +449,7 @@ namespace IBM.Data.Tools.Explorer
         /// <summary>
         /// Same launch pattern; it also blocks until the batch file exits.
         /// </summary>
-        public void taskctr_Click(CommandBarButton barButton, ref bool someBool)
+        public void taskctr_Click(CommandBarButton barButton, ref bool cancelDefault)
         {
             try
             {
@@ -475,7 +475,7 @@ namespace IBM.Data.Tools.Explorer
         /// <summary>
         /// Same launch pattern; it also blocks until the batch file exits.
         /// </summary>
-        public void hlthctr_Click(CommandBarButton barButton, ref bool someBool)
+        public void hlthctr_Click(CommandBarButton barButton, ref bool cancelDefault)
         {
             try
             {
@@ -501,7 +501,7 @@ namespace IBM.Data.Tools.Explorer
         /// <summary>
         /// Same launch pattern; it also blocks until the batch file exits.
         /// </summary>
-        public void jrnlctr_Click(CommandBarButton barButton, ref bool someBool)
+        public void jrnlctr_Click(CommandBarButton barButton, ref bool cancelDefault)
         {
             try
             {
@@ -527,7 +527,7 @@ namespace IBM.Data.Tools.Explorer
         /// <summary>
         /// Same launch pattern; it also blocks until the batch file exits.
         /// </summary>
-        public void infoctr_Click(CommandBarButton barButton, ref bool someBool)
+        public void infoctr_Click(CommandBarButton barButton, ref bool cancelDefault)
         {
             try
             {
