@@ -15,7 +15,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
 	public class IBMVSBasicBridge : IBMVSCodeBridge
 	{
-		public IBMVSBasicBridge ( _DTE dteObject, Document doc, IDesignerHost id, Window currWin) : base(dteObject, doc, id, currWin) {
+		public IBMVSBasicBridge ( _DTE dteObject, Document doc, IDesignerHost host, Window currWin) : base(dteObject, doc, host, currWin) {
 			m_codeDomProvider = new VBCodeProvider ();
 		}
 

@@ -13,7 +13,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
 	public class IBMVSCSharpBridge : IBMVSCodeBridge	
 	{
-		public IBMVSCSharpBridge ( _DTE dteObject, Document doc, IDesignerHost id, Window currWin) : base(dteObject, doc, id, currWin) {
+		public IBMVSCSharpBridge ( _DTE dteObject, Document doc, IDesignerHost host, Window currWin) : base(dteObject, doc, host, currWin) {
 			m_codeDomProvider = new CSharpCodeProvider ();
 		}
 

@@ -14,7 +14,7 @@ namespace IBM.Data.Tools.db2vcmui.nongui
 
 	public class IBMVSJSharpBridge : IBMVSCSharpBridge	
 	{
-        public IBMVSJSharpBridge ( _DTE dteObject, Document doc, IDesignerHost id, Window currWin) : base(dteObject, doc, id, currWin) {
+        public IBMVSJSharpBridge ( _DTE dteObject, Document doc, IDesignerHost host, Window currWin) : base(dteObject, doc, host, currWin) {
 		}
 
         public override Enum Language { get { return LanguageID.JSHARP; } }
