@@ -61,10 +61,10 @@ namespace VSHost
 		/// <summary>The text with comments, string contents and preprocessor lines blanked, newlines kept.</summary>
 		string Mask()
 		{
-			StringBuilder b = new StringBuilder(Text);
-			for (int i = 0; i < b.Length; i++)
+			StringBuilder buffer = new StringBuilder(Text);
+			for (int i = 0; i < buffer.Length; i++)
 			{
-				char c = b[i];
+				char c = buffer[i];
 				string two = Text.Substring(i, Math.Min(2, Text.Length - i));
 				int end = -1;
 				bool comment = c == '\'' && Basic || two == "//" || two == "/*" || c == '#' && (i == 0 || Text.Substring(0, i).TrimEnd(' ', '\t').EndsWith("\n"));
@@ -77,10 +77,10 @@ namespace VSHost
 				else if (comment)
 					end = Text.IndexOf('\n', i) < 0 ? Text.Length : Text.IndexOf('\n', i);
 				if (end <= i) continue;
-				for (int j = comment ? i : i + 1; j < end; j++) if (b[j] != '\n' && b[j] != '\r') b[j] = ' ';
+				for (int j = comment ? i : i + 1; j < end; j++) if (buffer[j] != '\n' && buffer[j] != '\r') buffer[j] = ' ';
 				i = comment ? end - 1 : end;
 			}
-			return b.ToString();
+			return buffer.ToString();
 		}
 
 		static readonly Regex CsNamespace = new Regex(@"\bnamespace\s+([\w.]+)\s*$");
@@ -89,30 +89,30 @@ namespace VSHost
 		static readonly Regex CsField = new Regex(@"^(?:\[[^\]]*\]\s*)*(?:(?:public|private|protected|internal|static|readonly|volatile|new)\s+)*[\w.]+(?:<[^;]*>)?(?:\[\])?\s+(\w+)\s*(?:=[^;]*)?$");
 		static readonly string[] CsKeywords = { "if", "for", "foreach", "while", "switch", "catch", "using", "lock", "return", "new" };
 
-		List<Element> ParseCSharp(string m, int from, int to, Element parent)
+		List<Element> ParseCSharp(string masked, int from, int to, Element parent)
 		{
 			List<Element> list = new List<Element>();
 			int pos = from;
 			while (true)
 			{
-				int i = m.IndexOfAny(new[] { '{', ';', '}' }, pos, to - pos);
+				int i = masked.IndexOfAny(new[] { '{', ';', '}' }, pos, to - pos);
 				if (i < 0) break;
-				string raw = m.Substring(pos, i - pos), header = raw.Trim();
+				string raw = masked.Substring(pos, i - pos), header = raw.Trim();
 				int start = i - raw.TrimStart().Length;
 				pos = i + 1;
-				if (m[i] == ';')
+				if (masked[i] == ';')
 				{
-					Match f = CsField.Match(header);
-					if (parent != null && parent.Kind == vsCMElement.vsCMElementClass && f.Success)
-						list.Add(new Element(this, vsCMElement.vsCMElementVariable, f.Groups[1].Value, parent, start, start, i + 1));
+					Match field = CsField.Match(header);
+					if (parent != null && parent.Kind == vsCMElement.vsCMElementClass && field.Success)
+						list.Add(new Element(this, vsCMElement.vsCMElementVariable, field.Groups[1].Value, parent, start, start, i + 1));
 					continue;
 				}
-				if (m[i] == '}') continue;
+				if (masked[i] == '}') continue;
 				int close = i, depth = 0;
 				for (; close < to; close++)
 				{
-					if (m[close] == '{') depth++;
-					else if (m[close] == '}' && --depth == 0) break;
+					if (masked[close] == '{') depth++;
+					else if (masked[close] == '}' && --depth == 0) break;
 				}
 				pos = close + 1;
 				Match ns = CsNamespace.Match(header), cls = CsClass.Match(header), fn = CsFunction.Match(header);
@@ -128,7 +128,7 @@ namespace VSHost
 					e = new Element(this, vsCMElement.vsCMElementFunction, fn.Groups[1].Value, parent, start, i + 1, close);
 				if (e == null) continue;
 				list.Add(e);
-				if (e.Kind != vsCMElement.vsCMElementFunction) e.Children.AddRange(ParseCSharp(m, i + 1, close, e));
+				if (e.Kind != vsCMElement.vsCMElementFunction) e.Children.AddRange(ParseCSharp(masked, i + 1, close, e));
 			}
 			return list;
 		}
@@ -139,35 +139,35 @@ namespace VSHost
 		static readonly Regex VbField = new Regex(VbMods + @"(\w+)(?:\(\))?\s+As\s+(?:New\s+)?[\w.]+", RegexOptions.IgnoreCase);
 		static readonly Regex VbInherits = new Regex(@"^Inherits\s+([\w.]+)", RegexOptions.IgnoreCase);
 
-		List<Element> ParseBasic(string m)
+		List<Element> ParseBasic(string masked)
 		{
 			List<Element> top = new List<Element>();
 			Stack<Element> open = new Stack<Element>();
-			for (int ls = 0, le; ls < m.Length; ls = le + 1)
+			for (int lineStart = 0, lineEnd; lineStart < masked.Length; lineStart = lineEnd + 1)
 			{
-				le = m.IndexOf('\n', ls);
-				if (le < 0) le = m.Length;
-				string line = m.Substring(ls, le - ls).Trim();
+				lineEnd = masked.IndexOf('\n', lineStart);
+				if (lineEnd < 0) lineEnd = masked.Length;
+				string line = masked.Substring(lineStart, lineEnd - lineStart).Trim();
 				Element parent = open.Count > 0 ? open.Peek() : null;
-				Match b = VbBlock.Match(line), end = VbEnd.Match(line), f = VbField.Match(line), inh = VbInherits.Match(line);
+				Match block = VbBlock.Match(line), end = VbEnd.Match(line), field = VbField.Match(line), inh = VbInherits.Match(line);
 				if (end.Success && parent != null)
 				{
 					open.Pop();
-					parent.BodyEnd = ls;
+					parent.BodyEnd = lineStart;
 				}
-				else if (b.Success && !line.StartsWith("Declare", StringComparison.OrdinalIgnoreCase) && line.IndexOf("MustOverride", StringComparison.OrdinalIgnoreCase) < 0)
+				else if (block.Success && !line.StartsWith("Declare", StringComparison.OrdinalIgnoreCase) && line.IndexOf("MustOverride", StringComparison.OrdinalIgnoreCase) < 0)
 				{
-					string kind = b.Groups[1].Value.ToLowerInvariant();
-					vsCMElement k = kind == "namespace" ? vsCMElement.vsCMElementNamespace : kind == "sub" || kind == "function" ? vsCMElement.vsCMElementFunction
+					string kind = block.Groups[1].Value.ToLowerInvariant();
+					vsCMElement elementKind = kind == "namespace" ? vsCMElement.vsCMElementNamespace : kind == "sub" || kind == "function" ? vsCMElement.vsCMElementFunction
 						: kind == "property" ? vsCMElement.vsCMElementProperty : vsCMElement.vsCMElementClass;
-					Element e = new Element(this, k, b.Groups[2].Value, parent, ls, Math.Min(le + 1, m.Length), le);
+					Element e = new Element(this, elementKind, block.Groups[2].Value, parent, lineStart, Math.Min(lineEnd + 1, masked.Length), lineEnd);
 					(parent == null ? top : parent.Children).Add(e);
 					open.Push(e);
 				}
 				else if (inh.Success && parent != null && parent.Kind == vsCMElement.vsCMElementClass)
 					parent.BaseNames.Add(inh.Groups[1].Value);
-				else if (f.Success && parent != null && parent.Kind == vsCMElement.vsCMElementClass)
-					parent.Children.Add(new Element(this, vsCMElement.vsCMElementVariable, f.Groups[1].Value, parent, ls, ls, le));
+				else if (field.Success && parent != null && parent.Kind == vsCMElement.vsCMElementClass)
+					parent.Children.Add(new Element(this, vsCMElement.vsCMElementVariable, field.Groups[1].Value, parent, lineStart, lineStart, lineEnd));
 			}
 			return top;
 		}
