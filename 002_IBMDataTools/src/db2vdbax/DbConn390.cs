@@ -128,7 +128,7 @@ namespace IBM.Data.Tools.db2vdbax
 						tempStr += " (";
 						
 						writeValue = false;
-						foreach (System.String value_Renamed in fe.Values)
+						foreach (System.String filterValue in fe.Values)
 						{
 							if (!writeValue)
 							{
@@ -138,7 +138,7 @@ namespace IBM.Data.Tools.db2vdbax
 							{
 								tempStr += ",";
 							}
-							tempValue = value_Renamed;
+							tempValue = filterValue;
 							bool quoted = false;
 							// A value wrapped in double quotes is taken as written: both quotes
 							// are removed and its case is kept. Any other value is upper-cased.
@@ -177,7 +177,7 @@ namespace IBM.Data.Tools.db2vdbax
 						
 						tempStr += " (";
 						
-						foreach (System.String value_Renamed in fe.Values)
+						foreach (System.String filterValue in fe.Values)
 						{
 							if (!writeValue)
 							{
@@ -190,7 +190,7 @@ namespace IBM.Data.Tools.db2vdbax
 							
 							tempStr = tempStr + " " + colString + " ";
 							tempStr += "like ";
-							tempValue = value_Renamed;
+							tempValue = filterValue;
 							bool quoted = false;
 							if (tempValue.Length > 0 && tempValue[0].Equals('\"'))
 							{
@@ -221,7 +221,7 @@ namespace IBM.Data.Tools.db2vdbax
 						tempStr += " (";
 						writeValue = false;
 						
-						foreach (System.String value_Renamed in fe.Values)
+						foreach (System.String filterValue in fe.Values)
 						{
 							if (!writeValue)
 							{
@@ -234,7 +234,7 @@ namespace IBM.Data.Tools.db2vdbax
 							
 							tempStr = tempStr + " " + colString + " ";
 							tempStr += "like ";
-							tempValue = value_Renamed;
+							tempValue = filterValue;
 							bool quoted = false;
 							if (tempValue.Length > 0 && tempValue[0].Equals('\"'))
 							{
@@ -264,7 +264,7 @@ namespace IBM.Data.Tools.db2vdbax
 						tempStr += " (";
 						
 						writeValue = false;
-						foreach (System.String value_Renamed in fe.Values)
+						foreach (System.String filterValue in fe.Values)
 						{
 							if (!writeValue)
 							{
@@ -277,7 +277,7 @@ namespace IBM.Data.Tools.db2vdbax
 							
 							tempStr = tempStr + " " + colString + " ";
 							tempStr += "like ";
-							tempValue = value_Renamed;
+							tempValue = filterValue;
 							bool quoted = false;
 							if (tempValue.Length > 0 && tempValue[0].Equals('\"'))
 							{
@@ -407,7 +407,7 @@ namespace IBM.Data.Tools.db2vdbax
 							tempStr += " (";
 							
 							writeValue = false;
-							foreach (System.String value_Renamed in fe.Values)
+							foreach (System.String filterValue in fe.Values)
 							{
 								if (!writeValue)
 								{
@@ -417,7 +417,7 @@ namespace IBM.Data.Tools.db2vdbax
 								{
 									tempStr += ",";
 								}
-								tempValue = value_Renamed;
+								tempValue = filterValue;
 								bool quoted = false;
 								if (tempValue.Length > 0 && tempValue[0].Equals('\"'))
 								{
@@ -446,7 +446,7 @@ namespace IBM.Data.Tools.db2vdbax
 							
 							tempStr += " (";
 							
-							foreach (System.String value_Renamed in fe.Values)
+							foreach (System.String filterValue in fe.Values)
 							{
 								if (!writeValue)
 								{
@@ -459,7 +459,7 @@ namespace IBM.Data.Tools.db2vdbax
 								
 								tempStr = tempStr + " " + colString + " ";
 								tempStr += "like ";
-								tempValue = value_Renamed;
+								tempValue = filterValue;
 								bool quoted = false;
 								if (tempValue.Length > 0 && tempValue[0].Equals('\"'))
 								{
@@ -488,7 +488,7 @@ namespace IBM.Data.Tools.db2vdbax
 							tempStr += " (";
 							writeValue = false;
 							
-							foreach (System.String value_Renamed in fe.Values)
+							foreach (System.String filterValue in fe.Values)
 							{
 								if (!writeValue)
 								{
@@ -501,7 +501,7 @@ namespace IBM.Data.Tools.db2vdbax
 								
 								tempStr = tempStr + " " + colString + " ";
 								tempStr += "like ";
-								tempValue = value_Renamed;
+								tempValue = filterValue;
 								bool quoted = false;
 								if (tempValue.Length > 0 && tempValue[0].Equals('\"'))
 								{
@@ -529,7 +529,7 @@ namespace IBM.Data.Tools.db2vdbax
 							tempStr += " (";
 							
 							writeValue = false;
-							foreach (System.String value_Renamed in fe.Values)
+							foreach (System.String filterValue in fe.Values)
 							{
 								if (!writeValue)
 								{
@@ -542,7 +542,7 @@ namespace IBM.Data.Tools.db2vdbax
 								
 								tempStr = tempStr + " " + colString + " ";
 								tempStr += "like ";
-								tempValue = value_Renamed;
+								tempValue = filterValue;
 								bool quoted = false;
 								if (tempValue.Length > 0 && tempValue[0].Equals('\"'))
 								{
