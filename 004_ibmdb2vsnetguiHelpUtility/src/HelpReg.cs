@@ -224,7 +224,7 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 			m_colFileNames = new string [nl.Count];
 			m_colDescriptions = new string [nl.Count];
 			loopIndex=0;
-			System.Collections.SortedList l = new SortedList();
+			System.Collections.SortedList seenKeys = new SortedList();
 			foreach(XmlNode aNode in nl)
 			{
 				m_colNameSpaces[loopIndex]= aNode.SelectSingleNode("NAMESPACE").InnerText + m_langID_;
@@ -263,12 +263,12 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 				string key = m_colNameSpaces[loopIndex]+ "-"+m_colFileNames[loopIndex];
 				// A duplicate key does not advance loopIndex, so the next node overwrites this
 				// slot and the last slot of each array stays null.
-				if(l.Contains(key))
+				if(seenKeys.Contains(key))
 				{
 					Errors = CNLS.loadString("ERR_DUP_COL")+key;
 					continue;
 				}
-				l.Add(key,key);
+				seenKeys.Add(key,key);
 				loopIndex++;
 			}
 			LogString=CNLS.loadString("HLP_EXTRACTING_TITLES");
@@ -278,7 +278,7 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 			m_titleIndexFileNames = new string [nl.Count];
 			m_titleIDs = new string [nl.Count];
 			loopIndex=0;
-			l.Clear();
+			seenKeys.Clear();
 			foreach(XmlNode aNode in nl)
 			{
 				m_titleNameSpaces[loopIndex]= aNode.SelectSingleNode("NAMESPACE").InnerText+m_langID_;
@@ -333,12 +333,12 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 				}
 				string key = m_titleNameSpaces[loopIndex]+ "-"+m_titleFileNames[loopIndex]
 							+"-"+m_titleIDs[loopIndex];
-				if(l.Contains(key))
+				if(seenKeys.Contains(key))
 				{
 					Errors = CNLS.loadString("ERR_DUP_TITLE")+key;
 					continue;
 				}
-				l.Add(key,key);
+				seenKeys.Add(key,key);
 				loopIndex++;
 			}
 			LogString=CNLS.loadString("HLP_EXTRACTING_PLUGINS");
@@ -348,7 +348,7 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 			m_plugHXAFileNames = new string[nl.Count];
 			m_plugChildHXTFile = new string [nl.Count];
 			loopIndex=0;
-            l.Clear();
+            seenKeys.Clear();
 			foreach(XmlNode aNode in nl)
 			{
 				// Unlike the child namespace, the parent namespace gets no language suffix, so it
@@ -405,12 +405,12 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 				string key = m_plugParentNameSpaces[loopIndex]+ "-"+m_plugChildNameSpaces[loopIndex]
 					+"-"+m_plugHXAFileNames[loopIndex]
 					+"-"+m_plugChildHXTFile[loopIndex];
-				if(l.Contains(key))
+				if(seenKeys.Contains(key))
 				{
 					Errors = CNLS.loadString("ERR_DUP_PLUGIN")+key;
 					continue;
 				}
-				l.Add(key,key);
+				seenKeys.Add(key,key);
 				loopIndex++;
 			}
 			LogString=CNLS.loadString("HLP_EXTRACTING_FILTERS");
@@ -420,7 +420,7 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 			m_filterAttributes = new string [nl.Count];
 			m_filterNameSpaces = new string [nl.Count];
 			loopIndex=0;
-			l.Clear();
+			seenKeys.Clear();
 			foreach(XmlNode aNode in nl)
 			{
 				m_filterNameSpaces[loopIndex]= aNode.SelectSingleNode("NAMESPACE").InnerText+m_langID_;
@@ -457,12 +457,12 @@ namespace ibm.db2.vsnet.gui.HelpUtility
 				string key = m_filterNameSpaces[loopIndex]+ "-"+m_filterTitles[loopIndex]
 					+"-"+m_filterValues[loopIndex]
 					+m_filterAttributes[loopIndex];
-				if(l.Contains(key))
+				if(seenKeys.Contains(key))
 				{
 					Errors = CNLS.loadString("ERR_DUP_FILTER")+key;
 					continue;
 				}
-				l.Add(key,key);
+				seenKeys.Add(key,key);
 				loopIndex++;
 			}
 			LogString = "\r\n";
