@@ -16,7 +16,7 @@ namespace IBM.Data.Tools.Explorer
 	public class OutputManager : TaskOutputManager
 	{
 		private AddIn addInInst;
-		private OutputWindowPane OWp = null;
+		private OutputWindowPane m_outputPane = null;
 		private OutputManager outputManager = null;
 		private _DTE appObject = null;
 		private DataSet dsToDisplay = null;
@@ -35,9 +35,9 @@ namespace IBM.Data.Tools.Explorer
 			Window OutputWindow = dte.Windows.Item(Constants.vsWindowKindOutput);
 			EnvDTE.OutputWindow objOutputWindow = (EnvDTE.OutputWindow) OutputWindow.Object;
 			string PaneName = CNLS.loadString("IBMDB2OutputMessagePane"); 
-			OWp = objOutputWindow.OutputWindowPanes.Add(PaneName); 
+			m_outputPane = objOutputWindow.OutputWindowPanes.Add(PaneName); 
 			// Mirrors pane items into the task list as well.
-			OWp.ForceItemsToTaskList(); 
+			m_outputPane.ForceItemsToTaskList(); 
 		}
 
 		internal OutputWindowPane getPane() 
