@@ -489,14 +489,14 @@ namespace IBM.Data.Tools.db2vcmui.gui
             if (ev.EventDataObject == null)
                 return;
 			DB2Param lParam=(DB2Param)ev.EventDataObject;
-            string lOldParamName = ev.StringData;
+            string lNewParamName = ev.StringData;
 
 			// Passes the old and new ':name' forms so the host can rename the marker in the
 			// command text.
 			if(CommandTextReplaceParamEvent!=null)
 			{
 				
-                eventargs.IBMVSNetEventArgs arg = new eventargs.IBMVSNetEventArgs(':' + lOldParamName);
+                eventargs.IBMVSNetEventArgs arg = new eventargs.IBMVSNetEventArgs(':' + lNewParamName);
 				arg.StringData=":"+ lParam.paramName;
 				CommandTextReplaceParamEvent(this,arg);
             }
