@@ -28,7 +28,7 @@ namespace BackEnd.Tests
 		public void Dispose() { TaskDatabase.Execute("DROP TABLE db2inst1.p1f_item"); }
 	}
 
-	// The forms of part 001 (C1 to C4), created under Xvfb and driven through their page methods and
+	// The forms of part 001, created under Xvfb and driven through their page methods and
 	// handlers, never shown modally. The add-in registry is process-wide: these run alone.
 	[CollectionDefinition("Part001Forms", DisableParallelization = true)]
 	public class Part001FormsCollection : ICollectionFixture<Part001FormsTable> { }
@@ -58,7 +58,7 @@ namespace BackEnd.Tests
 			Assert.Null(shown);
 		}
 
-		// C1: Welcome, Connection, SQL options, SELECT, INSERT, UPDATE, DELETE, Summary, Finish.
+		// The data adapter wizard: Welcome, Connection, SQL options, SELECT, INSERT, UPDATE, DELETE, Summary, Finish.
 		[Fact]
 		public void AdapterWizardEndsWithTheTablesCommandsAndMapping()
 		{
@@ -127,7 +127,7 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// C1, B14: the SQL fields under Mono's RichTextBox. Configure Data Adapter puts the SELECT into its field before
+		/// The SQL fields under Mono's RichTextBox. Configure Data Adapter puts the SELECT into its field before
 		/// the page is first shown; typed at and deleted back across its coloured words, then hidden by Next, the field is
 		/// still drawn.
 		/// </summary>
@@ -177,7 +177,7 @@ namespace BackEnd.Tests
 			public void OnComponentChanged() { ComponentChanges++; }
 		}
 
-		// C3: the ConnectionString property's editor, with the fields a user types in.
+		// The ConnectionString property's editor, with the fields a user types in.
 		[Fact]
 		public void ConnectionEditorGivesBackTheStringOfTheFieldsEntered()
 		{
@@ -208,7 +208,7 @@ namespace BackEnd.Tests
 			conn.Close();
 		}
 
-		// C4: the command dialog writes the edited text and its parameters back to the command; a
+		// The command dialog writes the edited text and its parameters back to the command; a
 		// named marker becomes a '?' bound to a parameter of that name, of the type entered for it.
 		[Fact]
 		public void CommandDialogWritesTextAndParametersBack()
@@ -250,7 +250,7 @@ namespace BackEnd.Tests
 		}
 	}
 
-	/// <summary>C2 in its host: the typed data set dialog over the form being designed, with the add-in started by the host stand-in.</summary>
+	/// <summary>In its host: the typed data set dialog over the form being designed, with the add-in started by the host stand-in.</summary>
 	[Collection("Explorer")]
 	public class DataSetGenerationTests : ExplorerHostBase
 	{

@@ -420,7 +420,6 @@ namespace IBM.Data.Tools.db2vcmui.gui {
             m_IBMVSListBox.Items.RemoveAt(idx);
             m_listBoxObjects.Remove(s);
 
-            // issue 44
             if (m_IBMVSListBox.Items.Count > idx) {
                 m_IBMVSListBox.SelectedIndex = idx;
 
