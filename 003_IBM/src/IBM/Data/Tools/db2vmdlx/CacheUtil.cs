@@ -376,8 +376,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 if (platformNameStr != null)
                 {
-                    DbPlatformName platformName = getPlatformNameFromString(platformNameStr);
-                    modelConn.PlatformName = platformName;
+                    modelConn.PlatformName = getPlatformNameFromString(platformNameStr);
                 }
             }
 
@@ -433,8 +432,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                 if (platformNameStr != null)
                 {
-                    DbPlatformName platformName = getPlatformNameFromString(platformNameStr);
-                    modelConn.PlatformName = platformName;
+                    modelConn.PlatformName = getPlatformNameFromString(platformNameStr);
                 }
             }
 
@@ -784,7 +782,7 @@ namespace IBM.Data.Tools.db2vmdlx
             // at this point set the new name on the connection node
             if (connNode != null)
             {
-                ((XmlNode)connNode.Attributes["DBCONNNAME"]).Value = newConnName;
+                connNode.Attributes["DBCONNNAME"].Value = newConnName;
             }
         }
 
@@ -876,8 +874,7 @@ namespace IBM.Data.Tools.db2vmdlx
 
                     if (platformNameStr != null && platformNameStr.Length != 0)
                     {
-                        DbPlatformName platformName = getPlatformNameFromString(platformNameStr);
-                        modelConn.PlatformName = platformName;
+                        modelConn.PlatformName = getPlatformNameFromString(platformNameStr);
                     }
                 }
 
