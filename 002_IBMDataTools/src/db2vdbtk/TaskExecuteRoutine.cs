@@ -97,8 +97,8 @@ namespace IBM.Data.Tools.db2vdbtk
 						
 				// Completion code 1 means success and 2 means failure; completionCode is set
 				// before NotifyCompleted so listeners reading it see the final value.
-				completionCode = 1;
-				NotifyCompleted(1);
+				completionCode = TASK_FINISHED_OKAY;
+				NotifyCompleted(TASK_FINISHED_OKAY);
 			}
 			catch(DB2Exception de)
 			{
@@ -108,14 +108,14 @@ namespace IBM.Data.Tools.db2vdbtk
 				{
 					AddMessage(i +": "+CNLS.loadString("GeneralError") +": "+ de.Errors[i].Message +": "+ de.Errors[i].NativeError +": "+ de.Errors[i].Source +": "+ de.Errors[i].SQLState); 
 				}
-				completionCode = 2;
-				NotifyCompleted(2);  
+				completionCode = TASK_FINISHED_ERROR;
+				NotifyCompleted(TASK_FINISHED_ERROR);  
 			}
 			catch(Exception e)
 			{
 				AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{e.Message}));       // CNLS - An "other" exception occurred
-				completionCode = 2;
-				NotifyCompleted(2);  
+				completionCode = TASK_FINISHED_ERROR;
+				NotifyCompleted(TASK_FINISHED_ERROR);  
 			}
 			finally
 			{
@@ -161,22 +161,22 @@ namespace IBM.Data.Tools.db2vdbtk
 					commitRollback(RuntimeSettings.CommitRollback);
 				}
 						
-				completionCode = 1;
-				NotifyCompleted(1);
+				completionCode = TASK_FINISHED_OKAY;
+				NotifyCompleted(TASK_FINISHED_OKAY);
 			}
 			catch(DB2Exception)
 			{
 				// The explicit rollback here undoes pre script and routine work when any step
 				// fails.
 				commitRollback(DbCommitRollback.Rollback);
-				completionCode = 2;
-				NotifyCompleted(2);  
+				completionCode = TASK_FINISHED_ERROR;
+				NotifyCompleted(TASK_FINISHED_ERROR);  
 			}
 			catch(Exception)
 			{
 				commitRollback(DbCommitRollback.Rollback);
-				completionCode = 2;
-				NotifyCompleted(2);  
+				completionCode = TASK_FINISHED_ERROR;
+				NotifyCompleted(TASK_FINISHED_ERROR);  
 			}
 			finally
 			{
@@ -221,15 +221,15 @@ namespace IBM.Data.Tools.db2vdbtk
 					commitRollback(RuntimeSettings.CommitRollback);
 				}
 						
-				completionCode = 1;
-				NotifyCompleted(1);
+				completionCode = TASK_FINISHED_OKAY;
+				NotifyCompleted(TASK_FINISHED_OKAY);
 			}
 			catch(Exception e)
 			{
 				errorMessage = e.Message;	// CNLS - msg-proc received an "other" exception
 				commitRollback(DbCommitRollback.Rollback);
-				completionCode = 2;
-				NotifyCompleted(2);  
+				completionCode = TASK_FINISHED_ERROR;
+				NotifyCompleted(TASK_FINISHED_ERROR);  
 			}
 			finally
 			{

@@ -97,7 +97,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					// Completion is not notified from Run, unlike RunSync, so listeners waiting on
 					// TaskCompleted only see completionCode.
 					commitRollback(DbCommitRollback.Commit);  
-					this.completionCode = 1;
+					this.completionCode = TASK_FINISHED_OKAY;
 					traceMethodRun.text(42, "completion notify success");
 					AddMessage(CNLS.loadString("executedSuccessfully"));
 				}
@@ -113,7 +113,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					{
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{CNLS.loadString("ConnectionFailed")}));  // CNLS - connection failed
 					}
-					completionCode = 2;
+					completionCode = TASK_FINISHED_ERROR;
 					traceMethodRun.text(44, "completion notify fail");
 				}
 				catch(Exception e)
@@ -127,7 +127,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					{
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{CNLS.loadString("ConnectionFailed")}));  // CNLS - connection failed
 					}
-					completionCode = 2;
+					completionCode = TASK_FINISHED_ERROR;
 					traceMethodRun.text(46, "completion notify fail");
 				}
 				finally
@@ -153,8 +153,8 @@ namespace IBM.Data.Tools.db2vdbtk
 					beginTransaction();
 					resultSets =executeScript(script, config);
 					commitRollback(DbCommitRollback.Commit); 
-					completionCode = 1;
-					NotifyCompleted(1);  
+					completionCode = TASK_FINISHED_OKAY;
+					NotifyCompleted(TASK_FINISHED_OKAY);  
 					// Listeners are notified before the success message is added.
 					AddMessage(CNLS.loadString("executedSuccessfully"));
 				}
@@ -168,8 +168,8 @@ namespace IBM.Data.Tools.db2vdbtk
 					{
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{CNLS.loadString("ConnectionFailed")}));  // CNLS - connection failed
 					}
-					completionCode = 2;
-					NotifyCompleted(2);  
+					completionCode = TASK_FINISHED_ERROR;
+					NotifyCompleted(TASK_FINISHED_ERROR);  
 				}
 				catch(Exception)
 				{
@@ -181,8 +181,8 @@ namespace IBM.Data.Tools.db2vdbtk
 					{
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{CNLS.loadString("ConnectionFailed")}));  // CNLS - connection failed
 					}
-					completionCode = 2;
-					NotifyCompleted(2);  
+					completionCode = TASK_FINISHED_ERROR;
+					NotifyCompleted(TASK_FINISHED_ERROR);  
 				}
 				finally
 				{// Close connection to the db.
@@ -209,7 +209,7 @@ namespace IBM.Data.Tools.db2vdbtk
 					beginTransaction();
 					resultSets =executeScript(script, config);
 					commitRollback(DbCommitRollback.Commit); 
-					completionCode = 1;
+					completionCode = TASK_FINISHED_OKAY;
 					NotifyCompleted(completionCode);  
 					AddMessage(CNLS.loadString("executedSuccessfully"));
 				}
@@ -234,8 +234,8 @@ namespace IBM.Data.Tools.db2vdbtk
 					{
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{CNLS.loadString("ConnectionFailed")}));  // CNLS - connection failed
 					}
-					completionCode = 2;
-					NotifyCompleted(2);  
+					completionCode = TASK_FINISHED_ERROR;
+					NotifyCompleted(TASK_FINISHED_ERROR);  
 				}
 				catch(Exception e)
 				{
@@ -248,8 +248,8 @@ namespace IBM.Data.Tools.db2vdbtk
 					{
 						AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{CNLS.loadString("ConnectionFailed")}));  // CNLS - connection failed
 					}
-					completionCode = 2;
-					NotifyCompleted(2);  
+					completionCode = TASK_FINISHED_ERROR;
+					NotifyCompleted(TASK_FINISHED_ERROR);  
 				}
 				finally
 				{// Close connection to the db.

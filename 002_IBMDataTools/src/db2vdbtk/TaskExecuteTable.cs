@@ -85,8 +85,8 @@ namespace IBM.Data.Tools.db2vdbtk
 					commitRollback(runtimeSettings.CommitRollback);
 				}
 						
-				completionCode = 1;
-				NotifyCompleted(1);
+				completionCode = TASK_FINISHED_OKAY;
+				NotifyCompleted(TASK_FINISHED_OKAY);
 			}
 			catch(DB2Exception de)
 			{
@@ -96,14 +96,14 @@ namespace IBM.Data.Tools.db2vdbtk
 						de.Errors[i].Message +": "+ de.Errors[i].NativeError +": "+
 						de.Errors[i].Source +": "+ de.Errors[i].SQLState); // CNLS - error.
 				}
-				completionCode = 2;
-				NotifyCompleted(2);  
+				completionCode = TASK_FINISHED_ERROR;
+				NotifyCompleted(TASK_FINISHED_ERROR);  
 			}
 			catch(Exception e)
 			{
 				AddMessage(CNLS.loadString("GeneralErrorWindow", new string[]{e.Message}));       // CNLS - An "other" exception occurred
-				completionCode = 2;
-				NotifyCompleted(2);  
+				completionCode = TASK_FINISHED_ERROR;
+				NotifyCompleted(TASK_FINISHED_ERROR);  
 			}
 			finally
 			{
