@@ -9,6 +9,7 @@ using System.Windows.Forms.Design;
 using ActiproSoftware.Wizard;
 using IBM.Data.DB2;
 using IBM.Data.Tools.db2vcmui.gui;
+using IBM.Data.Tools.db2vcmui.nongui;
 using Xunit;
 using static BackEnd.Tests.Shared;
 
@@ -27,7 +28,7 @@ namespace BackEnd.Tests
 		public void Dispose() { TaskDatabase.Execute("DROP TABLE db2inst1.p1f_item"); }
 	}
 
-	// The forms of part 001 (C1 to C4), created under Xvfb and driven through their page methods and
+	// The forms of part 001, created under Xvfb and driven through their page methods and
 	// handlers, never shown modally. The add-in registry is process-wide: these run alone.
 	[CollectionDefinition("Part001Forms", DisableParallelization = true)]
 	public class Part001FormsCollection : ICollectionFixture<Part001FormsTable> { }
@@ -57,7 +58,7 @@ namespace BackEnd.Tests
 			Assert.Null(shown);
 		}
 
-		// C1: Welcome, Connection, SQL options, SELECT, INSERT, UPDATE, DELETE, Summary, Finish.
+		// The data adapter wizard: Welcome, Connection, SQL options, SELECT, INSERT, UPDATE, DELETE, Summary, Finish.
 		[Fact]
 		public void AdapterWizardEndsWithTheTablesCommandsAndMapping()
 		{
@@ -126,7 +127,7 @@ namespace BackEnd.Tests
 		}
 
 		/// <summary>
-		/// C1, B14: the SQL fields under Mono's RichTextBox. Configure Data Adapter puts the SELECT into its field before
+		/// The SQL fields under Mono's RichTextBox. Configure Data Adapter puts the SELECT into its field before
 		/// the page is first shown; typed at and deleted back across its coloured words, then hidden by Next, the field is
 		/// still drawn.
 		/// </summary>
@@ -176,7 +177,7 @@ namespace BackEnd.Tests
 			public void OnComponentChanged() { ComponentChanges++; }
 		}
 
-		// C3: the ConnectionString property's editor, with the fields a user types in.
+		// The ConnectionString property's editor, with the fields a user types in.
 		[Fact]
 		public void ConnectionEditorGivesBackTheStringOfTheFieldsEntered()
 		{
@@ -207,7 +208,7 @@ namespace BackEnd.Tests
 			conn.Close();
 		}
 
-		// C4: the command dialog writes the edited text and its parameters back to the command; a
+		// The command dialog writes the edited text and its parameters back to the command; a
 		// named marker becomes a '?' bound to a parameter of that name, of the type entered for it.
 		[Fact]
 		public void CommandDialogWritesTextAndParametersBack()
@@ -234,9 +235,22 @@ namespace BackEnd.Tests
 			Assert.Equal("BOLT", cmd.ExecuteScalar());
 			cmd.Connection.Close();
 		}
+
+		[Fact]
+		public void OnOs390AClobTakesNoForBitDataSubtype()
+		{
+			// the parameter type box as the stored procedure wizard sets it up for an OS390 connection
+			IBMDB2DataTypeWidget type = new IBMDB2DataTypeWidget { OS390 = true, IBMDB2DataTypeObject = null };
+			type.AdjustForOS390();
+			ComboBox sqlType = Get<ComboBox>(type, "ParamSQLTypeComboBox"), subType = Get<ComboBox>(type, "CharacterSubTypeComboBox");
+			sqlType.Text = IBMDB2DataType.SQL_TYPE_CHARACTER;
+			subType.SelectedItem = IBMDB2DataType.CHAR_FOR_BIT_DATA;
+			sqlType.Text = IBMDB2DataType.SQL_TYPE_CLOB;
+			Assert.DoesNotContain(IBMDB2DataType.CHAR_FOR_BIT_DATA, subType.Items.Cast<object>());
+		}
 	}
 
-	/// <summary>C2 in its host: the typed data set dialog over the form being designed, with the add-in started by the host stand-in.</summary>
+	/// <summary>In its host: the typed data set dialog over the form being designed, with the add-in started by the host stand-in.</summary>
 	[Collection("Explorer")]
 	public class DataSetGenerationTests : ExplorerHostBase
 	{

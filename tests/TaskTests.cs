@@ -145,6 +145,9 @@ namespace BackEnd.Tests
 			{
 				Assert.Equal(names, Column(Result(server.createTaskGetServerObjects(type, filter, requestor, manager, db.Conn)), column));
 			}
+			// elements joined by OR still meet the type test as a whole: the view is no table
+			Filter either = NewFilter(FilterMode.OR, Element(FilterType.NAME, "IN", "TT_EMP_V"), Element(FilterType.NAME, "IN", "TT_EMP"));
+			Assert.Equal("TT_EMP", Column(Result(server.createTaskGetServerObjects(ObjectType.Table, either, requestor, manager, db.Conn)), "TABNAME"));
 		}
 
 		[Fact]
@@ -197,7 +200,8 @@ namespace BackEnd.Tests
 		[Fact]
 		public void ScriptRunsEachStatementWithTheSeparatorOfItsOptions()
 		{
-			string script = "-- <ScriptOptions statementSeparator=\"#\"/>\nINSERT INTO TT_SCRIPT VALUES ('ONE')#\nSELECT NOTE FROM TT_SCRIPT WHERE NOTE = 'ONE'#";
+			// the second statement after an empty comment line
+			string script = "-- <ScriptOptions statementSeparator=\"#\"/>\nINSERT INTO TT_SCRIPT VALUES ('ONE')#\n--\nSELECT NOTE FROM TT_SCRIPT WHERE NOTE = 'ONE'#";
 			Assert.Equal(Task.TASK_FINISHED_OKAY, requestor.Run(server.createTaskExecuteScript(script, "", requestor, manager, db.Conn)));
 			Assert.Equal("1", Column(requestor.Results[0].Tables[0], SqlStatement.SQLROWSAFFECTED.ToString()));
 			Assert.Equal("ONE", Column(requestor.Results[1].Tables[0], "NOTE"));
@@ -234,11 +238,12 @@ namespace BackEnd.Tests
 		[Fact]
 		public void FilterCriteriaBecomeTheWhereClauseOfEachDialect()
 		{
-			Filter filter = NewFilter(FilterMode.AND, Element(FilterType.SCHEMA, "NOT IN", "SYSIBM", "SYSCAT"),
+			// the first element, with no criteria picked, is left out
+			Filter filter = NewFilter(FilterMode.AND, Element(FilterType.NAME, null, "X"), Element(FilterType.SCHEMA, "NOT IN", "SYSIBM", "SYSCAT"),
 				Element(FilterType.NAME, "IN", "EMP", "DEPT"), Element(FilterType.SCHEMA, "startswith", "DB2"),
 				Element(FilterType.NAME, "contains", "MP", "EP"));
-			const string where = "where TABSCHEMA NOT IN ('SYSIBM','SYSCAT') AND TABNAME IN ('EMP','DEPT')"
-				+ " AND ( TABSCHEMA like 'DB2%') AND ( TABNAME like '%MP%' OR TABNAME like '%EP%') AND TYPE IN (";
+			const string where = "where ( TABSCHEMA NOT IN ('SYSIBM','SYSCAT') AND TABNAME IN ('EMP','DEPT')"
+				+ " AND ( TABSCHEMA like 'DB2%') AND ( TABNAME like '%MP%' OR TABNAME like '%EP%')) AND TYPE IN (";
 			foreach (DbConn dialect in new DbConn[] { new DbConnUW(db.Conn), new DbConn390(db.Conn), new DbConnAS400(db.Conn) })
 				Assert.Contains(where, Regex.Replace(dialect.getObjectsSQL(ObjectType.TABLE, filter), @"\s+", " "));
 		}
