@@ -833,6 +833,15 @@ namespace IBM.Data.Tools.db2vdbax
         }
 
         /// <summary>
+        /// A filter clause, which starts with "where", with its conditions parenthesized and ANDed
+        /// with the condition given, so that elements joined by OR all meet that condition.
+        /// </summary>
+        protected static string andToFilter(string filter, string condition)
+        {
+           return "where (" + filter.Substring("where".Length) + ") AND " + condition;
+        }
+
+        /// <summary>
         /// The SQL builders return null here and are meant to be overridden per platform;
         /// processSql would run a null command text otherwise.
         /// </summary>

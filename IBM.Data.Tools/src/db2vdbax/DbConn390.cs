@@ -642,7 +642,7 @@ namespace IBM.Data.Tools.db2vdbax
 					}
 					else
 					{
-						typeToGet = "where (" + aFilter.Substring("where".Length) + ") AND TYPE IN ('T', 'G', 'X', 'N') ";
+						typeToGet = andToFilter(aFilter, "TYPE IN ('T', 'G', 'X', 'N') ");
 					}
 					
 					// The inner select renames CREATOR and NAME to TABSCHEMA and TABNAME, so the
@@ -662,7 +662,7 @@ namespace IBM.Data.Tools.db2vdbax
 					}
 					else
 					{
-						typeToGet = "where (" + aFilter.Substring("where".Length) + ") AND TYPE IN ('V') ";
+						typeToGet = andToFilter(aFilter, "TYPE IN ('V') ");
 					}
 					sqlString = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, REMARKS FROM (SELECT CREATOR AS TABSCHEMA, NAME AS TABNAME, TYPE, TSNAME AS TBSPACE, REMARKS FROM SYSIBM.SYSTABLES) AS TEMP ";
 					sqlString += typeToGet;

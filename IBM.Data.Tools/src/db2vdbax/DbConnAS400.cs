@@ -208,7 +208,7 @@ namespace IBM.Data.Tools.db2vdbax
 					if (filterString == null || filterString.Length == 0) {
 						whereString = " WHERE TYPE IN ('T', 'N') ";
 					} else {
-						whereString = "where (" + filterString.Substring("where".Length) + ") AND TYPE IN ('T', 'N') ";
+						whereString = andToFilter(filterString, "TYPE IN ('T', 'N') ");
 					}
 					objsSQLString = "SELECT TABSCHEMA, TABNAME, TYPE, REMARKS FROM " +
 					"(SELECT TABLE_OWNER AS TABSCHEMA, TABLE_NAME AS TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES) AS TEMP ";
@@ -219,7 +219,7 @@ namespace IBM.Data.Tools.db2vdbax
 					if (filterString == null || filterString.Length == 0) {
 						whereString = " WHERE TYPE IN ('V') ";
 					} else {
-						whereString = "where (" + filterString.Substring("where".Length) + ") AND TYPE IN ('V') ";
+						whereString = andToFilter(filterString, "TYPE IN ('V') ");
 					}
 					objsSQLString = "SELECT TABSCHEMA, TABNAME, TYPE, REMARKS FROM " +
 					"(SELECT TABLE_OWNER AS TABSCHEMA, TABLE_NAME AS TABNAME, TABLE_TYPE AS TYPE, LONG_COMMENT AS REMARKS FROM QSYS2.SYSTABLES) AS TEMP ";

@@ -642,13 +642,13 @@ namespace IBM.Data.Tools.db2vdbax
 			switch (objectType)  {
 				case ObjectType.Table:
 					// The filter already starts with "where", so its conditions are parenthesized and
-					// ANDed with the type test; with no filter, getSQL writes its own WHERE. This is the same table-type set that
-					// getSQLDetails uses for table columns.
+					// ANDed with the type test; with no filter, getSQL writes its own WHERE. This is
+					// the same table-type set that getSQLDetails uses for table columns.
 					if (aFilter == null || aFilter == "")  {
 						whereType = " WHERE TYPE IN ('T', 'H', 'S', 'U', 'N') ";
 					}
 					else  {
-						whereType = "where (" + aFilter.Substring("where".Length) + ") AND TYPE IN ('T', 'H', 'S', 'U', 'N') ";
+						whereType = andToFilter(aFilter, "TYPE IN ('T', 'H', 'S', 'U', 'N') ");
 					}
 					aSql = "SELECT TABSCHEMA, TABNAME, TYPE, TBSPACE, COLCOUNT, REMARKS FROM SYSCAT.TABLES " + whereType + " ORDER BY TABSCHEMA, TABNAME ";
 					break;
@@ -663,7 +663,7 @@ namespace IBM.Data.Tools.db2vdbax
 						aSql += " WHERE VIEWSCHEMA = TABSCHEMA AND VIEWNAME = TABNAME AND TYPE = 'V' ";
 					}
 					else  {
-						aSql = aSql + "where (" + aFilter.Substring("where".Length) + ") AND VIEWSCHEMA = TABSCHEMA AND VIEWNAME = TABNAME AND TYPE = 'V' ";
+						aSql = aSql + andToFilter(aFilter, "VIEWSCHEMA = TABSCHEMA AND VIEWNAME = TABNAME AND TYPE = 'V' ");
 					}
 					aSql += " ORDER BY TABSCHEMA, TABNAME ";
 					break;
@@ -684,7 +684,7 @@ namespace IBM.Data.Tools.db2vdbax
 						aFilter = " WHERE " + notTemp;
 					}
 					else  {
-						aFilter = "where (" + aFilter.Substring("where".Length) + ") AND " + notTemp;
+						aFilter = andToFilter(aFilter, notTemp);
 					}
 					// PARAM counts the FUNCPARMS rows per specific name. The LEFT OUTER JOIN keeps
 					// functions that have no FUNCPARMS rows, and their PARM_COUNT is then null.
