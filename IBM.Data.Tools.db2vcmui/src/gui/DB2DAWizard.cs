@@ -1201,8 +1201,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 
         /// <summary>
         /// Skips spaces and commas from startChar, then takes the token up to the next space or
-        /// comma outside double quotes, keeping any quote characters. It returns the index just past the token. For sql "
-        /// A, B", startChar 0 gives "A" and 2; a call from 3 gives "B" and 5.
+        /// comma outside double quotes, keeping any quote characters. It returns the index just past
+        /// the token. For sql " A, B", startChar 0 gives "A" and 2; a call from 3 gives "B" and 5.
         /// </summary>
         int _getTheTableName( string sql, int startChar, out string tblName )
         {

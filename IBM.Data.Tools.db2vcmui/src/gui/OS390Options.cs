@@ -1100,8 +1100,8 @@ namespace IBM.Data.Tools.db2vcmui.gui
 		}
 
 		/// <summary>
-		/// Nothing happens while both the stored build utility and the combo are blank. A blank combo gets the stored name
-		/// back; any other entry is trimmed and upper-cased.
+		/// Nothing happens while both the stored build utility and the combo are blank. A blank
+		/// combo gets the stored name back; any other entry is trimmed and upper-cased.
 		/// </summary>
 		private void BuildUtilityComboBox_Leave(object sender, System.EventArgs e)
 		{
