@@ -638,13 +638,13 @@ public class IBMDB2CodeGenTable : IBMDB2CodeGenCore
 
         }
         
-        // The WHERE covers every column, including those left out of SET; tmpStr is quoted only
-        // for updatable columns, so the others appear here unquoted.
+        // The WHERE covers every column, including those left out of SET; tmpStr is already
+        // quoted for updatable columns, and quoting leaves a quoted name as it is.
         string tmpWhere = FormulateTheNullColumnClause(
                columnNode, comparisonOperator);
 
         if (tmpWhere == null)
-          tmpWhere = "(" + tmpStr + comparisonOperator + " ?)";
+          tmpWhere = "(" + Utilities.getQuotedNameForObject(tmpStr) + comparisonOperator + " ?)";
         tmpWhere = tmpWhere + " AND ";
 
         whereAll = whereAll + tmpWhere ;
@@ -1174,16 +1174,13 @@ public class IBMDB2CodeGenTable : IBMDB2CodeGenCore
 
       if (primKeyTable != null && primKeyTable.Count != 0)
       {
-        IEnumerator keys;
         string tmpStr;
 
-        // SortedList orders the string keys, so "10" comes before "2" in this loop, while the
-        // WHERE clause is built in numeric order.
-        keys = primKeyTable.Keys.GetEnumerator();
-        while(keys.MoveNext())
+        // The keys are looked up as "1", "2"... as PrimaryKeyWhereClause does, so the Original_
+        // parameters follow the WHERE placeholders; the SortedList's own order puts "10" before "2".
+        for (int keySeq = 1; keySeq <= primKeyTable.Count; keySeq++)
         {
-          tmpStr = (string) keys.Current;
-          tmpXmlNode = (XmlNode) primKeyTable[tmpStr];
+          tmpXmlNode = (XmlNode) primKeyTable[keySeq.ToString()];
           tmpStr = tmpXmlNode.SelectSingleNode("COLNAME").InnerText;
 
           GenAddParamCode(vsCodeBridge,tmpXmlNode, tmpStr,
@@ -1191,7 +1188,7 @@ public class IBMDB2CodeGenTable : IBMDB2CodeGenCore
           GenAddParamCode(vsCodeBridge,tmpXmlNode, tmpStr,
             DeleteCommandVarName, "Original_",null,comment,this.DB2DeleteCmnd);
           comment = null;
-        } // while
+        } // for
       
     } // if usePrimaryKeys
     else
