@@ -189,12 +189,16 @@ namespace BackEnd.Tests
 				ComboBox names = (ComboBox)editor.Controls.Find("ConnectionComboBox", true)[0];
 				listed = names.Items.Cast<string>().ToArray();
 				names.SelectedItem = ConnName;
+				Get<IBM.Data.Tools.db2vcmui.gui.DB2ConnOptionsPageWidget>(editor, "m_dB2ConStringOptionsWidget").DefaultOwner = "R&D";
 				Click(editor, "OkButton");
 			});
 			string xml;
 			Assert.True(Connect.SelectConnection("", false, out xml));
 			Assert.Equal(new[] { ConnName }, listed);
 			Assert.StartsWith("<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"" + ConnName + "\" USERNAME=\"db2inst1\" PASSWORD=\"db2inst1\" CONNSTR=\"database=SAMPLE;user Id=db2inst1;password=db2inst1", xml);
+			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			doc.LoadXml(xml);
+			Assert.Equal("R&D", doc.DocumentElement.GetAttribute("DEFAULTOWNER"));
 		}
 
 		[Fact]

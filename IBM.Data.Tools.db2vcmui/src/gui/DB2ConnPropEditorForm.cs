@@ -178,19 +178,20 @@ namespace IBM.Data.Tools.db2vcmui.gui
             // ConnectionStringXML always reflects live edits rather than the string last set.
             // Attribute order is fixed: database, connection name, user, password, composed
             // connection string, platform, version, then default, package and build owner from the
-            // options tab. Values are inserted exactly as the widgets return them.
+            // options tab. Every value passes through SecurityElement.Escape, so quotes, ampersands
+            // and angle brackets read back as typed.
             string connStr = "<" + CacheElem.CONNECT.ToString();
-            connStr += " " + CacheAttr.DATABASE.ToString() + "=\"" + m_dB2ConStringEditorWidget.DBAlias + "\" ";
-            connStr += CacheAttr.CONNECTIONNAME.ToString() + "=\"" + m_dB2ConStringEditorWidget.ConnectionName + "\" ";
+            connStr += " " + CacheAttr.DATABASE.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringEditorWidget.DBAlias ) + "\" ";
+            connStr += CacheAttr.CONNECTIONNAME.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringEditorWidget.ConnectionName ) + "\" ";
             // append attributes         
-            connStr += CacheAttr.USERNAME.ToString() + "=\"" + m_dB2ConStringEditorWidget.UserID + "\" ";
-            connStr += CacheAttr.PASSWORD.ToString() + "=\"" + m_dB2ConStringEditorWidget.Passwsord + "\" ";
-            connStr += CacheAttr.CONNSTR.ToString() + "=\"" + m_dB2ConStringEditorWidget.ComposeTheConnectionString() + "\" ";
-            connStr += CacheAttr.PLATFORM.ToString() + "=\"" + m_dB2ConStringEditorWidget.Platform + "\" ";
-            connStr += CacheAttr.DBVERSION.ToString() + "=\"" + m_dB2ConStringEditorWidget.DBVersion + "\" ";
-            connStr += CacheAttr.DEFAULTOWNER.ToString() + "=\"" + m_dB2ConStringOptionsWidget.DefaultOwner + "\" ";
-            connStr += CacheAttr.PACKAGEOWNER.ToString() + "=\"" + m_dB2ConStringOptionsWidget.PackageOwner + "\" ";
-            connStr += CacheAttr.BUILDOWNER.ToString() + "=\"" + m_dB2ConStringOptionsWidget.BuildOwner + "\"/>";
+            connStr += CacheAttr.USERNAME.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringEditorWidget.UserID ) + "\" ";
+            connStr += CacheAttr.PASSWORD.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringEditorWidget.Passwsord ) + "\" ";
+            connStr += CacheAttr.CONNSTR.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringEditorWidget.ComposeTheConnectionString() ) + "\" ";
+            connStr += CacheAttr.PLATFORM.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringEditorWidget.Platform ) + "\" ";
+            connStr += CacheAttr.DBVERSION.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringEditorWidget.DBVersion ) + "\" ";
+            connStr += CacheAttr.DEFAULTOWNER.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringOptionsWidget.DefaultOwner ) + "\" ";
+            connStr += CacheAttr.PACKAGEOWNER.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringOptionsWidget.PackageOwner ) + "\" ";
+            connStr += CacheAttr.BUILDOWNER.ToString() + "=\"" + System.Security.SecurityElement.Escape( m_dB2ConStringOptionsWidget.BuildOwner ) + "\"/>";
 
             return connStr;
         }
