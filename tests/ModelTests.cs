@@ -22,7 +22,8 @@ namespace BackEnd.Tests
 		public ModelFixture()
 		{
 			TaskDatabase.Execute("DROP SCHEMA IF EXISTS mdla CASCADE; DROP SCHEMA IF EXISTS mdlb CASCADE; CREATE SCHEMA mdla; CREATE SCHEMA mdlb;"
-				+ "CREATE TABLE mdla.ma_emp (id integer PRIMARY KEY, name varchar(20)); CREATE TABLE mdlb.mb_dept (id integer);");
+				+ "CREATE TABLE mdla.ma_emp (id integer PRIMARY KEY, name varchar(20)); CREATE TABLE mdlb.mb_dept (id integer);"
+				+ "CREATE PROCEDURE mdla.ma_proc(IN a integer) LANGUAGE plpgsql AS 'BEGIN END';");
 			Master = Model.createMaster(this);
 			Master.Initialize();
 			FirstConnections = Master.getAllConnectionNames();
@@ -130,6 +131,18 @@ namespace BackEnd.Tests
 			Assert.Null(master.getServerObjectDetails(ObjectType.TABLES, "MDLA", "MA_EMP", conn, false, false));
 			Assert.Contains("<COLNAME>NAME</COLNAME>", fixture.Next().XmlResult);
 			Assert.Contains("<COLNAME>NAME</COLNAME>", master.getServerObjectDetails(ObjectType.TABLES, "MDLA", "MA_EMP", conn, false, false));
+		}
+
+		[Fact]
+		public void AConnectionsOwnModelWritesARoutinesSourceToTheConnectionsFolder()
+		{
+			string conn = AddConnection("MT_SOURCE", SchemaFilter("IN", "MDLA"));
+			Assert.Null(master.getServerObjects(ObjectType.PROCEDURES, conn));
+			string specificName = System.Text.RegularExpressions.Regex.Match(fixture.Next().XmlResult, "<SPECIFICNAME>(.*)</SPECIFICNAME>").Groups[1].Value;
+			Assert.Null(master.getInstance(fixture, conn).getRoutineSource(ObjectType.PROCEDURES, "MDLA", specificName));
+			string file = fixture.Next().XmlResult;
+			Assert.Contains("BEGIN END", System.IO.File.ReadAllText(file));
+			Assert.EndsWith(System.IO.Path.Combine("vsnet", "server_files", conn), System.IO.Path.GetDirectoryName(file));
 		}
 
 		[Fact]

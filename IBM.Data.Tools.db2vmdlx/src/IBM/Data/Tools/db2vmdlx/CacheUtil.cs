@@ -308,9 +308,10 @@ namespace IBM.Data.Tools.db2vmdlx
                 {
                     connXPath = xPath;
                     this.connName = connName;
-                    // Unlike setConn, the path here is built from cacheLocation itself, not from
-                    // its directory.
-                    routineSourceLocation = cacheLocation + "\\server_files\\" + connName;
+                    // The routine folder is a sibling of the cache file, as in setConn. It is
+                    // taken from the default folder, since an instance never loads the cache and
+                    // so has no cacheLocation.
+                    routineSourceLocation = FileUtil.getDefaultCacheLocation(false) + "\\server_files\\" + connName;
                 }
             }
         }
