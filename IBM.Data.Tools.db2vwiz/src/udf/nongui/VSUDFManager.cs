@@ -207,7 +207,8 @@ namespace IBM.Data.Tools.db2vwiz.udf.nongui
                 VSSPParam someParam = CreateAParameter((string)colDetails[0], null);
                 ((IBMDB2TypeWrapper)someParam).Type = (String)colDetails[1];
 
-                // The flag is set only when the analysis did not report promoteToAll.
+                // promoteToAll holds the analysis's status, false when the database gave no types
+                // and the generic list came back; such a column may then take any type.
                 if(!promoteToAll)
                 {
                     someParam.IsDtypePromotableToAll = true;
