@@ -2,8 +2,10 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Xml;
 using System.Windows.Forms;
 using IBM.Data.DB2;
+using IBM.Data.Tools.db2vcmui.gui;
 using IBM.Data.Tools.db2vmdlx;
 using IBM.Data.Tools.db2vshm;
 using IBM.Data.Tools.db2vtask;
@@ -189,14 +191,14 @@ namespace BackEnd.Tests
 				ComboBox names = (ComboBox)editor.Controls.Find("ConnectionComboBox", true)[0];
 				listed = names.Items.Cast<string>().ToArray();
 				names.SelectedItem = ConnName;
-				Get<IBM.Data.Tools.db2vcmui.gui.DB2ConnOptionsPageWidget>(editor, "m_dB2ConStringOptionsWidget").DefaultOwner = "R&D";
+				Get<DB2ConnOptionsPageWidget>(editor, "m_dB2ConStringOptionsWidget").DefaultOwner = "R&D";
 				Click(editor, "OkButton");
 			});
 			string xml;
 			Assert.True(Connect.SelectConnection("", false, out xml));
 			Assert.Equal(new[] { ConnName }, listed);
 			Assert.StartsWith("<CONNECT DATABASE=\"SAMPLE\" CONNECTIONNAME=\"" + ConnName + "\" USERNAME=\"db2inst1\" PASSWORD=\"db2inst1\" CONNSTR=\"database=SAMPLE;user Id=db2inst1;password=db2inst1", xml);
-			System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+			XmlDocument doc = new XmlDocument();
 			doc.LoadXml(xml);
 			Assert.Equal("R&D", doc.DocumentElement.GetAttribute("DEFAULTOWNER"));
 		}

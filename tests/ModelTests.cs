@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
+using System.IO;
+using System.Text.RegularExpressions;
 using IBM.Data.Tools.db2vcxml;
 using IBM.Data.Tools.db2vmdlx;
 using Xunit;
@@ -138,11 +140,11 @@ namespace BackEnd.Tests
 		{
 			string conn = AddConnection("MT_SOURCE", SchemaFilter("IN", "MDLA"));
 			Assert.Null(master.getServerObjects(ObjectType.PROCEDURES, conn));
-			string specificName = System.Text.RegularExpressions.Regex.Match(fixture.Next().XmlResult, "<SPECIFICNAME>(.*)</SPECIFICNAME>").Groups[1].Value;
+			string specificName = Regex.Match(fixture.Next().XmlResult, "<SPECIFICNAME>(.*?)</SPECIFICNAME>").Groups[1].Value;
 			Assert.Null(master.getInstance(fixture, conn).getRoutineSource(ObjectType.PROCEDURES, "MDLA", specificName));
 			string file = fixture.Next().XmlResult;
-			Assert.Contains("BEGIN END", System.IO.File.ReadAllText(file));
-			Assert.EndsWith(System.IO.Path.Combine("vsnet", "server_files", conn), System.IO.Path.GetDirectoryName(file));
+			Assert.Contains("BEGIN END", File.ReadAllText(file));
+			Assert.EndsWith(Path.Combine("vsnet", "server_files", conn), Path.GetDirectoryName(file));
 		}
 
 		[Fact]
